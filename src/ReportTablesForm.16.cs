@@ -8,40 +8,6 @@ namespace Settlement10x
 {
     public partial class ReportTablesForm : Form
     {
-        #region 成员变量
-        public  System.Data.DataSet RP_dataSet;
-        private System.Windows.Forms.TextBox textBoxLeft;
-        private System.Windows.Forms.CheckBox ChBoxLeft;
-        private System.Data.DataTable ST_Tab_1;
-        public  System.Windows.Forms.CheckBox checkBoxAllPoint;
-        private System.Windows.Forms.SaveFileDialog saveFileDialog1;
-        private System.Windows.Forms.ComboBox comboBoxLeft;
-        public System.Windows.Forms.ComboBox comboBoxTableType;
-        private System.Windows.Forms.TreeNode m_RpCurrentProjectNode;
-        public TTimesDate m_pTimesSStartTD;
-        public TTimesDate m_pTimesFromTD;
-        public TTimesDate m_pTimesToTD;
-        private int m_iTotalPages;
-        private Excel.Application m_Excel;
-        private Excel.Workbook m_ExcelBook;
-        private Excel.Worksheet m_TabsSheet;
-        private Excel.Worksheet m_XLTTabsSheet;
-        private System.Windows.Forms.CheckBox checkBoxLeft;
-        private System.Windows.Forms.Label label11;
-        private TFunctions m_pFun;
-        public SysCfgRP m_RpCfg;
-        private System.Windows.Forms.TreeNode m_RpTCBNode;
-        private Building m_RpTCB;
-        private Building m_RpCurrentBuilding;
-        private int m_iRepaired;
-        private PointsDataDetail[] m_pDetailRES;
-        private string m_sRepair;
-        private string m_sRepairKH;
-        private string m_cAdded;
-        private bool m_bProgramMap;
-        private bool m_bCanInsertMap;
-        #endregion
-
         #region 报表-编码为13的表格
         //设置编码为13的表格
         //编码为13：平均沉降量观测成果表

@@ -6,54 +6,6 @@ namespace Settlement10x
 {
 	public partial class ReportTablesForm : System.Windows.Forms.Form
 	{
-		private System.Windows.Forms.TextBox textBoxUnit;
-		private System.Windows.Forms.ComboBox CmBoxUnit;
-		private System.Windows.Forms.CheckBox ChBoxTabUnit;
-		private System.Windows.Forms.ComboBox comboBoxPage;
-		private System.Windows.Forms.TextBox textBoxPage;
-		private System.Windows.Forms.CheckBox checkBoxPages;
-		private System.Windows.Forms.TextBox textBoxRight;
-		private System.Windows.Forms.TextBox textBoxMiddle;
-		private System.Windows.Forms.TextBox textBoxLeft;
-		private System.Windows.Forms.CheckBox ChBoxRight;
-		private System.Windows.Forms.CheckBox ChBoxMiddle;
-		private System.Windows.Forms.CheckBox ChBoxLeft;
-		private System.Windows.Forms.ComboBox CmBoxTabS;
-		private System.Windows.Forms.SaveFileDialog saveFileDialog1;
-		private System.Windows.Forms.ComboBox comboBoxRight;
-		private System.Windows.Forms.CheckBox checkBoxRight;
-		private System.Windows.Forms.ComboBox comboBoxMiddle;
-		private System.Windows.Forms.CheckBox checkBoxMiddle;
-		private System.Windows.Forms.ComboBox comboBoxLeft;
-		private System.Windows.Forms.CheckBox checkBoxLeft;
-		private System.Windows.Forms.ComboBox comboBoxDataType;
-		private System.Windows.Forms.CheckBox bRpNote;
-		private System.Windows.Forms.Button button3;
-		private System.Windows.Forms.TextBox textBoxMapName;
-		private System.Windows.Forms.CheckBox checkBoxAddMap;
-		private System.Windows.Forms.Label label11;
-
-		public System.Windows.Forms.ComboBox CmBoxSS;
-		public System.Windows.Forms.ComboBox comboBoxTableType;
-		public System.Windows.Forms.ComboBox CmBoxTabE;
-
-		private System.Windows.Forms.TreeNode		m_RpCurrentProjectNode = null;
-		private System.Windows.Forms.TreeNode		m_RpCurrentBuildingNode = null;
-		private System.Windows.Forms.TreeNode		m_RpCurrentPointNode = null;
-
-		public TTimesDate m_pTimesSStartTD = null;
-		public TTimesDate m_pTimesFromTD = null;
-
-		private Excel.Application m_Excel = null;
-		private Excel.Workbook m_XLTTabsBook = null;
-		private Excel.Worksheet m_XLTTabsSheet = null;
-
-		private TFunctions m_pFun = null;
-
-		//检查表--所属类别
-		private System.Windows.Forms.TreeNode		m_RpTCBNode = null;
-		private Building							m_RpTCB = null;
-
 		#region	——事件处理函数——	事件处理函数
 		//保存
 		private void button2_Click(object sender, System.EventArgs e)

@@ -11,8 +11,6 @@ namespace Settlement10x
 {
     public partial class ReportTablesForm : Form
     {
-        private TFunctions m_pFun;
-        public SysCfgRP m_RpCfg;//配置中属性复制变量
 
         #region AddTabelDataUnit_SCWY2
         /// <summary>
