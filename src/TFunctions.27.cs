@@ -426,7 +426,7 @@ namespace Settlement10x
         public Excel.Workbook CloseTabsBook(Excel.Workbook cTabsBook)
         {
             cTabsBook.Close(m_objOpt, m_objOpt, m_objOpt);
-            System.Runtime.InteropServices.Marshal.ReleaseComObject(cTabsBook);
+            if (System.Runtime.InteropServices.Marshal.IsComObject(cTabsBook)) System.Runtime.InteropServices.Marshal.ReleaseComObject(cTabsBook);
             return null;
         }
 
