@@ -6,6 +6,15 @@ namespace Settlement10x
     //建筑类
     public class Building
     {
+        //沉降类建筑物的类型(BuildingID)
+        public enum BuildingKind
+        {
+            standard = 0,
+            UnstandardMean = 3,
+            UnstandardSingle = 4,
+            Settlement = 13
+        }
+
         public TOutLines ONext;                 //外轮廓线起始点
         public TErrorPairs ENext;               //误差对
         public TTimesDate BuildingTimesDate;    //相应观测日期

@@ -1,3 +1,4 @@
+using Excel = Microsoft.Office.Interop.Excel;
 using System;
 using System.Windows.Forms;
 using System.Data;

@@ -518,7 +518,7 @@ namespace Settlement10x
             m_LastTD = LastTD;
             // The day count between the two epochs divides the rates below. A value of zero or
             // less shows a message for every valid pair and gives a rate of -99.99.
-            m_iZhTimesDays = m_pFun.TwoDays(true, (double)LastTD.ThisTD.Year, (double)LastTD.ThisTD.Month, (double)LastTD.ThisTD.Day, (double)LastTD.ThisTD.cHour, (double)LastTD.ThisTD.cMinute, (double)FirstTD.ThisTD.Year, (double)FirstTD.ThisTD.Month, (double)FirstTD.ThisTD.Day, (double)FirstTD.ThisTD.cHour, (double)FirstTD.ThisTD.cMinute);
+            m_iZhTimesDays = m_pFun.TwoDays(true, (int)LastTD.ThisTD.Year, (int)LastTD.ThisTD.Month, (int)LastTD.ThisTD.Day, (int)LastTD.ThisTD.cHour, (int)LastTD.ThisTD.cMinute, (int)FirstTD.ThisTD.Year, (int)FirstTD.ThisTD.Month, (int)FirstTD.ThisTD.Day, (int)FirstTD.ThisTD.cHour, (int)FirstTD.ThisTD.cMinute);
 
             foundmaybe = foundtrue = 0;
             D = 0;

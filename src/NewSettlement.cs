@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using MyDataBase;
 
 namespace Settlement10x
 {

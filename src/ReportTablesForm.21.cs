@@ -4,7 +4,7 @@ namespace Settlement10x
     using System;
     using System.Data;
     using System.Windows.Forms;
-    using Excel;
+    using Excel = Microsoft.Office.Interop.Excel;
 
     /// <summary>
     /// 报表表格输出

@@ -191,9 +191,9 @@ namespace Settlement10x
                 this.AddTabelRight2(m_TabsSheet, "C27", "E27", "C28");
 
                
-                m_pFun.AddTabelString(m_TabsSheet,m_RpCurrentProjectNode.Text, "B4", "B4", 0);
-                m_pFun.AddTabelString(m_TabsSheet,m_pFun.FromBytesToString(m_RpTCB.ThisData.Instrument), "D4", "D4", 0);
-                m_pFun.AddTabelString(m_TabsSheet, m_pFun.SetJDDate(m_RpTCB.ThisData.JDDate), "F4", "F4", 0);
+                m_pFun.AddTabelString(m_TabsSheet,m_RpCurrentProjectNode.Text, "B4", "B4", 0, false);
+                m_pFun.AddTabelString(m_TabsSheet,m_pFun.FromBytesToString(m_RpTCB.ThisData.Instrument), "D4", "D4", 0, false);
+                m_pFun.AddTabelString(m_TabsSheet, m_pFun.SetJDDate(m_RpTCB.ThisData.JDDate), "F4", "F4", 0, false);
 
                 // The period headers go to the same cells on every page. Only the point rows below
                 // change from page to page.
@@ -370,9 +370,9 @@ namespace Settlement10x
                 this.AddTabelRight2(m_TabsSheet, "C27", "E27", "C28");
 
 
-                m_pFun.AddTabelString(m_TabsSheet, m_RpCurrentProjectNode.Text, "B4", "B4", 0);
-                m_pFun.AddTabelString(m_TabsSheet, m_pFun.FromBytesToString(m_RpTCB.ThisData.Instrument), "D4", "D4", 0);
-                m_pFun.AddTabelString(m_TabsSheet, m_pFun.SetJDDate(m_RpTCB.ThisData.JDDate), "F4", "F4", 0);
+                m_pFun.AddTabelString(m_TabsSheet, m_RpCurrentProjectNode.Text, "B4", "B4", 0, false);
+                m_pFun.AddTabelString(m_TabsSheet, m_pFun.FromBytesToString(m_RpTCB.ThisData.Instrument), "D4", "D4", 0, false);
+                m_pFun.AddTabelString(m_TabsSheet, m_pFun.SetJDDate(m_RpTCB.ThisData.JDDate), "F4", "F4", 0, false);
 
                 m_pFun.SetDataSetTableToSheetCells(this.RP_dataSet.Tables["ST_Tab_1"], 1, 2, 0, 1, m_TabsSheet, 2, 5);
                 m_pFun.SetDataSetTableToSheetCells(this.RP_dataSet.Tables["ST_Tab_1"], 1, 4, 1, 2, m_TabsSheet, 2, 9);

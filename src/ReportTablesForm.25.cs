@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using Excel;
+using Excel = Microsoft.Office.Interop.Excel;
 
 
 namespace Settlement10x

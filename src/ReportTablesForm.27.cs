@@ -3,7 +3,6 @@ using System.Data;
 using System.Windows.Forms;
 using System.IO;
 using MySql.Data.MySqlClient;
-using constDefinition;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Settlement10x

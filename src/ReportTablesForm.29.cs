@@ -5,10 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 using MySql.Data.MySqlClient;
 
-using Settlement10x.Settlement_Base;
-using Settlement10x.Settlement_Data;
-using Settlement10x.Settlement_Func;
-using Settlement10x.Settlement_Graph;
 
 namespace Settlement10x
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Windows.Forms;
-using Excel;
+using Excel = Microsoft.Office.Interop.Excel;
 using System.Data.OleDb;
 using Microsoft.Office.Core;
 namespace Settlement10x

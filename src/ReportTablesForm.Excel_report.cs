@@ -1,7 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.Windows.Forms;
-using Excel;
+using Excel = Microsoft.Office.Interop.Excel;
 using System.Reflection;
 using MySql.Data.MySqlClient;
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Drawing;
-using Excel;
+using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Settlement10x
 {

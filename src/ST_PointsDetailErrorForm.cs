@@ -1,3 +1,4 @@
+using Excel = Microsoft.Office.Interop.Excel;
 using System;
 using System.Data;
 using System.Drawing;

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 
 
 using Excel = Microsoft.Office.Interop.Excel;
-using CTCheckTable.Settlement9x;
-using CTCheckTable;
 namespace Settlement10x
 {
     public partial class ST_PointsDetailForm : Form
@@ -66,7 +64,7 @@ namespace Settlement10x
             m_pCommonMessage = cCommsg;
             m_cTCBNode = m_cFun.GetTCBNode(m_pCommonMessage.CurrentBuildingNode, m_pCommonMessage.CurrentBuildingLayerNode);
             m_cTCB = (Building)m_cTCBNode.Tag;
-            m_cRpCfg = m_cFun.GetRpSysConfig(m_pSysconfig, 13);
+            m_cRpCfg = m_cFun.GetRpSysConfig(m_pSysconfig, 13, 0);
             InitializeComponent();
 
             AdjustNoteBoxDis();
@@ -90,7 +88,7 @@ namespace Settlement10x
         {
             Excel.Worksheet cWorkSheet = null;
             int iPage;
-            string filename = m_cFun.GetFullName(m_pCommonMessage.CurrentProject, m_pCommonMessage.CurrentBuilding, m_cTCB);
+            string filename = m_cFun.GetFullName(m_pCommonMessage.CurrentProject, m_pCommonMessage.CurrentBuilding, m_cTCB, false);
             // The round range is part of the name, so rounds 3 to 8 give "(3-8期)".
             filename += "-沉降量统计分析数据(" + m_iStart.ToString() + "-" + m_iTo.ToString() + "期)";
 
@@ -119,7 +117,7 @@ namespace Settlement10x
                     // assigned here directly.
                     if (tabControl1.TabPages[i].Text == "测点汇总")  m_cGridView = dataGridView_ST;
 
-                    m_cFun.SetSheetHeader(m_cGridView, 0, m_cGridView.ColumnCount, cWorkSheet, 1, 1);
+                    m_cFun.SetSheetHeader(m_cGridView, 0, m_cGridView.ColumnCount, cWorkSheet, 1, 1, false);
                     m_cFun.SetSheetCells(m_cGridView, 0, m_cGridView.ColumnCount, 0, m_cGridView.RowCount,
                                           cWorkSheet, 1, 2, false, 0);
                 }
@@ -759,7 +757,7 @@ namespace Settlement10x
         private void SaveDataPage_Click(object sender, EventArgs e)
         {
             Excel.Worksheet cWorkSheet = null;
-            string filename = m_cFun.GetFullName(m_pCommonMessage.CurrentProject, m_pCommonMessage.CurrentBuilding, m_cTCB);
+            string filename = m_cFun.GetFullName(m_pCommonMessage.CurrentProject, m_pCommonMessage.CurrentBuilding, m_cTCB, false);
             filename += "-"+tabControl1.SelectedTab.Text+"沉降量统计分析数据(" + m_iStart.ToString() + "-" + m_iTo.ToString() + "期)";
 
             saveFileDialog1.DefaultExt = "xls";
@@ -776,7 +774,7 @@ namespace Settlement10x
 
                 if (tabControl1.SelectedTab.Text == "测点汇总") m_cGridView = dataGridView_ST;
 
-                m_cFun.SetSheetHeader(m_cGridView, 0, m_cGridView.ColumnCount, cWorkSheet, 1, 1);
+                m_cFun.SetSheetHeader(m_cGridView, 0, m_cGridView.ColumnCount, cWorkSheet, 1, 1, false);
                 m_cFun.SetSheetCells(m_cGridView, 0, m_cGridView.ColumnCount, 0, m_cGridView.RowCount,
                                       cWorkSheet, 1, 2, false, 0);
                 

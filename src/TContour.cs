@@ -1,4 +1,3 @@
-using SimpleComputationLibrary;
 
 namespace Settlement10x
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using BELRAREX;
 
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -473,7 +473,7 @@ namespace Settlement10x
             double x1;
             string s = GetMapsName(pMapOfB);
 
-            m_font = new Font(pMapOfB.CurveMapCfg.ThisCfg.m_cNameFontName.FromBytesToString(), (float)pMapOfB.CurveMapCfg.ThisCfg.m_iNameFontSize);
+            m_font = new Font(FromBytesToString(pMapOfB.CurveMapCfg.ThisCfg.m_cNameFontName), (float)pMapOfB.CurveMapCfg.ThisCfg.m_iNameFontSize);
             m_fontSize = pMapOfB.Canvas.MeasureString(s, m_font);
             x1 = m_fontSize.Width;
             // Centring example: inner edges 100 and 700 with a text width of 200 gives x1 = (100 +

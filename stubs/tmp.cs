@@ -1,1 +1,0 @@
-namespace Microsoft.Office.Interop.Excel { public class Application{} } namespace Microsoft.Office.Interop.Word{ class X{} } namespace Microsoft.Office.Core{class X{}} namespace Microsoft.Office.Interop{class X{}}

@@ -1,0 +1,12 @@
+#!/usr/bin/env bash
+# Builds the program and its tests, then runs every test under Mono (in Xvfb when there is no display).
+set -eu
+cd "$(dirname "$0")/.."
+dotnet build tests/Tests.csproj -nologo -v q
+export MONO_IOMAP=all
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+if [ -n "${DISPLAY:-}" ]; then
+  mono "$runner" tests/bin/Debug/net48/Settlement10x.Tests.dll -parallel none "$@"
+else
+  xvfb-run -a mono "$runner" tests/bin/Debug/net48/Settlement10x.Tests.dll -parallel none "$@"
+fi
