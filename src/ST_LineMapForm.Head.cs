@@ -8,7 +8,6 @@ namespace Settlement10x
     {
         public int m_iMapType;                  // 0是单个点、1是两点沉降差、2是本建筑物平均
         public string m_cPointName;
-        public string m_cProjectName;
         public string m_cErrorPointName1;
         public string m_cErrorPointName2;
         public bool m_bLoadFile;
