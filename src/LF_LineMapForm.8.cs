@@ -464,6 +464,8 @@ namespace Settlement10x
         /// </summary>
         private void pictureBox1_Paint(object sender, PaintEventArgs e)
         {
+            // 窗体的Paint取得绘图配置之前不画(Mono先画子控件)
+            if (m_pLineMapCfg == null) return;
             Graphics g = e.Graphics;
             if (m_iCanvasType == 1) g = Graphics.FromImage(m_Bitmap);
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighSpeed;

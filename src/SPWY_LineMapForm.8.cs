@@ -272,6 +272,8 @@ namespace Settlement10x {
         }
 
         private void pictureBox1_Paint(object sender, PaintEventArgs e) {           
+            // 窗体的Paint取得绘图配置之前不画(Mono先画子控件)
+            if (m_pLineMapCfg == null) return;
             Graphics g = e.Graphics;
             // Canvas type 1 sends this paint into m_Bitmap instead of the screen; the export and
             // print handlers set it before calling Refresh.

@@ -588,6 +588,8 @@ namespace Settlement10x
         // -------------------------------
         private void pictureBox1_Paint(object sender, PaintEventArgs e)
         {
+            // 窗体的Paint取得绘图配置之前不画(Mono先画子控件)
+            if (m_pLineMapCfg == null) return;
             Graphics g = e.Graphics;
             // With canvas type 1, drawing goes to m_Bitmap instead of the screen. The DPI read
             // here then comes from the bitmap and feeds the scale ratios in the summary text.

@@ -684,6 +684,8 @@ namespace Settlement10x
 
         private void pictureBox1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
+            // 窗体的Paint取得绘图配置之前不画(Mono先画子控件)
+            if (m_pLineMapCfg == null) return;
             Graphics g = e.Graphics;
             // Canvas type 1 draws into m_Bitmap instead of the screen. The DPI read here is the
             // one used by the scale text in the summary.
