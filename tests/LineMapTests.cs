@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Settlement10x;
+using Xunit;
+
+// The process line windows (ST, ZCZL, SPWY, SW, LF), opened with the fields MainForm.CreateLineMapForm sets.
+public class LineMapTests
+{
+    static readonly double[] P1 = { 10.0, 9.998, 9.995, 9.993, 9.992, 9.991 };
+    static readonly double[] P2 = { 10.0, 9.999, 9.999, 9.998, 9.998, 9.997 };
+
+    static Form Open(Form f, TSettlementData data, TCommonMessage cm, int mapType, string p1, string p2 = null)
+    {
+        dynamic d = f;
+        d.m_iMapType = mapType;
+        d.m_cSTPjsData = data;
+        d.m_pCommonMessage = cm;
+        d.m_bLoadFile = true;
+        d.m_cPointName = p1;
+        d.m_cErrorPointName1 = p1;
+        d.m_cErrorPointName2 = p2;
+        f.Show();
+        Repaint(f);
+        return f;
+    }
+
+    // The form's Paint binds the window to the tree; then the picture box draws.
+    static void Repaint(Form f)
+    {
+        Application.DoEvents();
+        f.Refresh();
+        Get<PictureBox>(f, "pictureBox1").Refresh();
+    }
+
+    static T Get<T>(object o, string name) =>
+        (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+
+    static double Call(object o, string name, params object[] args) =>
+        (double)o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
+
+    static TMapParameters Map(Form f) => Get<TMapParameters>(f, "m_MapParameters");
+
+    static List<TSettlementPointData> Drawn(Form f)
+    {
+        var list = new List<TSettlementPointData>();
+        for (TSettlementPointData p = Get<TSettlementPointData>(f, "m_pPointData").Next; p != null; p = p.Next) list.Add(p);
+        return list;
+    }
+
+    static double[] Values(Form f) => Drawn(f).Select(p => Math.Round(p.ThisData.H, 6)).ToArray();
+
+    [Fact]
+    public void SettlementLineFitsRegressionCurvesToTheSettlements()
+    {
+        TSettlementData data = TestData.Project(0, ("P1", P1), ("P2", P2));
+        using (TreeView tree = new TreeView())
+        using (Form f = Open(new ST_LineMapForm(), data, TestData.Select(data, tree), 0, "P1"))
+        {
+            Assert.Equal(new[] { 0, 2, 5, 7, 8, 9.0 }, Values(f));
+            Assert.Equal(10, Map(f).iMaxH, 6);
+            Assert.Equal(0, Map(f).iMinH, 6);
+            // The default curves 8 and 9 are fitted, best first, and combined as 19.
+            int[] list = Get<int[]>(f, "m_iRegressDrawingList");
+            Assert.Equal(new[] { 8, 9 }, list.Take(2));
+            Assert.Equal(19, list[19]);
+            // Least squares: the residuals of the best curve sum to zero and give its m0 (n - 3 freedoms).
+            double[] r = Drawn(f).Select(p => p.ThisData.H - Map(f).fh0 - Call(f, "GetFunctionsY", (double)p.ThisData.Days, 8)).ToArray();
+            Assert.Equal(0, r.Sum(), 3);
+            Assert.Equal(Get<double[,]>(f, "m_fFunctionsParamaters")[8, 6], Math.Sqrt(r.Sum(x => x * x) / (r.Length - 3)), 3);
+        }
+    }
+
+    [Fact]
+    public void SettlementDifferenceLineIsPositiveWithThePointsInTheSinkingOrder()
+    {
+        TSettlementData data = TestData.Project(0, ("P1", P1), ("P2", P2));
+        using (TreeView tree = new TreeView())
+        using (Form f = Open(new ST_LineMapForm(), data, TestData.Select(data, tree), 1, "P2", "P1"))
+        {
+            // P1 sinks more than P2, so the pair is turned round and the difference drawn positive.
+            Assert.Equal(new[] { 0, 1, 4, 5, 6, 6.0 }, Values(f));
+            Assert.Equal("沉降差过程线:工程1/楼1/沉降/P1～P2", f.Text);
+        }
+    }
+
+    [Fact]
+    public void SettlementLineMeasuresFromTheChosenStartPeriod()
+    {
+        TSettlementData data = TestData.Project(0, ("P1", P1));
+        using (TreeView tree = new TreeView())
+        using (Form f = Open(new ST_LineMapForm(), data, TestData.Select(data, tree), 0, "P1"))
+        {
+            Get<ComboBox>(f, "comboBox6").SelectedIndex = 2;
+            Repaint(f);
+            Assert.Equal(3, Map(f).iStartHTimes);
+            Assert.Equal(5, Map(f).fh0, 6);
+            Assert.Equal(3, Get<int>(f, "m_iRegressStart"));
+            Assert.Equal(6, Get<ComboBox>(f, "comboBox4").SelectedIndex + 1);
+        }
+    }
+
+    [Fact]
+    public void DeletingTheCurrentRegressionLeavesTheNextCurveAlone()
+    {
+        TSettlementData data = TestData.Project(0, ("P1", P1));
+        using (TreeView tree = new TreeView())
+        using (Form f = Open(new ST_LineMapForm(), data, TestData.Select(data, tree), 0, "P1"))
+        {
+            Get<ToolStripMenuItem>(f, "DeleteCurrentRegress").PerformClick();
+            int[] list = Get<int[]>(f, "m_iRegressDrawingList");
+            Assert.Equal(new[] { 9, -1 }, list.Take(2));
+            Assert.Equal(-1, list[19]);
+            Assert.Single(Get<ComboBox>(f, "comboBox1").Items);
+            Assert.Equal(9, Get<int>(f, "m_iCurrentRegressCurve"));
+        }
+    }
+
+    [Fact]
+    public void StrutForceLineDrawsTheForcesOnAKiloNewtonGrid()
+    {
+        TSettlementData data = TestData.Project(12, ("Z1", new double[4]));
+        double[] kN = { 120, 180, 260, 310 };
+        int i = 0;
+        for (PointsData pd = data.PNext.BNext.NextLayers.SNext.PNext; pd != null; pd = pd.Next)
+        {
+            pd.CXNext = new TCXData();
+            TestData.Fun.CopyStringToBytes("平均", pd.CXNext.ThisData.UnitNum);
+            pd.CXNext.ThisData.WY = kN[i++];
+        }
+        using (TreeView tree = new TreeView())
+        using (Form f = Open(new ZCZL_LineMapForm(), data, TestData.Select(data, tree), 0, "Z1"))
+        {
+            Assert.Equal(kN, Values(f));
+            Assert.Equal(350, Map(f).iMaxH, 6);
+            Assert.Equal(100, Map(f).iMinH, 6);
+            Assert.Equal("kN/d", Map(f).cSpeedUnit);
+        }
+    }
+
+    [Fact]
+    public void HorizontalDisplacementLineAndItsRawData()
+    {
+        TSettlementData data = TestData.Project(11, ("D1", new[] { 50.0, 50.3, 50.5, 50.4 }));
+        using (TreeView tree = new TreeView())
+        using (Form f = Open(new SPWY_LineMapForm(), data, TestData.Select(data, tree), 0, "D1"))
+        {
+            Assert.Equal(new[] { 0, 0.3, 0.5, 0.4 }, Values(f));
+            Assert.Equal(5, Map(f).iMaxH, 6);
+            // What ViewDataFile1 shows: the cumulative displacement from the start period.
+            using (var d = new SPWY_PointDataDetailForm(data, Get<Building>(f, "m_cTCB"), Get<SysConfig>(f, "m_pSysconfig"), 0,
+                                                         Get<TSettlementPointData>(f, "m_pPointData"), 0, 1, 1, 4))
+            {
+                d.Show();
+                Application.DoEvents();
+                var rows = Get<System.Data.DataSet>(d, "SPWY_dataSet").Tables["SPWY_Table"].Rows.Cast<System.Data.DataRow>().ToArray();
+                Assert.Equal(new[] { "0.0", "0.3", "0.5", "0.4" }, rows.Select(r => (string)r[4]));
+                Assert.Equal(new[] { "/", "0.300", "0.200", "-0.100" }, rows.Select(r => (string)r[5]));
+                Assert.Equal("0.133", rows[3][6]);
+                Assert.Equal("累计水平位移(mm)", Get<DataGridView>(d, "dataGridView_SPWY").Columns[4].HeaderText);
+            }
+        }
+    }
+
+    [Fact]
+    public void WaterLevelMeanLineFollowsTheCheckedPoints()
+    {
+        TSettlementData data = TestData.Project(15, ("S1", new[] { 3.0, 3.2, 3.1 }), ("S2", new[] { 4.0, 4.4, 4.5 }));
+        using (TreeView tree = new TreeView())
+        using (Form f = Open(new SW_LineMapForm(), data, TestData.Select(data, tree), 2, null))
+        {
+            Assert.Equal(new[] { 3500, 3800, 3800.0 }, Values(f));
+            data.PNext.BNext.NextLayers.SNext.Next.ThisData.Checked = 0;
+            Repaint(f);
+            Assert.Equal(new[] { 3000, 3200, 3100.0 }, Values(f));
+        }
+    }
+
+    [Fact]
+    public void CrackLineClosesWhenTheTreeLeavesItsLayer()
+    {
+        TSettlementData data = TestData.Project(16, ("L1", new[] { 0.20, 0.25, 0.31, 0.30 }));
+        using (TreeView tree = new TreeView())
+        {
+            TCommonMessage cm = TestData.Select(data, tree);
+            Form f = Open(new LF_LineMapForm(), data, cm, 0, "L1");
+            Assert.Equal(new[] { 0, 0.05, 0.11, 0.1 }, Values(f));
+            Assert.Equal(5, Map(f).iMaxH, 6);
+            cm.CurrentBuildingLayer = null;
+            cm.CurrentBuildingLayerNode = null;
+            f.Invalidate(false);
+            f.Update();
+            Assert.True(f.IsDisposed);
+        }
+    }
+}
