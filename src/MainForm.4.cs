@@ -102,15 +102,8 @@ namespace Settlement10x
             else
                 cName += m_cFun.FromBytesToString(CommonMessage.CurrentBuilding.ThisData.BuildingName) + "/" + m_cFun.FromBytesToString(Bd.ThisData.BuildingName);
 
-            int i = TestIfTheWindowIsOpened(cName);
-            if (i < 0)
+            if (TestSettlementLine(cName))
                 CreateLineMapForm(iID, cName, 2);
-            else
-            {
-                MdiChildren[i].Show();
-                MdiChildren[i].WindowState = FormWindowState.Normal;
-                MdiChildren[i].Activate();
-            }
         }
         #endregion
 

@@ -12,19 +12,36 @@ public class LineMapTests
     static readonly double[] P1 = { 10.0, 9.998, 9.995, 9.993, 9.992, 9.991 };
     static readonly double[] P2 = { 10.0, 9.999, 9.999, 9.998, 9.998, 9.997 };
 
-    static Form Open(Form f, TSettlementData data, TCommonMessage cm, int mapType, string p1, string p2 = null)
+    // The main window with the project tree of data; the current node is the building (or its layer).
+    static MainForm Main(TSettlementData data)
     {
-        dynamic d = f;
-        d.m_iMapType = mapType;
-        d.m_cSTPjsData = data;
-        d.m_pCommonMessage = cm;
-        d.m_bLoadFile = true;
-        d.m_cPointName = p1;
-        d.m_cErrorPointName1 = p1;
-        d.m_cErrorPointName2 = p2;
-        f.Show();
-        Repaint(f);
-        return f;
+        MainForm main = new MainForm();
+        // The windows are its MDI children, so it is shown; the licence message ("没有找到加密锁") is closed.
+        Timer t = new Timer { Interval = 300 };
+        t.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f.Modal) f.Close(); };
+        t.Start();
+        main.Show();
+        t.Stop();
+        ST_PJSForm pjs = main.m_PJSForm;
+        pjs.m_cSTPjsData = data;
+        main.m_cFun.BuildProjectsTree(pjs.ProjectTreeView, data, (int)CurveMapType.cmt_None);
+        TreeNode node = pjs.ProjectTreeView.Nodes[0].Nodes[0];
+        if (node.Nodes.Count > 0 && node.Nodes[0].Tag is Building) node = node.Nodes[0];
+        pjs.SetCurrentNode(node);
+        foreach (TreeNode n in node.Nodes)
+        {
+            n.StateImageIndex = 7;
+            ((SettlementPoints)n.Tag).ThisData.Checked = 7;
+        }
+        return main;
+    }
+
+    // Clicks a MainForm menu item and lets the windows it opens draw; returns them by title.
+    static Form[] Click(MainForm main, string handler)
+    {
+        typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { null, null });
+        foreach (Form f in main.MdiChildren) if (f != main.m_PJSForm) Repaint(f);
+        return main.MdiChildren.Where(f => f != main.m_PJSForm && !f.IsDisposed).OrderBy(f => f.Text).ToArray();
     }
 
     // The form's Paint binds the window to the tree; then the picture box draws.
@@ -53,69 +70,56 @@ public class LineMapTests
     static double[] Values(Form f) => Drawn(f).Select(p => Math.Round(p.ThisData.H, 6)).ToArray();
 
     [Fact]
-    public void SettlementLineFitsRegressionCurvesToTheSettlements()
+    public void SettlementLinesOpenOnePerCheckedPointAndFitRegressionCurves()
     {
-        TSettlementData data = TestData.Project(0, ("P1", P1), ("P2", P2));
-        using (TreeView tree = new TreeView())
-        using (Form f = Open(new ST_LineMapForm(), data, TestData.Select(data, tree), 0, "P1"))
-        {
-            Assert.Equal(new[] { 0, 2, 5, 7, 8, 9.0 }, Values(f));
-            Assert.Equal(10, Map(f).iMaxH, 6);
-            Assert.Equal(0, Map(f).iMinH, 6);
-            // The default curves 8 and 9 are fitted, best first, and combined as 19.
-            int[] list = Get<int[]>(f, "m_iRegressDrawingList");
-            Assert.Equal(new[] { 8, 9 }, list.Take(2));
-            Assert.Equal(19, list[19]);
-            // Least squares: the residuals of the best curve sum to zero and give its m0 (n - 3 freedoms).
-            double[] r = Drawn(f).Select(p => p.ThisData.H - Map(f).fh0 - Call(f, "GetFunctionsY", (double)p.ThisData.Days, 8)).ToArray();
-            Assert.Equal(0, r.Sum(), 3);
-            Assert.Equal(Get<double[,]>(f, "m_fFunctionsParamaters")[8, 6], Math.Sqrt(r.Sum(x => x * x) / (r.Length - 3)), 3);
-        }
+        Form[] w = Click(Main(TestData.Project(0, ("P1", P1), ("P2", P2))), "ST_Line_Click");
+        Assert.Equal(new[] { "沉降过程线:工程1/楼1/沉降/P1", "沉降过程线:工程1/楼1/沉降/P2" }, w.Select(f => f.Text));
+        Form f = w[0];
+        Assert.Equal(new[] { 0, 2, 5, 7, 8, 9.0 }, Values(f));
+        Assert.Equal(10, Map(f).iMaxH, 6);
+        Assert.Equal(0, Map(f).iMinH, 6);
+        // The default curves 8 and 9 are fitted, best first, and combined as 19.
+        int[] list = Get<int[]>(f, "m_iRegressDrawingList");
+        Assert.Equal(new[] { 8, 9 }, list.Take(2));
+        Assert.Equal(19, list[19]);
+        // Least squares: the residuals of the best curve sum to zero and give its m0 (n - 3 freedoms).
+        double[] r = Drawn(f).Select(p => p.ThisData.H - Map(f).fh0 - Call(f, "GetFunctionsY", (double)p.ThisData.Days, 8)).ToArray();
+        Assert.Equal(0, r.Sum(), 3);
+        Assert.Equal(Get<double[,]>(f, "m_fFunctionsParamaters")[8, 6], Math.Sqrt(r.Sum(x => x * x) / (r.Length - 3)), 3);
     }
 
     [Fact]
     public void SettlementDifferenceLineIsPositiveWithThePointsInTheSinkingOrder()
     {
-        TSettlementData data = TestData.Project(0, ("P1", P1), ("P2", P2));
-        using (TreeView tree = new TreeView())
-        using (Form f = Open(new ST_LineMapForm(), data, TestData.Select(data, tree), 1, "P2", "P1"))
-        {
-            // P1 sinks more than P2, so the pair is turned round and the difference drawn positive.
-            Assert.Equal(new[] { 0, 1, 4, 5, 6, 6.0 }, Values(f));
-            Assert.Equal("沉降差过程线:工程1/楼1/沉降/P1～P2", f.Text);
-        }
+        // P2 comes first, but P1 sinks more: the pair is turned round and the difference drawn positive.
+        Form[] w = Click(Main(TestData.Project(0, ("P2", P2), ("P1", P1))), "ST_ErrorLine_Click");
+        Assert.Single(w);
+        Assert.Equal(new[] { 0, 1, 4, 5, 6, 6.0 }, Values(w[0]));
+        Assert.Equal("沉降差过程线:工程1/楼1/沉降/P1～P2", w[0].Text);
     }
 
     [Fact]
     public void SettlementLineMeasuresFromTheChosenStartPeriod()
     {
-        TSettlementData data = TestData.Project(0, ("P1", P1));
-        using (TreeView tree = new TreeView())
-        using (Form f = Open(new ST_LineMapForm(), data, TestData.Select(data, tree), 0, "P1"))
-        {
-            Get<ComboBox>(f, "comboBox6").SelectedIndex = 2;
-            Repaint(f);
-            Assert.Equal(3, Map(f).iStartHTimes);
-            Assert.Equal(5, Map(f).fh0, 6);
-            Assert.Equal(3, Get<int>(f, "m_iRegressStart"));
-            Assert.Equal(6, Get<ComboBox>(f, "comboBox4").SelectedIndex + 1);
-        }
+        Form f = Click(Main(TestData.Project(0, ("P1", P1))), "ST_Line_Click")[0];
+        Get<ComboBox>(f, "comboBox6").SelectedIndex = 2;
+        Repaint(f);
+        Assert.Equal(3, Map(f).iStartHTimes);
+        Assert.Equal(5, Map(f).fh0, 6);
+        Assert.Equal(3, Get<int>(f, "m_iRegressStart"));
+        Assert.Equal(6, Get<ComboBox>(f, "comboBox4").SelectedIndex + 1);
     }
 
     [Fact]
     public void DeletingTheCurrentRegressionLeavesTheNextCurveAlone()
     {
-        TSettlementData data = TestData.Project(0, ("P1", P1));
-        using (TreeView tree = new TreeView())
-        using (Form f = Open(new ST_LineMapForm(), data, TestData.Select(data, tree), 0, "P1"))
-        {
-            Get<ToolStripMenuItem>(f, "DeleteCurrentRegress").PerformClick();
-            int[] list = Get<int[]>(f, "m_iRegressDrawingList");
-            Assert.Equal(new[] { 9, -1 }, list.Take(2));
-            Assert.Equal(-1, list[19]);
-            Assert.Single(Get<ComboBox>(f, "comboBox1").Items);
-            Assert.Equal(9, Get<int>(f, "m_iCurrentRegressCurve"));
-        }
+        Form f = Click(Main(TestData.Project(0, ("P1", P1))), "ST_Line_Click")[0];
+        Get<ToolStripMenuItem>(f, "DeleteCurrentRegress").PerformClick();
+        int[] list = Get<int[]>(f, "m_iRegressDrawingList");
+        Assert.Equal(new[] { 9, -1 }, list.Take(2));
+        Assert.Equal(-1, list[19]);
+        Assert.Single(Get<ComboBox>(f, "comboBox1").Items);
+        Assert.Equal(9, Get<int>(f, "m_iCurrentRegressCurve"));
     }
 
     [Fact]
@@ -130,37 +134,32 @@ public class LineMapTests
             TestData.Fun.CopyStringToBytes("平均", pd.CXNext.ThisData.UnitNum);
             pd.CXNext.ThisData.WY = kN[i++];
         }
-        using (TreeView tree = new TreeView())
-        using (Form f = Open(new ZCZL_LineMapForm(), data, TestData.Select(data, tree), 0, "Z1"))
-        {
-            Assert.Equal(kN, Values(f));
-            Assert.Equal(350, Map(f).iMaxH, 6);
-            Assert.Equal(100, Map(f).iMinH, 6);
-            Assert.Equal("kN/d", Map(f).cSpeedUnit);
-        }
+        Form f = Click(Main(data), "ZCZL_Line_Click").Single();
+        Assert.Equal(kN, Values(f));
+        Assert.Equal(350, Map(f).iMaxH, 6);
+        Assert.Equal(100, Map(f).iMinH, 6);
+        Assert.Equal("kN/d", Map(f).cSpeedUnit);
     }
 
     [Fact]
     public void HorizontalDisplacementLineAndItsRawData()
     {
         TSettlementData data = TestData.Project(11, ("D1", new[] { 50.0, 50.3, 50.5, 50.4 }));
-        using (TreeView tree = new TreeView())
-        using (Form f = Open(new SPWY_LineMapForm(), data, TestData.Select(data, tree), 0, "D1"))
+        Form f = Click(Main(data), "SPWY_Line_Click").Single();
+        Assert.Equal("水平位移过程线:工程1/楼1/层1/D1", f.Text);
+        Assert.Equal(new[] { 0, 0.3, 0.5, 0.4 }, Values(f));
+        Assert.Equal(5, Map(f).iMaxH, 6);
+        // What ViewDataFile1 shows: the cumulative displacement from the start period.
+        using (var d = new SPWY_PointDataDetailForm(data, Get<Building>(f, "m_cTCB"), Get<SysConfig>(f, "m_pSysconfig"), 0,
+                                                     Get<TSettlementPointData>(f, "m_pPointData"), 0, 1, 1, 4))
         {
-            Assert.Equal(new[] { 0, 0.3, 0.5, 0.4 }, Values(f));
-            Assert.Equal(5, Map(f).iMaxH, 6);
-            // What ViewDataFile1 shows: the cumulative displacement from the start period.
-            using (var d = new SPWY_PointDataDetailForm(data, Get<Building>(f, "m_cTCB"), Get<SysConfig>(f, "m_pSysconfig"), 0,
-                                                         Get<TSettlementPointData>(f, "m_pPointData"), 0, 1, 1, 4))
-            {
-                d.Show();
-                Application.DoEvents();
-                var rows = Get<System.Data.DataSet>(d, "SPWY_dataSet").Tables["SPWY_Table"].Rows.Cast<System.Data.DataRow>().ToArray();
-                Assert.Equal(new[] { "0.0", "0.3", "0.5", "0.4" }, rows.Select(r => (string)r[4]));
-                Assert.Equal(new[] { "/", "0.300", "0.200", "-0.100" }, rows.Select(r => (string)r[5]));
-                Assert.Equal("0.133", rows[3][6]);
-                Assert.Equal("累计水平位移(mm)", Get<DataGridView>(d, "dataGridView_SPWY").Columns[4].HeaderText);
-            }
+            d.Show();
+            Application.DoEvents();
+            var rows = Get<System.Data.DataSet>(d, "SPWY_dataSet").Tables["SPWY_Table"].Rows.Cast<System.Data.DataRow>().ToArray();
+            Assert.Equal(new[] { "0.0", "0.3", "0.5", "0.4" }, rows.Select(r => (string)r[4]));
+            Assert.Equal(new[] { "/", "0.300", "0.200", "-0.100" }, rows.Select(r => (string)r[5]));
+            Assert.Equal("0.133", rows[3][6]);
+            Assert.Equal("累计水平位移(mm)", Get<DataGridView>(d, "dataGridView_SPWY").Columns[4].HeaderText);
         }
     }
 
@@ -168,31 +167,26 @@ public class LineMapTests
     public void WaterLevelMeanLineFollowsTheCheckedPoints()
     {
         TSettlementData data = TestData.Project(15, ("S1", new[] { 3.0, 3.2, 3.1 }), ("S2", new[] { 4.0, 4.4, 4.5 }));
-        using (TreeView tree = new TreeView())
-        using (Form f = Open(new SW_LineMapForm(), data, TestData.Select(data, tree), 2, null))
-        {
-            Assert.Equal(new[] { 3500, 3800, 3800.0 }, Values(f));
-            data.PNext.BNext.NextLayers.SNext.Next.ThisData.Checked = 0;
-            Repaint(f);
-            Assert.Equal(new[] { 3000, 3200, 3100.0 }, Values(f));
-        }
+        MainForm main = Main(data);
+        Form f = Click(main, "SW_Mean_Click").Single();
+        Assert.Equal("平均水位变化过程线:工程1/楼1/层1", f.Text);
+        Assert.Equal(new[] { 3500, 3800, 3800.0 }, Values(f));
+        Assert.Single(Click(main, "SW_Mean_Click"));
+        data.PNext.BNext.NextLayers.SNext.Next.ThisData.Checked = 0;
+        Repaint(f);
+        Assert.Equal(new[] { 3000, 3200, 3100.0 }, Values(f));
     }
 
     [Fact]
     public void CrackLineClosesWhenTheTreeLeavesItsLayer()
     {
-        TSettlementData data = TestData.Project(16, ("L1", new[] { 0.20, 0.25, 0.31, 0.30 }));
-        using (TreeView tree = new TreeView())
-        {
-            TCommonMessage cm = TestData.Select(data, tree);
-            Form f = Open(new LF_LineMapForm(), data, cm, 0, "L1");
-            Assert.Equal(new[] { 0, 0.05, 0.11, 0.1 }, Values(f));
-            Assert.Equal(5, Map(f).iMaxH, 6);
-            cm.CurrentBuildingLayer = null;
-            cm.CurrentBuildingLayerNode = null;
-            f.Invalidate(false);
-            f.Update();
-            Assert.True(f.IsDisposed);
-        }
+        MainForm main = Main(TestData.Project(16, ("L1", new[] { 0.20, 0.25, 0.31, 0.30 })));
+        Form f = Click(main, "LF_Line_Click").Single();
+        Assert.Equal(new[] { 0, 0.05, 0.11, 0.1 }, Values(f));
+        Assert.Equal(5, Map(f).iMaxH, 6);
+        main.m_PJSForm.SetCurrentNode(main.m_PJSForm.ProjectTreeView.Nodes[0].Nodes[0]);
+        f.Invalidate(false);
+        f.Update();
+        Assert.True(f.IsDisposed);
     }
 }
