@@ -353,6 +353,8 @@ namespace Settlement10x
             // This guards against the event firing while the tab collection is being cleared and
             // rebuilt.
             if (tabControl1.SelectedIndex >= tabControl1.TabCount || tabControl1.SelectedIndex < 0) return;
+            // Mono also raises it when Shown adds a tab, before that tab's Tag holds its grid.
+            if (tabControl1.TabPages[tabControl1.SelectedIndex].Tag == null) return;
             m_cTabPage = tabControl1.TabPages[tabControl1.SelectedIndex];
             m_cGridView = (DataGridView)m_cTabPage.Tag;
             m_CurrentMassPointData = (TMassPointsData)m_cGridView.Tag;

@@ -2960,6 +2960,11 @@ namespace Settlement10x
             System.Drawing.Graphics gs;
             gs = e.Graphics;
 
+            // Under Mono a form covered by its controls gets no Paint of its own when first shown,
+            // so the first picture paint runs the form's Paint itself.
+            if (m_cCurrentPoint == null) SCWY_LineMapForm_Paint(sender, e);
+            if (m_cCurrentPoint == null) return;
+
             // Saving or printing paints into m_Bitmap instead of the screen graphics.
             if (m_iCanvasType == 1)
                 gs = System.Drawing.Graphics.FromImage(m_Bitmap);

@@ -577,6 +577,8 @@ namespace Settlement10x
             // rebuilding.
             if (tabControl1.SelectedIndex >= tabControl1.TabCount || tabControl1.SelectedIndex < 0)
                 return;
+            // Mono also raises it when Shown adds a tab, before that tab's Tag holds its grid.
+            if (tabControl1.TabPages[tabControl1.SelectedIndex].Tag == null) return;
 
             m_cTabPage = tabControl1.TabPages[tabControl1.SelectedIndex];
             // Each tab's Tag holds its grid, and each grid's Tag holds the data set it shows, as

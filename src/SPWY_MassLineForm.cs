@@ -251,6 +251,9 @@ namespace Settlement10x
         private void pictureBox1_Paint(object sender, PaintEventArgs e)
         {
             Graphics graphics = e.Graphics;
+            // Under Mono a form covered by its controls gets no Paint of its own when first shown,
+            // so the first picture paint runs the form's TestCurrentNode itself.
+            if (m_cCurrentBuilding == null && !TestCurrentNode()) return;
             if (this.m_iCanvasType == 1)
             {
                 graphics = Graphics.FromImage(this.m_Bitmap);

@@ -571,6 +571,8 @@ namespace Settlement10x
             // Clearing the tabs can raise this event with index -1.
             if (this.tabControl1.SelectedIndex >= this.tabControl1.TabCount || this.tabControl1.SelectedIndex < 0)
                 return;
+            // Mono also raises it when Shown adds a tab, before that tab's Tag holds its grid.
+            if (this.tabControl1.TabPages[this.tabControl1.SelectedIndex].Tag == null) return;
 
             this.m_cTabPage = this.tabControl1.TabPages[this.tabControl1.SelectedIndex];
 

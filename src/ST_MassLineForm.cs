@@ -210,6 +210,9 @@ namespace Settlement10x
 		private void pictureBox1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
      		Graphics gs = e.Graphics;
+			// Under Mono a form covered by its controls gets no Paint of its own when first shown,
+			// so the first picture paint runs the form's TestCurrentNode itself.
+			if (m_cCurrentBuilding == null && !TestCurrentNode()) return;
 			//	为了保任意时刻都能重绘窗口，要确保凡从Invalidate()调用到此函数的过程中
 			//	不能调用其它Invalidate()函数,主程系统消息调用时,SetWorkCanvasPointColor必须设置矿区底色.
 			if ( m_iCanvasType== 1) 

@@ -737,6 +737,8 @@ namespace Settlement10x
             // selected, so such an index is ignored.
             if (tabControl1.SelectedIndex >= tabControl1.TabCount || tabControl1.SelectedIndex < 0)
                 return;
+            // Mono also raises it when Shown adds a tab, before that tab's Tag holds its grid.
+            if (tabControl1.TabPages[tabControl1.SelectedIndex].Tag == null) return;
 
             m_cTabPage = tabControl1.TabPages[tabControl1.SelectedIndex];
             m_cGridView = (DataGridView)m_cTabPage.Tag;

@@ -601,6 +601,9 @@ namespace Settlement10x
         {
 
             Graphics g = e.Graphics;
+            // Under Mono a form covered by its controls gets no Paint of its own when first shown,
+            // so the first picture paint runs the form's TestCurrentNode itself.
+            if (m_cCurrentBuilding == null && !TestCurrentNode()) return;
 
             if (m_iCanvasType == 1) g = Graphics.FromImage(m_Bitmap);
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighSpeed;

@@ -703,6 +703,8 @@ namespace Settlement10x
             // The handler is also called directly with null arguments.
             if (this.tabControl1.SelectedIndex >= this.tabControl1.TabCount || this.tabControl1.SelectedIndex < 0)
                 return;
+            // Mono also raises it when Shown adds a tab, before that tab's Tag holds its grid.
+            if (this.tabControl1.TabPages[this.tabControl1.SelectedIndex].Tag == null) return;
 
             m_cTabPage = this.tabControl1.TabPages[this.tabControl1.SelectedIndex];
             m_cGridView = (DataGridView)m_cTabPage.Tag;

@@ -684,6 +684,8 @@ namespace Settlement10x
         {
             // SelectedIndex is -1 when there are no tabs, for example right after TabPages.Clear.
             if (tabControl1.SelectedIndex >= tabControl1.TabCount || tabControl1.SelectedIndex < 0) return;
+            // Mono also raises it when Shown adds a tab, before that tab's Tag holds its grid.
+            if (tabControl1.TabPages[tabControl1.SelectedIndex].Tag == null) return;
             m_cTabPage = tabControl1.TabPages[tabControl1.SelectedIndex];
 
             m_cGridView = (System.Windows.Forms.DataGridView)m_cTabPage.Tag;
