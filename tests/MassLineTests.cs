@@ -6,8 +6,58 @@ using System.Windows.Forms;
 using Settlement10x;
 using Xunit;
 
-// The combined and speed windows (ST/SPWY/ZCZL/SW/LF_MassLineForm), given the fields MainForm's
-// Open*MassLine and *_PointSpeed_Click give them and shown: their first paint loads the curves.
+// The main window holding a project's tree, with one node selected as a user would select it.
+// Its menu handlers open the curve windows as MDI children.
+sealed class MainWindow : IDisposable
+{
+    public readonly MainForm Main = new MainForm();
+    readonly Timer closer = new Timer { Interval = 300 };
+
+    public MainWindow(TSettlementData data, params int[] path)
+    {
+        // MessageBox blocks under Mono: modal dialogs (the missing dongle at start) are closed.
+        closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f.Modal) f.Close(); };
+        closer.Start();
+        Main.Show();
+        Main.m_PJSForm.m_cSTPjsData = data;
+        Main.m_cFun.BuildProjectsTree(Main.m_PJSForm.ProjectTreeView, data, (int)CurveMapType.cmt_None);
+        Main.m_PJSForm.ProjectTreeView.SelectedNode = Node(path);
+    }
+
+    public TreeNode Node(params int[] path)
+    {
+        TreeNode n = Main.m_PJSForm.ProjectTreeView.Nodes[0];
+        foreach (int i in path) n = n.Nodes[i];
+        return n;
+    }
+
+    public void Uncheck(params int[] path)
+    {
+        TreeNode n = Node(path);
+        n.StateImageIndex = 0;
+        ((SettlementPoints)n.Tag).ThisData.Checked = 0;
+    }
+
+    // Runs a menu handler and returns the windows of type T it opened, once they have loaded.
+    public List<T> Click<T>(string handler) where T : Form
+    {
+        typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Main, new object[] { null, null });
+        List<T> opened = Main.MdiChildren.OfType<T>().ToList();
+        MassLineTests.Pump(() => opened.All(f => ((dynamic)f).m_bHaveLoadedDate));
+        Assert.All(opened, f => Assert.True(((dynamic)f).m_bHaveLoadedDate));
+        return opened;
+    }
+
+    public void Dispose()
+    {
+        Main.Close();
+        closer.Stop();
+        closer.Dispose();
+    }
+}
+
+// The combined and speed windows (ST/SPWY/ZCZL/SW/LF_MassLineForm) as MainForm opens them: their
+// first paint loads the curves of the checked points.
 public class MassLineTests
 {
     internal static void Pump(Func<bool> done)
@@ -37,42 +87,16 @@ public class MassLineTests
     // Speeds are kept per minute; these are per day.
     static double[] PerDay(TMassPointsData m) => Rows(m).Select(p => Math.Round(p.ThisData.Speed * 1440, 6)).ToArray();
 
-    static Form Open(Form f, TSettlementData data, TCommonMessage cm, int type, SettlementPoints point = null)
-    {
-        dynamic d = f;
-        if (point != null) d.m_cCurrentPoint = point;
-        d.m_pSysconfig = cm.CurrentProject.Cfg;
-        d.m_pCommonMessage = cm;
-        d.m_cSTPjsData = data;
-        d.m_cProjectName = "工程1";
-        d.m_bHaveLoadedDate = false;
-        d.m_iMapType = type;
-        f.Show();
-        Pump(() => d.m_bHaveLoadedDate);
-        Assert.False(f.IsDisposed);
-        return f;
-    }
-
-    static void Uncheck(TreeView tree, string name)
-    {
-        TreeNode layer = tree.Nodes[0].Nodes[0];
-        if (layer.Nodes[0].Tag is Building) layer = layer.Nodes[0];
-        TreeNode n = layer.Nodes.Cast<TreeNode>().First(x => x.Text == name);
-        n.StateImageIndex = 0;
-        ((SettlementPoints)n.Tag).ThisData.Checked = 0;
-    }
-
     [Fact]
     public void CombinedSettlementDrawsTheCheckedPointsInMillimetres()
     {
         TSettlementData data = TestData.Project(0, ("P1", new[] { 10.0, 10.002, 10.005, 10.006 }),
             ("P2", new[] { 5.0, 4.999, 4.996, 4.990 }), ("P3", new[] { 7.0, 7.0, 7.0, 7.0 }));
-        using (TreeView tree = new TreeView())
-        using (Form f = new ST_MassLineForm())
+        using (MainWindow w = new MainWindow(data, 0))
         {
-            TCommonMessage cm = TestData.Select(data, tree);
-            Uncheck(tree, "P3");
-            Open(f, data, cm, 3);
+            w.Uncheck(0, 2);
+            ST_MassLineForm f = w.Click<ST_MassLineForm>("ST_MassLine_Click").Single();
+            Assert.Equal("沉降过程线组合:工程1/楼1", f.Text);
             var c = Curves(f);
             Assert.Equal(new[] { "P1", "P2" }, c.Select(m => m.PointName));
             Assert.Equal(new[] { 0, -2, -5, -6.0 }, H(c[0]));
@@ -84,20 +108,18 @@ public class MassLineTests
     public void HorizontalDisplacementSpeedsAreCountedFromTheStartPeriod()
     {
         TSettlementData data = TestData.Project(11, ("P1", new[] { 0, 2, 5, 6.0 }), ("P2", new[] { 0, -1, -4, -10.0 }));
-        using (TreeView tree = new TreeView())
-        using (Form f = new SPWY_MassLineForm())
+        using (MainWindow w = new MainWindow(data, 0, 0))
         {
-            Open(f, data, TestData.Select(data, tree), 4);
-            var c = Curves(f);
+            var c = Curves(w.Click<SPWY_MassLineForm>("SPWY_MassSpeed_Click").Single());
             Assert.Equal(new[] { 0, 2, 2.5, 2 }, PerDay(c[0]));
             Assert.Equal(new[] { 0, -1, -2, -3.333333 }, PerDay(c[1]));
         }
     }
 
     [Fact]
-    public void StrutForceSpeedOfOnePointComesFromItsMeanReadings()
+    public void StrutForceSpeedOfTheSelectedPointComesFromItsMeanReadings()
     {
-        TSettlementData data = TestData.Project(12, ("Z1", new[] { 0, 0, 0, 0.0 }));
+        TSettlementData data = TestData.Project(12, ("Z1", new[] { 0, 0, 0, 0.0 }), ("Z2", new[] { 0, 0, 0, 0.0 }));
         double[] force = { 100, 110, 130, 120 };
         int i = 0;
         for (PointsData pd = data.PNext.BNext.NextLayers.SNext.PNext; pd != null; pd = pd.Next)
@@ -106,11 +128,10 @@ public class MassLineTests
             TestData.Fun.CopyStringToBytes("平均", pd.CXNext.ThisData.UnitNum);
             pd.CXNext.ThisData.WY = force[i++];
         }
-        using (TreeView tree = new TreeView())
-        using (Form f = new ZCZL_MassLineForm())
+        using (MainWindow w = new MainWindow(data, 0, 0, 0))
         {
-            TCommonMessage cm = TestData.Select(data, tree);
-            Open(f, data, cm, 5, cm.CurrentPoint);
+            ZCZL_MassLineForm f = w.Click<ZCZL_MassLineForm>("ZCZL_PointSpeed_Click").Single();
+            Assert.Equal("支撑轴力变化速度线:工程1/楼1/层1/Z1", f.Text);
             var c = Curves(f).Single();
             Assert.Equal(force, H(c));
             Assert.Equal(new[] { 0, 10, 15, 6.666667 }, PerDay(c));
@@ -121,11 +142,9 @@ public class MassLineTests
     public void MeanWaterLevelSpeedIsTheLayerMeanInMillimetres()
     {
         TSettlementData data = TestData.Project(15, ("W1", new[] { 10.0, 10.002, 10.005, 10.006 }), ("W2", new[] { 5.0, 4.999, 4.996, 4.990 }));
-        using (TreeView tree = new TreeView())
-        using (Form f = new SW_MassLineForm())
+        using (MainWindow w = new MainWindow(data, 0, 0))
         {
-            Open(f, data, TestData.Select(data, tree), 6);
-            var c = Curves(f).Single();
+            var c = Curves(w.Click<SW_MassLineForm>("SW_MeanSpeed_Click").Single()).Single();
             Assert.Equal("层1", c.PointName);
             Assert.Equal(new[] { 7500, 7500.5, 7500.5, 7498 }, H(c));
             Assert.Equal(new[] { 0, 0.5, 0.25, -0.666667 }, PerDay(c));
@@ -134,7 +153,8 @@ public class MassLineTests
 
     static TSettlementData Cracks()
     {
-        TSettlementData data = TestData.Project(16, ("L1", new[] { 0.50, 0.52, 0.55, 0.56 }), ("L2", new[] { 1.0, 0.99, 0.96, 0.90 }));
+        TSettlementData data = TestData.Project(16, ("L1", new[] { 0.50, 0.52, 0.55, 0.56 }),
+            ("L2", new[] { 1.0, 0.99, 0.96, 0.90 }), ("L3", new[] { 0.2, 0.2, 0.2, 0.2 }));
         SettlementPoints sp = data.PNext.BNext.NextLayers.SNext;
         sp.ThisData.fData = 0.5;
         sp.Next.ThisData.fData = 1.0;
@@ -144,15 +164,29 @@ public class MassLineTests
     [Fact]
     public void CrackWidthsAreEachPointsBaseWidthPlusItsChange()
     {
-        TSettlementData data = Cracks();
-        using (TreeView tree = new TreeView())
-        using (Form f = new LF_MassLineForm())
+        using (MainWindow w = new MainWindow(Cracks(), 0, 0))
         {
-            Open(f, data, TestData.Select(data, tree), 3);
-            var c = Curves(f);
+            w.Uncheck(0, 0, 2);
+            var c = Curves(w.Click<LF_MassLineForm>("LF_Mass_Click").Single());
             Assert.Equal(new[] { "L1", "L2" }, c.Select(m => m.PointName));
             Assert.Equal(new[] { 0.50, 0.52, 0.55, 0.56 }, H(c[0]));
             Assert.Equal(new[] { 1.0, 0.99, 0.96, 0.90 }, H(c[1]));
+        }
+    }
+
+    [Fact]
+    public void PointSpeedOpensOneWindowForEachCheckedPoint()
+    {
+        using (MainWindow w = new MainWindow(Cracks(), 0, 0))
+        {
+            w.Uncheck(0, 0, 1);
+            var opened = w.Click<LF_MassLineForm>("LF_PointSpeed_Click");
+            Assert.Equal(new[] { "裂缝变化速度线:工程1/楼1/层1/L1", "裂缝变化速度线:工程1/楼1/层1/L3" }, opened.Select(f => f.Text));
+            Assert.Equal(new[] { 0, 0.02, 0.025, 0.02 }, PerDay(Curves(opened[0]).Single()));
+
+            // Asked again, the open windows are brought back instead of doubled.
+            w.Click<LF_MassLineForm>("LF_PointSpeed_Click");
+            Assert.Equal(2, w.Main.MdiChildren.OfType<LF_MassLineForm>().Count());
         }
     }
 
@@ -162,10 +196,9 @@ public class MassLineTests
         TSettlementData data = Cracks();
         SettlementPoints l2 = data.PNext.BNext.NextLayers.SNext.Next;
         l2.PNext = l2.PNext.Next;
-        using (TreeView tree = new TreeView())
-        using (Form f = new LF_MassLineForm())
+        using (MainWindow w = new MainWindow(data, 0, 0))
         {
-            Open(f, data, TestData.Select(data, tree), 4);
+            LF_MassLineForm f = w.Click<LF_MassLineForm>("LF_MassSpeed_Click").Single();
             CheckBox strict = Field<CheckBox>(f, "checkBox1");
             Assert.True(strict.Visible && strict.Checked);
             Assert.Equal(new[] { 0, 0, 0.0 }, PerDay(Curves(f)[1]));
@@ -180,44 +213,37 @@ public class MassLineTests
     public void CurveNamesGoToTheEndOfEachCurveAndTheColourBoxFollowsTheChosenCurve()
     {
         TSettlementData data = Cracks();
-        using (TreeView tree = new TreeView())
-        using (Form f = new LF_MassLineForm())
+        using (MainWindow w = new MainWindow(data, 0, 0))
         {
-            Open(f, data, TestData.Select(data, tree), 3);
+            LF_MassLineForm f = w.Click<LF_MassLineForm>("LF_Mass_Click").Single();
             var c = Curves(f);
-            int first = Array.IndexOf(TestData.Fun.m_fColors, Color(data));
-            Assert.Equal(TestData.Fun.m_fColors[(first + 1) % 20], c[1].cl);
+            System.Drawing.Color line = TestData.Fun.GetALineMapCfg(data.PNext.Cfg, 16, 3).ThisCfg.m_cSettlementLineColor;
+            int first = Array.IndexOf(TestData.Fun.m_fColors, line);
+            Assert.Equal(new[] { line, TestData.Fun.m_fColors[first + 1] }, c.Take(2).Select(m => m.cl));
 
-            ComboBox curve = Field<ComboBox>(f, "comboBox1");
-            curve.SelectedIndex = 1;
+            Field<ComboBox>(f, "comboBox1").SelectedIndex = 1;
             Assert.Equal(c[1].cl, Field<Panel>(f, "panel2").BackColor);
 
-            f.GetType().GetMethod("DrawingNames_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, null });
+            typeof(LF_MassLineForm).GetMethod("DrawingNames_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, null });
             Pump(() => c[1].Todays != 0);
             Assert.Equal(3 * 1440, c[1].Todays);
             Assert.Equal(0.90, c[1].ToV, 6);
         }
     }
 
-    static System.Drawing.Color Color(TSettlementData data) =>
-        TestData.Fun.GetALineMapCfg(data.PNext.Cfg, 16, 3).ThisCfg.m_cSettlementLineColor;
-
     [Fact]
     public void RawDataOfTheCrackCurvesShowsOneTabAPoint()
     {
-        TSettlementData data = Cracks();
-        using (TreeView tree = new TreeView())
-        using (Form f = new LF_MassLineForm())
+        using (MainWindow w = new MainWindow(Cracks(), 0, 0))
         {
-            TCommonMessage cm = TestData.Select(data, tree);
-            Open(f, data, cm, 3);
-            // As ViewDataFile1_Click makes it, with periods 1 to 4.
-            using (var raw = new LF_MasssPointDataDetailForm(data, cm.CurrentBuildingLayer, cm.CurrentProject.Cfg,
+            LF_MassLineForm f = w.Click<LF_MassLineForm>("LF_Mass_Click").Single();
+            // As ViewDataFile1_Click makes it, for periods 1 to 4.
+            using (var raw = new LF_MasssPointDataDetailForm(f.m_cSTPjsData, Field<Building>(f, "m_cTCB"), f.m_pSysconfig,
                 Field<TMassPointsData>(f, "m_pTMassPointData"), null, 3, 1, 1, 4))
             {
                 raw.Show();
                 TabControl tabs = Field<TabControl>(raw, "tabControl1");
-                Assert.Equal(new[] { "L1", "L2" }, tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
+                Assert.Equal(new[] { "L1", "L2", "L3" }, tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
                 tabs.SelectedIndex = 1;
                 DataGridView grid = (DataGridView)tabs.TabPages[1].Tag;
                 Assert.Equal(4, grid.RowCount);

@@ -4,18 +4,17 @@ using System.Windows.Forms;
 using Settlement10x;
 using Xunit;
 
-// Deep displacement: one inclinometer point read at depths 1, 2 and 3 m on four days, opened in
-// SCWY_LineMapForm the way MainForm.CreateSCWYLines opens it.
+// Deep displacement: one inclinometer point read at depths 1, 2 and 3 m on four days, its layer
+// selected in the main window and SCWY_LineMapForm opened from the menu.
 public class ScwyTests
 {
     static readonly double[][] WY = { new[] { 1.0, 2.0, 3.0 }, new[] { 1.5, 2.5, 3.0 }, new[] { 2.0, 4.0, 3.5 }, new[] { 2.5, 4.5, 3.5 } };
 
-    static SCWY_LineMapForm Open(int type, TreeView tree)
+    static TSettlementData Project()
     {
         TSettlementData data = TestData.Project(14, ("CX1", new double[WY.Length]));
-        SettlementPoints sp = data.PNext.BNext.NextLayers.SNext;
         int k = 0;
-        for (PointsData pd = sp.PNext; pd != null; pd = pd.Next, k++)
+        for (PointsData pd = data.PNext.BNext.NextLayers.SNext.PNext; pd != null; pd = pd.Next, k++)
             for (int j = WY[k].Length - 1; j >= 0; j--)
             {
                 TCXData c = new TCXData();
@@ -24,14 +23,7 @@ public class ScwyTests
                 c.Next = pd.CXNext;
                 pd.CXNext = c;
             }
-        TCommonMessage cm = TestData.Select(data, tree);
-        cm.CurrentPoint = null;
-        SCWY_LineMapForm f = new SCWY_LineMapForm(cm, "工程1", type, sp);
-        f.m_cSTPjsData = data;
-        f.Show();
-        MassLineTests.Pump(() => f.m_bHaveLoadedDate);
-        Assert.False(f.IsDisposed);
-        return f;
+        return data;
     }
 
     // Displacement since the start period, from the speed over the days since it (days in minutes).
@@ -41,9 +33,9 @@ public class ScwyTests
     [Fact]
     public void DepthDisplacementIsEachPeriodLessTheStartPeriodAtTheSameDepth()
     {
-        using (TreeView tree = new TreeView())
-        using (SCWY_LineMapForm f = Open(0, tree))
+        using (MainWindow w = new MainWindow(Project(), 0, 0))
         {
+            SCWY_LineMapForm f = w.Click<SCWY_LineMapForm>("SCWY_SDWY_Click").Single();
             var periods = MassLineTests.Curves(f);
             Assert.Equal(4, periods.Count);
             Assert.Equal(new[] { 1.0, 2, 3 }, MassLineTests.Rows(periods[2]).Select(p => p.ThisData.Loads));
@@ -58,9 +50,9 @@ public class ScwyTests
     [Fact]
     public void TimeDisplacementFollowsEachDepthFromTheStartPeriod()
     {
-        using (TreeView tree = new TreeView())
-        using (SCWY_LineMapForm f = Open(1, tree))
+        using (MainWindow w = new MainWindow(Project(), 0, 0))
         {
+            SCWY_LineMapForm f = w.Click<SCWY_LineMapForm>("SCWY_SJWY_Click").Single();
             var depths = MassLineTests.Curves(f);
             Assert.Equal(new[] { "1.0m", "2.0m", "3.0m" }, depths.Select(m => m.PointName));
             Assert.Equal(new[] { 1.0, 1.5, 2.0, 2.5 }, MassLineTests.Rows(depths[0]).Select(p => p.ThisData.H));
@@ -72,9 +64,9 @@ public class ScwyTests
     [Fact]
     public void TimeSpeedWindowPlotsSpeedsAndKeepsTheDisplacements()
     {
-        using (TreeView tree = new TreeView())
-        using (SCWY_LineMapForm f = Open(4, tree))
+        using (MainWindow w = new MainWindow(Project(), 0, 0))
         {
+            SCWY_LineMapForm f = w.Click<SCWY_LineMapForm>("SCWY_SJWYSpeed_Click").Single();
             var d2 = MassLineTests.Rows(MassLineTests.Curves(f)[1]);
             Assert.Equal(new[] { 0.5, 1.0, 0.833333 }, d2.Skip(1).Select(p => Math.Round(p.ThisData.Speed * 1440, 6)));
             Assert.Equal(new[] { 2.0, 2.5, 4.0, 4.5 }, d2.Select(p => p.ThisData.H));
@@ -84,9 +76,9 @@ public class ScwyTests
     [Fact]
     public void SelectingPeriodsSetsWhichCurvesAreDrawnAndTheLastThreeAreTheDefault()
     {
-        using (TreeView tree = new TreeView())
-        using (SCWY_LineMapForm f = Open(0, tree))
+        using (MainWindow w = new MainWindow(Project(), 0, 0))
         {
+            SCWY_LineMapForm f = w.Click<SCWY_LineMapForm>("SCWY_SDWY_Click").Single();
             var periods = MassLineTests.Curves(f);
             Assert.Equal(new[] { false, true, true, true }, periods.Select(m => m.drawLine));
             using (SCWY_SelectForm s = new SCWY_SelectForm(MassLineTests.Field<TMassPointsData>(f, "m_pTMassPointData"), 0))
