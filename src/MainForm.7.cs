@@ -10,7 +10,7 @@ namespace Settlement10x
     // 8 展开图(2). The dialog's title is the menu item's text.
     public partial class MainForm : Form
     {
-        internal void OpenLineMapCfg(object sender, int PointsID, int iMapType)
+        private void OpenLineMapCfg(object sender, int PointsID, int iMapType)
         {
             if (m_PJSForm.m_cCurrentProject == null) return;
             SysConfig cfg = m_PJSForm.m_cCurrentProject.Cfg;
@@ -30,7 +30,7 @@ namespace Settlement10x
 
         // Plan and contour maps of settlement (TCurveMapCfg rows: 0 工程总平面图, 1 监测点布设图,
         // 2/3 建筑物等沉降(速度)曲线图, 4/5 工程区域等沉降(速度)曲线图).
-        internal void OpenEqSettlementCFG(string cName, int iMapType)
+        private void OpenEqSettlementCFG(string cName, int iMapType)
         {
             if (m_PJSForm.m_cCurrentProject == null) return;
             if (m_cFun.GetCurveMapCfg(m_PJSForm.m_cCurrentProject.Cfg, 13, iMapType) == null) return;

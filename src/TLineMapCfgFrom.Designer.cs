@@ -73,7 +73,7 @@ namespace Settlement10x
             this.ResumeLayout(false);
         }
 
-        internal System.Windows.Forms.TabControl tabControl1;
+        private System.Windows.Forms.TabControl tabControl1;
         internal System.Windows.Forms.Button button1;
         internal System.Windows.Forms.Button button2;
         private System.Windows.Forms.ColorDialog colorDialog1;
