@@ -65,7 +65,7 @@ namespace Settlement10x
 
                     m_sFileNameOfMap = m_pFun.GetANewFileName(Path.GetFileNameWithoutExtension(saveFileDialog1.FileName), ".bmp");
 
-                    m_sFileNameOfMap = Path.GetDirectoryName(m_cSTPjsData.STDataFileName) + "\\" + m_sFileNameOfMap;
+                    m_sFileNameOfMap = Path.Combine(Path.GetDirectoryName(m_cSTPjsData.STDataFileName), m_sFileNameOfMap);
                     m_Bitmap.Save(m_sFileNameOfMap, ImageFormat.Bmp);
                 }
             }
@@ -172,13 +172,15 @@ namespace Settlement10x
         private void GetMapResolution()
         {//获取地图分辨率
 
-            // The dpi is taken from a fresh bitmap, so it is the default resolution new bitmaps
-            // get.
+            // The dpi is taken from a graphics on a fresh bitmap, so it is the default resolution
+            // new bitmaps get (Mono leaves a new bitmap's own resolution at 0).
             Image picture = new Bitmap(16, 16);
+            Graphics graphics = Graphics.FromImage(picture);
 
-            m_fMapDpiX = picture.HorizontalResolution;
-            m_fMapDpiY = picture.VerticalResolution;
+            m_fMapDpiX = graphics.DpiX;
+            m_fMapDpiY = graphics.DpiY;
 
+            graphics.Dispose();
             picture.Dispose();
         }//end of GetMapResolution
 

@@ -336,10 +336,10 @@ namespace Settlement10x
             if (File.Exists(strFileName))
             {
                 RichTextBox rtb = new RichTextBox();
-                rtb.LoadFile(strFileName, RichTextBoxStreamType.PlainText);
-                // The last line is skipped on purpose. SaveUnitName ends every item with "\r", so
+                rtb.Text = File.ReadAllText(strFileName);
+                // The last line is skipped on purpose. SaveUnitName ends every item with "\n", so
                 // the text always ends in an empty line. For example, saving "a" and "b" writes
-                // "a\rb\r", which reads back as a, b and an empty line, giving 2 items.
+                // "a\nb\n", which reads back as a, b and an empty line, giving 2 items.
                 for (int i = 0; i < rtb.Lines.Length - 1; i++)
                     CmBoxUnit.Items.Add(rtb.Lines[i].ToString());
                 rtb.Dispose();
@@ -359,8 +359,8 @@ namespace Settlement10x
             string strFileName = Path.GetDirectoryName(Application.ExecutablePath) + "\\" + sFileName;
             RichTextBox rtb = new RichTextBox();
             for (int i = 0; i < CmBoxUnit.Items.Count; i++)
-                rtb.AppendText(CmBoxUnit.Items[i].ToString() + "\r");
-            rtb.SaveFile(strFileName, RichTextBoxStreamType.PlainText);
+                rtb.AppendText(CmBoxUnit.Items[i].ToString() + "\n");
+            File.WriteAllText(strFileName, rtb.Text);
             rtb.Dispose();
         }
 

@@ -4,7 +4,11 @@ set -eu
 cd "$(dirname "$0")/.."
 dotnet build tests/Tests.csproj -nologo -v q
 export MONO_IOMAP=all
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+# The runner is run from the test output, so that Application.ExecutablePath is the folder that
+# holds the program's files (report templates, unit names).
+out=tests/bin/Debug/net48
+cp -u ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* $out/
+runner=$out/xunit.console.exe
 if [ -n "${DISPLAY:-}" ]; then
   mono "$runner" tests/bin/Debug/net48/Settlement10x.Tests.dll -parallel none "$@"
 else
