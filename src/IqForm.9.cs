@@ -859,7 +859,8 @@ namespace Settlement10x
             saveFileDialog1.FileName = GetIQName();
             if (saveFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                richTextBox1.SaveFile(saveFileDialog1.FileName, System.Windows.Forms.RichTextBoxStreamType.PlainText);
+                // RichTextBox.SaveFile(PlainText) writes the Chinese text as '?' under Mono.
+                System.IO.File.WriteAllLines(saveFileDialog1.FileName, richTextBox1.Lines, System.Text.Encoding.Default);
             }
         }
 

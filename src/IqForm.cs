@@ -46,6 +46,45 @@ namespace Settlement10x
         private TSettlementData m_cSTPjsData = null;
         private SysCfgIQ m_IqCfg = null;
         private int m_iBakIqID = -1;
+        internal int m_iIqID;                                   // 查询项目(10-16), 主窗口换项目时改写
+        private SysConfig m_pSysconfig = null;
+
+        private TreeNode IqCurrentProjectNode = null;
+        private TreeNode IqCurrentBuildingNode = null;
+        private Building IqCurrentBuildingLayer = null;
+        private TreeNode IqCurrentBuildingLayerNode = null;
+        private TreeNode IqCurrentPointNode = null;
+        private Building IqTCB = null;                          // 查询项目所在的建筑物或层
+        private TreeNode IqTCBNode = null;
+        private TreeNode PubNode = null;
+
+        private TTimesDate pTimesSStartTD = null;               // 所选的开始期、起始期、终止期
+        private TTimesDate pTimesFromTD = null;
+        private TTimesDate pTimesToTD = null;
+        private TTimesDate TimesDate = null;
+        private int RequireTimes;
+
+        // 单位与换算系数(SetUnitAndEcof)
+        private string cSpeedUnit;
+        private string cTitlUnit;
+        private double fSpeedEcof;
+        private double fTitlEcof;
+        private double fHeightEcof;
+        private int iTimesUnit;
+        private int iTimesEcof;
+
+        // 统计结果
+        private double MaxV, MinV, MaxS, MinS, MaxError, MinError, AverageH, Avs;
+        private string MaxVName, MinVName;
+        private string DateString1, DateString2;
+
+        private string InquireString;                           // 表格的名称列及提示行
+        private string ThisTateString;
+        private string m_cxyName;
+        private string m_aPub;
+        private int WhichShow;                                  // 0:一个时段的表, 1:起讫时段的表
+        private statisData CommonSD = null;
+        private int m_iInsertMeanPointNums;
         public IqForm(TCommonMessage CoMsg, SysConfig cfg, TSettlementData cSTPjsData, int iIqID)
         {
             InitializeComponent();

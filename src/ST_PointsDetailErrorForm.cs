@@ -128,6 +128,8 @@ namespace Settlement10x
             cCheckListItemForm.Dispose();
             //////////////
             InitializeComponent();
+            // Mono paints no form covered by its controls, so the top panel's paint runs the form's.
+            panel1.Paint += ST_PointsDetailForm_Paint;
             AdjustNoteBoxDis();
         }
 

@@ -66,6 +66,8 @@ namespace Settlement10x
             m_cTCB = (Building)m_cTCBNode.Tag;
             m_cRpCfg = m_cFun.GetRpSysConfig(m_pSysconfig, 13, 0);
             InitializeComponent();
+            // Mono paints no form covered by its controls, so the top panel's paint runs the form's.
+            panel1.Paint += ST_PointsDetailForm_Paint;
 
             AdjustNoteBoxDis();
         }
