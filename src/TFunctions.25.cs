@@ -901,7 +901,7 @@ namespace Settlement10x
             }
         }
 
-        void ReCalculatDays(Building cb)
+        public void ReCalculatDays(Building cb)
         {
             SettlementPoints pP;
             PointsData pD;

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Settlement10x;
+using Xunit;
+
+// Pasting readings through the project tree window's handlers (the clipboard works under Xvfb).
+public class DataEntryTests
+{
+    static ST_PJSForm Form(TSettlementData data)
+    {
+        ST_PJSForm f = new ST_PJSForm { m_cSTPjsData = data, ProjectTreeView = new TreeView(), m_iVersion = 10 };
+        f.m_pCommonMessage = TestData.Select(data, f.ProjectTreeView);
+        return f;
+    }
+
+    static Building Tcb(TSettlementData data) { Building b = data.PNext.BNext; return b.NextLayers ?? b; }
+
+    static List<PointsData> Readings(SettlementPoints sp)
+    {
+        List<PointsData> l = new List<PointsData>();
+        for (PointsData pd = sp.PNext; pd != null; pd = pd.Next) l.Add(pd);
+        return l;
+    }
+
+    [Fact]
+    public void PasteSettlementAddsReadingsAndNewPoints()
+    {
+        TSettlementData data = TestData.Project(0, ("P1", new[] { 10.0 }));
+        ST_PJSForm f = Form(data);
+        Clipboard.SetText("P1\t2020-1-2\t9.998\t5\r\nP2 2020-1-2 8:30 7.5\r\n");
+        f.MenuItemPast_ST_Click(null, null);
+        Building b = Tcb(data);
+        PointsData pd = Readings(b.SNext)[1];
+        Assert.Equal((9.998, 5.0, 2), (pd.ThisData.Height, pd.ThisData.Loads, pd.ThisData.TimesN));
+        SettlementPoints p2 = TestData.Fun.GetASettlementPoints(b, "P2");
+        pd = p2.PNext;
+        Assert.Equal((7.5, 8, 30, 3), (pd.ThisData.Height, pd.ThisData.cHour, pd.ThisData.cMinute, pd.ThisData.TimesN));
+        Assert.Equal((2, 1, 13), (b.ThisData.PointsNumber, p2.ThisData.MeasureNumber, p2.ThisData.PointsID));
+        Assert.Contains(f.ProjectTreeView.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>(), n => n.Text == "P2");
+        Assert.False(data.bSTDataSaved);
+    }
+
+    [Fact]
+    public void PasteIntoTheSelectedPointTakesDateAndValue()
+    {
+        TSettlementData data = TestData.Project(15, ("W1", new[] { 3.0 }), ("W2", new[] { 4.0 }));
+        ST_PJSForm f = Form(data);
+        f.m_pCommonMessage.CurrentNode = f.m_pCommonMessage.CurrentPointNode = f.m_pCommonMessage.CurrentBuildingLayerNode.Nodes[1];
+        f.m_pCommonMessage.CurrentPoint = (SettlementPoints)f.m_pCommonMessage.CurrentNode.Tag;
+        Clipboard.SetText("2020-1-3 3.5");
+        f.MenuItemPast_SW_Click(null, null);
+        Assert.Equal(new[] { 4.0, 3.5 }, Readings(Tcb(data).SNext.Next).Select(p => p.ThisData.Height));
+        Assert.Single(Readings(Tcb(data).SNext));
+    }
+
+    [Theory]
+    [InlineData(11, "MenuItemPast_SPWY_Click")]
+    [InlineData(15, "MenuItemPast_SW_Click")]
+    [InlineData(16, "MenuItemPast_LF_Click")]
+    public void PasteOneValueKinds(int id, string handler)
+    {
+        TSettlementData data = TestData.Project(id, ("A1", new[] { 1.0 }));
+        ST_PJSForm f = Form(data);
+        Clipboard.SetText("A1 2020-1-5 1.25");
+        typeof(ST_PJSForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, null });
+        Assert.Equal(new[] { 1.0, 1.25 }, Readings(Tcb(data).SNext).Select(p => p.ThisData.Height));
+    }
+
+    [Fact]
+    public void PasteCoordinatesMakesCoordinatePoints()
+    {
+        TSettlementData data = TestData.Project(11);
+        ST_PJSForm f = Form(data);
+        Clipboard.SetText("Z1 2020-1-1 100.5 200.25");
+        f.MenuItemPast_ZBWY_Click(null, null);
+        SettlementPoints sp = Tcb(data).SNext;
+        Assert.Equal((1, 11, 100.5, 200.25), (sp.ThisData.PointsType, sp.ThisData.PointsID, sp.PNext.ThisData.x, sp.PNext.ThisData.y));
+    }
+
+    [Fact]
+    public void PasteDeepDisplacementGathersTheDepthsOfADate()
+    {
+        TSettlementData data = TestData.Project(14);
+        ST_PJSForm f = Form(data);
+        Clipboard.SetText("S1 2020-1-1 0.5 1.2\nS1 2020-1-1 1.0 0.8\nS1 2020-1-2 0.5 1.5");
+        f.MenuItemPast_SCWY_Click(null, null);
+        List<PointsData> r = Readings(Tcb(data).SNext);
+        Assert.Equal(2, r.Count);
+        Assert.Equal((2, 0.5, 1.2, 1.0, 0.8), (r[0].ThisData.CXNum, r[0].CXNext.ThisData.SD, r[0].CXNext.ThisData.WY, r[0].CXNext.Next.ThisData.SD, r[0].CXNext.Next.ThisData.WY));
+        Assert.Equal((2, 1440), (r[1].ThisData.TimesN, r[1].ThisData.iTotalDays));
+    }
+
+    [Fact]
+    public void PasteStrutForceFillsTheUnitsAndTheirChange()
+    {
+        TSettlementData data = TestData.Project(12);
+        ST_PJSForm f = Form(data);
+        Clipboard.SetText("Z1 2020-1-1 100 200\nZ1 2020-1-2 110");
+        f.MenuItemPast_ZCZL_Click(null, null);
+        List<PointsData> r = Readings(Tcb(data).SNext);
+        TCXData avg = r[0].CXNext;
+        Assert.Equal(("平均", 150.0, "Z1", 100.0, "Z2", 200.0), (TestData.Fun.FromBytesToString(avg.ThisData.UnitNum), avg.ThisData.WY,
+            TestData.Fun.FromBytesToString(avg.Next.ThisData.UnitNum), avg.Next.ThisData.WY,
+            TestData.Fun.FromBytesToString(avg.Next.Next.ThisData.UnitNum), avg.Next.Next.ThisData.WY));
+        TCXData z1 = r[1].CXNext.Next;
+        Assert.Equal((110.0, 10.0, 99999999.0), (z1.ThisData.WY, z1.ThisData.ThisWY, z1.Next.ThisData.WY));
+    }
+
+    [Fact]
+    public void AMalformedLineStopsThePasteWithAMessage()
+    {
+        TSettlementData data = TestData.Project(0, ("P1", new[] { 10.0 }));
+        ST_PJSForm f = Form(data);
+        Clipboard.SetText("P1 2020-13-1 9.9\nP1 2020-1-3 9.8");
+        List<string> shown = MessageBoxes.Answer(DialogResult.OK, () => f.MenuItemPast_ST_Click(null, null));
+        Assert.Contains("月份输入错误.13", shown);
+        Assert.Contains(shown, s => s.StartsWith("第1行数据错误"));
+        Assert.Single(Readings(Tcb(data).SNext));
+    }
+}
+
+// Answers every message box opened while an action runs (MessageBox blocks under Mono) and returns their texts.
+static class MessageBoxes
+{
+    public static List<string> Answer(DialogResult answer, Action action)
+    {
+        List<string> texts = new List<string>();
+        HashSet<Form> seen = new HashSet<Form>();
+        Timer t = new Timer { Interval = 50 };
+        t.Tick += (s, e) =>
+        {
+            foreach (Form box in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToArray())
+                if (seen.Add(box))
+                {
+                    texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+                    box.DialogResult = answer;
+                }
+        };
+        t.Start();
+        try { action(); }
+        finally { t.Stop(); t.Dispose(); }
+        return texts;
+    }
+}
