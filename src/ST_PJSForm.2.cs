@@ -15,6 +15,7 @@ namespace Settlement10x
         {
             if (!AskToSave()) return;
             m_cSTPjsData = new TSettlementData(m_iVersion);
+            m_cCurrentPjsName = "";
             ProjectTreeView.Nodes.Clear();
             AddAProject();
         }
@@ -107,7 +108,7 @@ namespace Settlement10x
             {
                 if (stream != null) stream.Close();
             }
-            m_cSTPjsData.STDataFileName = sFile;
+            m_cSTPjsData.STDataFileName = m_cCurrentPjsName = sFile;
             m_cSTPjsData.bSTDataSaved = true;
             return true;
         }
@@ -181,7 +182,10 @@ namespace Settlement10x
             }
             m_cSTPjsData.ThisData.ProjectNumber += cData.ThisData.ProjectNumber;
             if (ProjectTreeView.Nodes.Count == 0)
+            {
                 m_cFun.BuildProjectsTree(ProjectTreeView, m_cSTPjsData, (int)CurveMapType.cmt_None);
+                SetCurrentNode(ProjectTreeView.SelectedNode);
+            }
             else
             {
                 m_cFun.AdjustProjectNodes(m_cSTPjsData, ProjectTreeView);
@@ -216,11 +220,16 @@ namespace Settlement10x
             m_cSTPjsData.bSTDataSaved = false;
         }
 
-        // src 中没有这三项所读的文件格式(测点数据文件、数字水准仪的数据文件)和计算，故未实现
+        // 从 AutoCAD Dxf 文件导入当前工程的建筑物(基坑)轮廓及其监测点
         internal void 导入工程沉降点数据ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (GetEditProject() == null) return;
+            LoadBuildingDxfForm cForm = new LoadBuildingDxfForm(m_pCommonMessage.CurrentProjectNode,
+                m_pCommonMessage.CurrentBuildingNode, m_pCommonMessage.CurrentBuildingLayerNode);
+            if (cForm.ShowDialog() == DialogResult.OK) m_cSTPjsData.bSTDataSaved = false;
         }
 
+        // src 中没有数字水准仪数据文件的格式和平差计算，故未实现
         internal void MenuItemLoadDLeversData_Click(object sender, EventArgs e)
         {
         }
@@ -385,12 +394,7 @@ namespace Settlement10x
                 p.PNext = pj.PNext;
             }
             m_cSTPjsData.ThisData.ProjectNumber--;
-            TreeNode cNode = FindTheNode(ProjectTreeView.Nodes, pj);
-            m_pCommonMessage.CurrentProject = null;
-            m_pCommonMessage.CurrentProjectNode = null;
-            ClearCurrentBuilding();
-            cNode.Remove();
-            m_cSTPjsData.bSTDataSaved = false;
+            RemoveTheNode(pj);
         }
 
         internal void MenuItemDelB_Click(object sender, EventArgs e)
@@ -406,10 +410,7 @@ namespace Settlement10x
                 p.BNext = cB.BNext;
             }
             pj.ThisPJ.BuildingsNumber--;
-            TreeNode cNode = FindTheNode(ProjectTreeView.Nodes, cB);
-            ClearCurrentBuilding();
-            cNode.Remove();
-            m_cSTPjsData.bSTDataSaved = false;
+            RemoveTheNode(cB);
         }
 
         internal void MenuItemDelP_Click(object sender, EventArgs e)
@@ -427,11 +428,7 @@ namespace Settlement10x
                 p.Next = cSP.Next;
             }
             cTCB.ThisData.PointsNumber--;
-            TreeNode cNode = FindTheNode(ProjectTreeView.Nodes, cSP);
-            m_pCommonMessage.CurrentPoint = null;
-            m_pCommonMessage.CurrentPointNode = null;
-            cNode.Remove();
-            m_cSTPjsData.bSTDataSaved = false;
+            RemoveTheNode(cSP);
         }
 
         bool AskToDelete(string sKind, byte[] cName)
@@ -440,12 +437,15 @@ namespace Settlement10x
                 MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button2) == DialogResult.Yes;
         }
 
-        void ClearCurrentBuilding()
+        // 删除后选中上一层的节点
+        void RemoveTheNode(object cTag)
         {
-            m_pCommonMessage.CurrentBuilding = m_pCommonMessage.CurrentBuildingLayer = null;
-            m_pCommonMessage.CurrentBuildingNode = m_pCommonMessage.CurrentBuildingLayerNode = null;
-            m_pCommonMessage.CurrentPoint = null;
-            m_pCommonMessage.CurrentPointNode = null;
+            TreeNode cNode = FindTheNode(ProjectTreeView.Nodes, cTag);
+            TreeNode cParent = cNode.Parent;
+            cNode.Remove();
+            ProjectTreeView.SelectedNode = cParent;
+            SetCurrentNode(cParent);
+            m_cSTPjsData.bSTDataSaved = false;
         }
 
         internal void MenuItemSelectAll_Click(object sender, EventArgs e)
@@ -506,7 +506,8 @@ namespace Settlement10x
         void SelectTheNode(object cTag)
         {
             TreeNode cNode = FindTheNode(ProjectTreeView.Nodes, cTag);
-            if (cNode != null) ProjectTreeView.SelectedNode = cNode;
+            ProjectTreeView.SelectedNode = cNode;
+            SetCurrentNode(cNode);
         }
 
         #endregion
