@@ -51,6 +51,11 @@ namespace Settlement10x
             m_PJSForm.DefaultCfg_Click(null, null);
         }
 
+        private void SetTheDefaultLimitOfPoint_Click(object sender, EventArgs e)
+        {
+            m_PJSForm.SetTheDefaultLimitOfPoint_Click(null, null);
+        }
+
         private void MenuItemNewPrj_Click(object sender, EventArgs e) { m_PJSForm.MenuItemNewPrj_Click(null, null); }
         private void MenuItemNewJK_Click(object sender, EventArgs e) { m_PJSForm.MenuItemNewJK_Click(null, null); }
         private void MenuItemNewB_Click(object sender, EventArgs e) { m_PJSForm.MenuItemNewB_Click(null, null); }
@@ -82,6 +87,8 @@ namespace Settlement10x
             int iID = cTcb == null ? -1 : cTcb.ThisData.BuildingID;
             int iType = cTcb == null ? 100 : m_cFun.GetBuildingsPointType(cTcb);
 
+            // 新工程要用加密锁给出的版本建立工程数据
+            MenuItemNewPrj.Enabled = (m_iVersion == 4 || m_iVersion == 5 || m_iVersion == 10);
             MenuItemNewJK.Enabled = bProject && m_iVersion != 4;
             MenuItemNewB.Enabled = bProject;
             MenuItemAddP.Enabled = bProject;

@@ -213,6 +213,12 @@ namespace Settlement10x
             if (pj != null) SetProjectCfg(pj, new SysConfig());
         }
 
+        internal void SetTheDefaultLimitOfPoint_Click(object sender, EventArgs e)
+        {
+            TSTProject pj = GetEditProject();
+            if (pj != null && new TWarningsCfgForm(pj.Cfg).ShowDialog() == DialogResult.OK) m_cSTPjsData.bSTDataSaved = false;
+        }
+
         void SetProjectCfg(TSTProject pj, SysConfig cfg)
         {
             pj.Cfg = cfg;

@@ -11,9 +11,16 @@ public class DataEntryTests
 {
     static ST_PJSForm Form(TSettlementData data)
     {
-        ST_PJSForm f = new ST_PJSForm { m_cSTPjsData = data, ProjectTreeView = new TreeView(), m_iVersion = 10 };
+        ST_PJSForm f = new ST_PJSForm { m_cSTPjsData = data, m_iVersion = 10 };
         f.m_pCommonMessage = TestData.Select(data, f.ProjectTreeView);
         return f;
+    }
+
+    // Pastes text through a handler; a message box would be an error.
+    static void Paste(string text, Action handler)
+    {
+        Clipboard.SetText(text);
+        Assert.Empty(Dialogs.MessageBoxes(DialogResult.OK, handler));
     }
 
     static Building Tcb(TSettlementData data) { Building b = data.PNext.BNext; return b.NextLayers ?? b; }
@@ -30,8 +37,7 @@ public class DataEntryTests
     {
         TSettlementData data = TestData.Project(0, ("P1", new[] { 10.0 }));
         ST_PJSForm f = Form(data);
-        Clipboard.SetText("P1\t2020-1-2\t9.998\t5\r\nP2 2020-1-2 8:30 7.5\r\n");
-        f.MenuItemPast_ST_Click(null, null);
+        Paste("P1\t2020-1-2\t9.998\t5\r\nP2 2020-1-2 8:30 7.5\r\n", () => f.MenuItemPast_ST_Click(null, null));
         Building b = Tcb(data);
         PointsData pd = Readings(b.SNext)[1];
         Assert.Equal((9.998, 5.0, 2), (pd.ThisData.Height, pd.ThisData.Loads, pd.ThisData.TimesN));
@@ -48,10 +54,8 @@ public class DataEntryTests
     {
         TSettlementData data = TestData.Project(15, ("W1", new[] { 3.0 }), ("W2", new[] { 4.0 }));
         ST_PJSForm f = Form(data);
-        f.m_pCommonMessage.CurrentNode = f.m_pCommonMessage.CurrentPointNode = f.m_pCommonMessage.CurrentBuildingLayerNode.Nodes[1];
-        f.m_pCommonMessage.CurrentPoint = (SettlementPoints)f.m_pCommonMessage.CurrentNode.Tag;
-        Clipboard.SetText("2020-1-3 3.5");
-        f.MenuItemPast_SW_Click(null, null);
+        f.SetCurrentNode(f.m_pCommonMessage.CurrentBuildingLayerNode.Nodes[1]);
+        Paste("2020-1-3 3.5", () => f.MenuItemPast_SW_Click(null, null));
         Assert.Equal(new[] { 4.0, 3.5 }, Readings(Tcb(data).SNext.Next).Select(p => p.ThisData.Height));
         Assert.Single(Readings(Tcb(data).SNext));
     }
@@ -64,8 +68,7 @@ public class DataEntryTests
     {
         TSettlementData data = TestData.Project(id, ("A1", new[] { 1.0 }));
         ST_PJSForm f = Form(data);
-        Clipboard.SetText("A1 2020-1-5 1.25");
-        typeof(ST_PJSForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, null });
+        Paste("A1 2020-1-5 1.25", () => typeof(ST_PJSForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, null }));
         Assert.Equal(new[] { 1.0, 1.25 }, Readings(Tcb(data).SNext).Select(p => p.ThisData.Height));
     }
 
@@ -74,8 +77,7 @@ public class DataEntryTests
     {
         TSettlementData data = TestData.Project(11);
         ST_PJSForm f = Form(data);
-        Clipboard.SetText("Z1 2020-1-1 100.5 200.25");
-        f.MenuItemPast_ZBWY_Click(null, null);
+        Paste("Z1 2020-1-1 100.5 200.25", () => f.MenuItemPast_ZBWY_Click(null, null));
         SettlementPoints sp = Tcb(data).SNext;
         Assert.Equal((1, 11, 100.5, 200.25), (sp.ThisData.PointsType, sp.ThisData.PointsID, sp.PNext.ThisData.x, sp.PNext.ThisData.y));
     }
@@ -85,8 +87,7 @@ public class DataEntryTests
     {
         TSettlementData data = TestData.Project(14);
         ST_PJSForm f = Form(data);
-        Clipboard.SetText("S1 2020-1-1 0.5 1.2\nS1 2020-1-1 1.0 0.8\nS1 2020-1-2 0.5 1.5");
-        f.MenuItemPast_SCWY_Click(null, null);
+        Paste("S1 2020-1-1 0.5 1.2\nS1 2020-1-1 1.0 0.8\nS1 2020-1-2 0.5 1.5", () => f.MenuItemPast_SCWY_Click(null, null));
         List<PointsData> r = Readings(Tcb(data).SNext);
         Assert.Equal(2, r.Count);
         Assert.Equal((2, 0.5, 1.2, 1.0, 0.8), (r[0].ThisData.CXNum, r[0].CXNext.ThisData.SD, r[0].CXNext.ThisData.WY, r[0].CXNext.Next.ThisData.SD, r[0].CXNext.Next.ThisData.WY));
@@ -98,8 +99,7 @@ public class DataEntryTests
     {
         TSettlementData data = TestData.Project(12);
         ST_PJSForm f = Form(data);
-        Clipboard.SetText("Z1 2020-1-1 100 200\nZ1 2020-1-2 110");
-        f.MenuItemPast_ZCZL_Click(null, null);
+        Paste("Z1 2020-1-1 100 200\nZ1 2020-1-2 110", () => f.MenuItemPast_ZCZL_Click(null, null));
         List<PointsData> r = Readings(Tcb(data).SNext);
         TCXData avg = r[0].CXNext;
         Assert.Equal(("平均", 150.0, "Z1", 100.0, "Z2", 200.0), (TestData.Fun.FromBytesToString(avg.ThisData.UnitNum), avg.ThisData.WY,
@@ -110,38 +110,62 @@ public class DataEntryTests
     }
 
     [Fact]
+    public void TheProjectMenuOffersThePasteOfTheCurrentKindAndNoNewProjectWithoutALicence()
+    {
+        TSettlementData data = TestData.Project(15, ("W1", new[] { 1.0 }));
+        MainForm main = new MainForm { m_iVersion = 10 };
+        main.m_PJSForm.m_cSTPjsData = data;
+        main.m_PJSForm.m_pCommonMessage = TestData.Select(data, main.m_PJSForm.ProjectTreeView);
+        Func<string, bool> enabled = name =>
+        {
+            typeof(MainForm).GetMethod("PjsCommand_DropDownOpening", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { null, null });
+            return ((ToolStripMenuItem)typeof(MainForm).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(main)).Enabled;
+        };
+        Assert.Equal((true, false, false, true), (enabled("MenuItemPast_SW"), enabled("MenuItemPast_ST"), enabled("MenuItemPast_ZCZL"), enabled("MenuItemNewPrj")));
+        main.m_iVersion = -1;
+        Assert.False(enabled("MenuItemNewPrj"));
+    }
+
+    [Fact]
     public void AMalformedLineStopsThePasteWithAMessage()
     {
         TSettlementData data = TestData.Project(0, ("P1", new[] { 10.0 }));
         ST_PJSForm f = Form(data);
         Clipboard.SetText("P1 2020-13-1 9.9\nP1 2020-1-3 9.8");
-        List<string> shown = MessageBoxes.Answer(DialogResult.OK, () => f.MenuItemPast_ST_Click(null, null));
+        List<string> shown = Dialogs.MessageBoxes(DialogResult.OK, () => f.MenuItemPast_ST_Click(null, null));
         Assert.Contains("月份输入错误.13", shown);
         Assert.Contains(shown, s => s.StartsWith("第1行数据错误"));
         Assert.Single(Readings(Tcb(data).SNext));
     }
 }
 
-// Answers every message box opened while an action runs (MessageBox blocks under Mono) and returns their texts.
-static class MessageBoxes
+// Modal windows block under Mono: while an action runs, a timer on the test's thread hands each modal
+// window it opens (message boxes included) to answer, which closes it.
+static class Dialogs
 {
-    public static List<string> Answer(DialogResult answer, Action action)
+    public static void Answer(Action<Form> answer, Action action)
     {
-        List<string> texts = new List<string>();
         HashSet<Form> seen = new HashSet<Form>();
         Timer t = new Timer { Interval = 50 };
         t.Tick += (s, e) =>
         {
-            foreach (Form box in Application.OpenForms.Cast<Form>().Where(x => x.GetType().Name == "MessageBoxForm").ToArray())
-                if (seen.Add(box))
-                {
-                    texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
-                    box.DialogResult = answer;
-                }
+            foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Modal).ToArray())
+                if (seen.Add(f)) answer(f);
         };
         t.Start();
         try { action(); }
         finally { t.Stop(); t.Dispose(); }
+    }
+
+    // Answers the message boxes and returns their texts.
+    public static List<string> MessageBoxes(DialogResult answer, Action action)
+    {
+        List<string> texts = new List<string>();
+        Answer(box =>
+        {
+            texts.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
+            box.DialogResult = answer;
+        }, action);
         return texts;
     }
 }

@@ -13,24 +13,6 @@ public class ProjectTests
     static string Dump(TreeNodeCollection nodes) =>
         string.Join(",", nodes.Cast<TreeNode>().Select(n => n.Text + "(" + Dump(n.Nodes) + ")"));
 
-    // What the tree window does when a node is chosen: the current project, building, layer and point.
-    static void Choose(ST_PJSForm f, TreeNode n)
-    {
-        TCommonMessage cm = f.m_pCommonMessage;
-        cm.CurrentNode = n;
-        cm.CurrentPoint = n.Tag as SettlementPoints;
-        cm.CurrentPointNode = cm.CurrentPoint == null ? null : n;
-        if (cm.CurrentPoint != null) n = n.Parent;
-        cm.CurrentBuildingLayerNode = n.Level == 2 ? n : null;
-        cm.CurrentBuildingLayer = n.Level == 2 ? (Building)n.Tag : null;
-        if (n.Level == 2) n = n.Parent;
-        cm.CurrentBuildingNode = n.Level == 1 ? n : null;
-        cm.CurrentBuilding = n.Level == 1 ? (Building)n.Tag : null;
-        if (n.Level == 1) n = n.Parent;
-        cm.CurrentProjectNode = n;
-        cm.CurrentProject = (TSTProject)n.Tag;
-    }
-
     [Fact]
     public void SavedProjectOpensWithTheSameTreeAndReadings()
     {
@@ -45,14 +27,15 @@ public class ProjectTests
         pit.ZKTNext = new ByteStrings512();
         pit.ZKTNext.Bytes.Bytes512 = Encoding.Default.GetBytes("S1,S2");
         data.PNext.Cfg.m_Warnings[4].ThisCfg.MaxSettlement = 123;
-        ST_PJSForm f = new ST_PJSForm { m_cSTPjsData = data, ProjectTreeView = new TreeView(), m_iVersion = 10 };
+        ST_PJSForm f = new ST_PJSForm { m_cSTPjsData = data, m_iVersion = 10 };
         data.STDataFileName = TempFile(".pjs10");
         data.bSTDataSaved = false;
 
         f.保存工程ToolStripMenuItem_Click(null, null);
 
         Assert.True(data.bSTDataSaved);
-        TSettlementData back = TestData.Fun.LoadProjectData(data.STDataFileName, 10);
+        TSettlementData back = null;
+        Assert.Empty(Dialogs.MessageBoxes(DialogResult.OK, () => back = TestData.Fun.LoadProjectData(data.STDataFileName, 10)));
         TreeView t1 = new TreeView(), t2 = new TreeView();
         TestData.Fun.BuildProjectsTree(t1, data, 0);
         TestData.Fun.BuildProjectsTree(t2, back, 0);
@@ -71,9 +54,9 @@ public class ProjectTests
     public void ALayeredProjectIsNotSavedAsSt4x()
     {
         TSettlementData data = TestData.Project(15, ("W1", new[] { 1.0 }));
-        ST_PJSForm f = new ST_PJSForm { m_cSTPjsData = data, ProjectTreeView = new TreeView(), m_iVersion = 10 };
+        ST_PJSForm f = new ST_PJSForm { m_cSTPjsData = data, m_iVersion = 10 };
         string file = TempFile(".pjs4x");
-        var shown = MessageBoxes.Answer(DialogResult.OK, () => Assert.False(f.SaveProjectFile(file)));
+        var shown = Dialogs.MessageBoxes(DialogResult.OK, () => Assert.False(f.SaveProjectFile(file)));
         Assert.Single(shown);
         Assert.False(File.Exists(file));
     }
@@ -89,24 +72,28 @@ public class ProjectTests
     [Fact]
     public void NewAddAndDeleteThroughTheHandlers()
     {
-        ST_PJSForm f = new ST_PJSForm { ProjectTreeView = new TreeView(), m_iVersion = 10, m_pCommonMessage = new TCommonMessage() };
-        f.新工程NToolStripMenuItem1_Click(null, null);
-        Choose(f, Node(f, "新工程"));
-        f.MenuItemNewB_Click(null, null);
-        f.MenuItemNewJK_Click(null, null);
-        Choose(f, Node(f, "新工程/建筑物1"));
-        f.MenuItemAdd_ST_Click(null, null);
-        f.MenuItemAdd_ST_Click(null, null);
-        f.MenuItemAdd_GZJD_Click(null, null);
-        Choose(f, Node(f, "新工程/基坑1"));
-        f.MenuItemAdd_SW_Click(null, null);
-        Assert.Equal("新工程(基坑1(水位(P1())),工作基点(P1()),建筑物1(P1(),P2()))", Dump(f.ProjectTreeView.Nodes));
-        Assert.Equal(15, ((SettlementPoints)Node(f, "新工程/基坑1/水位/P1").Tag).ThisData.PointsID);
+        ST_PJSForm f = new ST_PJSForm { m_iVersion = 10 };
+        var shown = Dialogs.MessageBoxes(DialogResult.Yes, () =>
+        {
+            f.新工程NToolStripMenuItem1_Click(null, null);
+            f.SetCurrentNode(Node(f, "新工程"));
+            f.MenuItemNewB_Click(null, null);
+            f.MenuItemNewJK_Click(null, null);
+            f.SetCurrentNode(Node(f, "新工程/建筑物1"));
+            f.MenuItemAdd_ST_Click(null, null);
+            f.MenuItemAdd_ST_Click(null, null);
+            f.MenuItemAdd_GZJD_Click(null, null);
+            f.SetCurrentNode(Node(f, "新工程/基坑1"));
+            f.MenuItemAdd_SW_Click(null, null);
+            Assert.Equal("新工程(基坑1(水位(P1())),工作基点(P1()),建筑物1(P1(),P2()))", Dump(f.ProjectTreeView.Nodes));
+            Assert.Equal(15, ((SettlementPoints)Node(f, "新工程/基坑1/水位/P1").Tag).ThisData.PointsID);
 
-        Choose(f, Node(f, "新工程/建筑物1/P1"));
-        MessageBoxes.Answer(DialogResult.Yes, () => f.MenuItemDelP_Click(null, null));
-        Choose(f, Node(f, "新工程/基坑1"));
-        MessageBoxes.Answer(DialogResult.Yes, () => f.MenuItemDelB_Click(null, null));
+            f.SetCurrentNode(Node(f, "新工程/建筑物1/P1"));
+            f.MenuItemDelP_Click(null, null);
+            f.SetCurrentNode(Node(f, "新工程/基坑1"));
+            f.MenuItemDelB_Click(null, null);
+        });
+        Assert.Equal(new[] { "删除测点:P1 吗?", "删除建筑物:基坑1 吗?" }, shown);
         Assert.Equal("新工程(工作基点(P1()),建筑物1(P2()))", Dump(f.ProjectTreeView.Nodes));
         Building b = f.m_cSTPjsData.PNext.BNext;
         Assert.Equal(("P2", 1, 3), (TestData.Fun.FromBytesToString(b.SNext.ThisData.PointsName1), b.ThisData.PointsNumber, b.BNext.ThisData.BuildingID));
@@ -118,12 +105,81 @@ public class ProjectTests
     public void AFileThatIsNotAProjectLoadsNothing()
     {
         TSettlementData data = TestData.Project(0, ("P1", new[] { 1.0 }));
-        ST_PJSForm f = new ST_PJSForm { m_cSTPjsData = data, ProjectTreeView = new TreeView(), m_iVersion = 10 };
+        ST_PJSForm f = new ST_PJSForm { m_cSTPjsData = data, m_iVersion = 10 };
         string file = TempFile(".pjs10");
         File.WriteAllText(file, "not a project");
-        var shown = MessageBoxes.Answer(DialogResult.OK, () => f.LoadOtherPrjData(file));
+        var shown = Dialogs.MessageBoxes(DialogResult.OK, () => f.LoadOtherPrjData(file));
         Assert.StartsWith("工程文件操作错误。", shown.Single());
         Assert.Null(data.PNext.PNext);
         File.Delete(file);
+    }
+
+    static ST_PJSForm FormOn(TSettlementData data, string path)
+    {
+        ST_PJSForm f = new ST_PJSForm { m_cSTPjsData = data, m_iVersion = 10 };
+        TestData.Fun.BuildProjectsTree(f.ProjectTreeView, data, 0);
+        f.SetCurrentNode(Node(f, path));
+        return f;
+    }
+
+    [Fact]
+    public void LoadingAnotherProjectFileAppendsItsProjectsUnderNewNames()
+    {
+        string file = TempFile(".pjs10");
+        Assert.True(FormOn(TestData.Project(0, ("Q1", new[] { 1.0 })), "工程1").SaveProjectFile(file));
+        TSettlementData data = TestData.Project(15, ("W1", new[] { 1.0 }));
+        ST_PJSForm f = FormOn(data, "工程1");
+        f.LoadOtherPrjData(file);
+        Assert.Equal("工程1(楼1(层1(W1()))),工程2(楼1(Q1()))", Dump(f.ProjectTreeView.Nodes));
+        Assert.Equal(2, data.ThisData.ProjectNumber);
+        Assert.Equal(1.0, data.PNext.PNext.BNext.SNext.PNext.ThisData.Height);
+        File.Delete(file);
+    }
+
+    [Fact]
+    public void SelectAllThenInvertTheBuildingsPoints()
+    {
+        TSettlementData data = TestData.Project(0, ("P1", new[] { 1.0 }), ("P2", new[] { 1.0 }));
+        ST_PJSForm f = FormOn(data, "工程1/楼1");
+        Building b = data.PNext.BNext;
+        b.SNext.ThisData.Checked = Node(f, "工程1/楼1/P1").StateImageIndex = 5;
+        f.MenuItemSelectAll_Click(null, null);
+        Assert.Equal((7, 7, 7), (b.SNext.ThisData.Checked, b.SNext.Next.ThisData.Checked, Node(f, "工程1/楼1").StateImageIndex));
+        f.MenuItemUnSelect_Click(null, null);
+        Assert.Equal((5, 5, 5), (b.SNext.ThisData.Checked, Node(f, "工程1/楼1/P2").StateImageIndex, b.ThisData.Checked));
+    }
+
+    [Fact]
+    public void DefaultLimitsSetInTheirDialogGoToNewBuildings()
+    {
+        TSettlementData data = TestData.Project(0);
+        ST_PJSForm f = FormOn(data, "工程1");
+        Dialogs.Answer(d =>
+        {
+            TWarningsCfgForm w = (TWarningsCfgForm)d;
+            w.comboBox1.SelectedIndex = w.comboBox1.Items.Cast<ComboBoxItem>().ToList().FindIndex(i => i.Name == "水位");
+            w.m_Boxes[0].Text = "77";
+            w.m_Checks[0].Checked = false;
+            w.AcceptButton.PerformClick();
+        }, () => f.SetTheDefaultLimitOfPoint_Click(null, null));
+        Building b = new Building(data.PNext.Cfg, 15);
+        Assert.Equal((77.0, 500.0), (b.ThisData.MaxSettlement, new Building(data.PNext.Cfg, 0).ThisData.MaxSettlement));
+        Assert.False(TestData.Fun.GetWarningsValueSysConfig(data.PNext.Cfg, 15).ThisCfg.bWarning);
+        Assert.False(data.bSTDataSaved);
+    }
+
+    [Fact]
+    public void ImportingPointDataOpensTheDxfDialogOnTheCurrentBuilding()
+    {
+        TSettlementData data = TestData.Project(0, ("P1", new[] { 1.0 }));
+        ST_PJSForm f = FormOn(data, "工程1/楼1/P1");
+        string shown = null;
+        Dialogs.Answer(d =>
+        {
+            shown = d.Text + ":" + d.Controls.Find("comboBox1", true)[0].Text;
+            d.DialogResult = DialogResult.Cancel;
+        }, () => f.导入工程沉降点数据ToolStripMenuItem_Click(null, null));
+        Assert.Equal("导入 AutoCAD 2000/2004 Dxf 格式建筑物轮廓图:楼1", shown);
+        Assert.True(data.bSTDataSaved);
     }
 }
