@@ -222,6 +222,9 @@ namespace Settlement10x
 			pBuilding = m_cCurrentProject.BNext;
 			for(;pBuilding!=null;pBuilding = pBuilding.BNext)
 			{
+				// A building's own map (types 2 and 3) lists only the current building and layer.
+				if(m_iMapType < 4 && pBuilding != m_cCurrentBuilding)
+					continue;
 				if(m_pFun.CompareBytes(pBuilding.ThisData.BuildingName,"工作基点")!=0 && m_pFun.CompareBytes(pBuilding.ThisData.BuildingName,"基点高差")!=0)
 				{
 					if(pBuilding.ThisData.BuildingID==0)
@@ -243,7 +246,8 @@ namespace Settlement10x
 						for(;pBuilding1!=null;pBuilding1 = pBuilding1.BNext)
 						{
 							if(pBuilding1.ThisData.BuildingID==13 && 
-								pBuilding1.ThisData.Checked!=5)
+								pBuilding1.ThisData.Checked!=5 &&
+								(m_iMapType >= 4 || pBuilding1 == m_pCommonMessage.CurrentBuildingLayer))
 							{
 								strLayer=m_pFun.FromBytesToString(pBuilding.ThisData.BuildingName)+"-";
 								strLayer+=m_pFun.FromBytesToString(pBuilding1.ThisData.BuildingName);
@@ -710,7 +714,7 @@ namespace Settlement10x
 				numericUpDown2.Value = 6;
 
 			//绘图的单位
-			if(m_iMapType ==4)
+			if(m_iMapType ==2 || m_iMapType ==4)
 				label4.Text = m_pFun.charUnit[m_MapOfProjects.CurveMapCfg.ThisCfg.m_iHUnit];
 			else
 				label4.Text = m_MapOfProjects.cSpeedUnit;
@@ -851,6 +855,10 @@ namespace Settlement10x
 		
 		private void pictureBox1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
+			// The form's Paint (TestCurrentNode) binds the project and then refreshes the picture;
+			// Mono can paint the picture box before its form.
+			if(m_cCurrentProject == null)
+				return;
 			Graphics cCanvas=e.Graphics;
 
 			// During an export, Refresh paints into m_Bitmap instead of the screen. This is how
@@ -1727,7 +1735,7 @@ namespace Settlement10x
 
 				rtb=new RichTextBox();
 
-				if(m_iMapType==4)
+				if(m_iMapType==2 || m_iMapType==4)
 					rtb.AppendText("点名       X(m)       Y(m)       沉降量("+m_pFun.charUnit[pMapOfBld.CurveMapCfg.ThisCfg.m_iHUnit]+")\r");
 				else
 					rtb.AppendText("点名       X(m)       Y(m)       沉降速度("+pMapOfBld.cSpeedUnit+")\r");

@@ -814,4 +814,9 @@ namespace Settlement10x
         }
     }
 
+    //子表: ChenJiangGuance.Next_Sub holds one; nothing reads or fills its rows.
+    class ChenJiangGuance_Sub
+    {
+    }
+
 }

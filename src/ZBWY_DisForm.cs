@@ -185,6 +185,14 @@ namespace Settlement10x
         private bool m_bCanSelect = true;
         private bool m_bZKTCganged = false;
         private int m_iPointNums = 0;
+        /// <summary>
+        /// The kind drawn (BuildingID, as Open_ZKT_2 numbers them): 11 horizontal displacement, 12
+        /// strut force, 13 settlement, 14 deep displacement, 15 water level, 16 cracks. Coordinate
+        /// points (11 with PointsType 1) are drawn as X/Y vectors; every other kind has one value a
+        /// point, drawn as an offset on the sketch. m_cKind is its name in the texts.
+        /// </summary>
+        private int m_iID = 11;
+        private string m_cKind = "水平位移";
 
         private SettlementPoints OrderedSP = null; //排序过的沉降点
 
@@ -193,8 +201,21 @@ namespace Settlement10x
         /// settings themselves are only loaded when the form is first shown.
         /// </summary>
         public ZBWY_DisForm(TCommonMessage comg, string name)
+            : this(comg, name, 11)
         {
+        }
+
+        /// <summary>
+        /// The 展开图(2) of kind iID, for the *_DisForm classes.
+        /// </summary>
+        protected ZBWY_DisForm(TCommonMessage comg, string name, int iID)
+        {
+            m_iID = iID;
+            m_cKind = m_pFun.GetABuildingIDName(iID);
             InitializeComponent();
+            foreach (ToolStripItem pItem in contextMenuStrip1.Items)
+                pItem.Text = pItem.Text.Replace("水平位移", m_cKind);
+            label5.Text = label5.Text.Replace("水平位移", m_cKind);
 
             // The designer offers no MouseWheel event on PictureBox, so the zoom handler is
             // attached here by hand.
@@ -204,7 +225,7 @@ namespace Settlement10x
             m_cProjectName = name;
             m_pSysconfig = m_pCommonMessage.CurrentProject.Cfg;
             m_cDelectedZKTString = new ByteStrings512();
-            m_pCurveMapCfg = new TCurveMapCfg(1, 11);
+            m_pCurveMapCfg = new TCurveMapCfg(1, m_iID);
             m_pCurveMapCfg.ThisCfg.m_bMapName = false;//图名
             m_pCurveMapCfg.ThisCfg.m_bMapScale = false;//比例尺
             m_pCurveMapCfg.ThisCfg.m_bTimesDate = false;//期日
@@ -650,8 +671,8 @@ namespace Settlement10x
 
         /// <summary>
         /// Returns false, and may close the form, when the current structure is missing, its type
-        /// id is not 11, it has fewer than two survey periods, or a different structure is selected
-        /// after the first one was bound. It also returns false when fewer than two points are
+        /// id is not the form's kind (settlement also takes 0 and 3), it has fewer than two survey
+        /// periods, or a different structure is selected after the first one was bound. It also returns false when fewer than two points are
         /// checked (Checked == 7), because at least two points are needed to form a segment.
         /// </summary>
         private bool TestCurrentNode()
@@ -670,7 +691,7 @@ namespace Settlement10x
                     Close();
                     return false;
                 }
-                if (m_cTCB.ThisData.BuildingID != 11)
+                if (m_cTCB.ThisData.BuildingID != m_iID && !(m_iID == 13 && (m_cTCB.ThisData.BuildingID == 0 || m_cTCB.ThisData.BuildingID == 3)))
                 {
                     Close();
                     return false;
@@ -922,6 +943,60 @@ namespace Settlement10x
         }
 
         /// <summary>
+        /// The change of point p from t1 to t2 as DrawingGradientLine places it. Coordinate points
+        /// give their X and Y totals. Any other point gives one value: dX 0 and dY its note value
+        /// back in mm (fScaleParameter), negated, so that like the settlement of ZBWY_DisFormHP a
+        /// positive value is drawn below the point. Both keep t2's TimesN for SetXY.
+        /// </summary>
+        private void GetDisOfTwoDay(SettlementPoints p, PointsDataDetail dX, PointsDataDetail dY, TTimesDate t1, TTimesDate t2)
+        {
+            if (m_iID == 11 && p.ThisData.PointsType == 1)
+            {
+                m_pFun.GetHOfTwoDay(p, dX, m_aCurrentBuilding.BuildingTimesDate, t1, t2, 0, 0, false, 0, 0, false, 1);
+                m_pFun.GetHOfTwoDay(p, dY, m_aCurrentBuilding.BuildingTimesDate, t1, t2, 0, 0, false, 0, 0, false, 2);
+                return;
+            }
+            GetHOfTwoDay(p, dY, t1, t2, m_pLineMapCfg.ThisCfg.m_cPointType);
+            dX.ThisData = dY.ThisData;
+            if (Math.Abs(dY.ThisData.fTotalS) < 99999999.0)
+            {
+                int u = m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit;
+                dX.ThisData.fTotalS = 0;
+                dY.ThisData.fTotalS = -m_pFun.fUnitParameter[u] * dY.ThisData.fTotalS / 1000.0 * m_pFun.fScaleParameter[u];
+            }
+        }
+
+        /// <summary>
+        /// GetHOfTwoDay of the form's kind, the value its ZhanKai1 form takes, in the scale the
+        /// notes take (fUnitParameter × value / 1000, as for horizontal displacement). Settlement
+        /// (its change) and strut force and water level (their reading, fHeight), which those forms
+        /// take as fUnitParameter × value, are multiplied by 1000. A deep displacement point gives
+        /// the change of the depth that changed most, as GetSettlementPoints gives it on a plan.
+        /// </summary>
+        private void GetHOfTwoDay(SettlementPoints p, PointsDataDetail d, TTimesDate t1, TTimesDate t2, int cPointType)
+        {
+            if (m_iID == 14)
+            {
+                PointsDataDetail pRes = new PointsDataDetail();
+                bool bFound = false;
+                d.InitPointsDataDetail();
+                for (TCXData cx = (p.PNext == null) ? null : p.PNext.CXNext; cx != null; cx = cx.Next)
+                {
+                    m_pFun.GetZCZLorCXOfTwoDay(p, "", cx.ThisData.SD, pRes, m_aCurrentBuilding.BuildingTimesDate, t1, t2, 0, 0, false, 0, 0, false);
+                    if (Math.Abs(pRes.ThisData.fTotalS) < 9.999999E7 && (!bFound || Math.Abs(pRes.ThisData.fTotalS) > Math.Abs(d.ThisData.fTotalS)))
+                    {
+                        d.ThisData = pRes.ThisData;
+                        bFound = true;
+                    }
+                }
+            }
+            else
+                m_pFun.GetHOfTwoDay(p, d, m_aCurrentBuilding.BuildingTimesDate, t1, t2, 0, 0, false, 0, 0, false, cPointType);
+            if ((m_iID == 12 || m_iID == 13 || m_iID == 15) && Math.Abs(d.ThisData.fTotalS) < 99999999.0)
+                d.ThisData.fTotalS = ((m_iID == 13) ? d.ThisData.fTotalS : d.ThisData.fHeight) * 1000.0;
+        }
+
+        /// <summary>
         /// 绘制偏移过程线
         /// </summary>
         private void DrawingGradientLine(bool ToCanvas)
@@ -986,7 +1061,7 @@ namespace Settlement10x
                 tTD1.ThisTD.Year, tTD1.ThisTD.Month, tTD1.ThisTD.Day, tTD1.ThisTD.cHour, tTD1.ThisTD.cMinute);
 
 
-            tmpV1.no = 1; tmpV1.VertixID = 11;
+            tmpV1.no = 1; tmpV1.VertixID = m_iID;
 
             bPoint = null; pPoint = OrderedSP.Next;
             for (; pPoint != null; pPoint = pPoint.Next)
@@ -1015,8 +1090,7 @@ namespace Settlement10x
 
                         if (m_bReset)
                         {
-                            m_pFun.GetHOfTwoDay(pPoint, MDetailX, m_aCurrentBuilding.BuildingTimesDate, tTD1, BakTTD2, 0, 0, false, 0, 0, false, 1);
-                            m_pFun.GetHOfTwoDay(pPoint, MDetailY, m_aCurrentBuilding.BuildingTimesDate, tTD1, BakTTD2, 0, 0, false, 0, 0, false, 2);
+                            GetDisOfTwoDay(pPoint, MDetailX, MDetailY, tTD1, BakTTD2);
                             SetXY(m_pFun.FromBytesToString(pPoint.ThisData.PointsName1), MDetailX, MDetailY);
                         }
                         else
@@ -1085,8 +1159,7 @@ namespace Settlement10x
 
                     if (m_bReset)
                     {
-                        m_pFun.GetHOfTwoDay(pPoint, MDetailX, m_aCurrentBuilding.BuildingTimesDate, tTD1, tTD2, 0, 0, false, 0, 0, false, 1);
-                        m_pFun.GetHOfTwoDay(pPoint, MDetailY, m_aCurrentBuilding.BuildingTimesDate, tTD1, tTD2, 0, 0, false, 0, 0, false, 2);
+                        GetDisOfTwoDay(pPoint, MDetailX, MDetailY, tTD1, tTD2);
                         // H and Dis are reused as a cache for the X and Y totals, so later
                         // non-reset paints can skip the data query.
                         pPoint.ThisData.H = MDetailX.ThisData.fTotalS; pPoint.ThisData.Dis = MDetailY.ThisData.fTotalS;
@@ -1147,7 +1220,10 @@ namespace Settlement10x
                 {
                     // Magnitude sqrt(dx²+dy²) converted into the note unit. Example: dx 3 and dy 4
                     // give 5 before the unit factor and /1000.
-                    dbH1 = Math.Sqrt(MDetailX.ThisData.fTotalS * MDetailX.ThisData.fTotalS + MDetailY.ThisData.fTotalS * MDetailY.ThisData.fTotalS) * m_pFun.fUnitParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] / 1000.00;
+                    if (m_iID == 11 && pPoint.ThisData.PointsType == 1)
+                        dbH1 = Math.Sqrt(MDetailX.ThisData.fTotalS * MDetailX.ThisData.fTotalS + MDetailY.ThisData.fTotalS * MDetailY.ThisData.fTotalS) * m_pFun.fUnitParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] / 1000.00;
+                    else//一个测值: 偏移量还原为注记单位
+                        dbH1 = -MDetailY.ThisData.fTotalS / m_pFun.fScaleParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit];
 
 
 
@@ -1201,9 +1277,9 @@ namespace Settlement10x
                         pNewGandLine.i1 = (int)x4; pNewGandLine.j1 = (int)y4; pNewGandLine.i2 = (int)X; pNewGandLine.j2 = (int)Y;
                         pNewGandLine.e = Math.Abs(dbH1 - bH);
 
-                        // Gradient = difference converted back by the unit factor, divided by the
-                        // sketch distance in metres.
-                        pNewGandLine.g = pNewGandLine.e / m_pFun.fUnitParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] / dbD;
+                        // Gradient in ‰ = 1000 × difference converted back by the unit factor,
+                        // divided by the sketch distance in metres (as GetAutoNoteItems()).
+                        pNewGandLine.g = 1000.0 * pNewGandLine.e / m_pFun.fUnitParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] / dbD;
                         pNewGandLine.Drawing = bDrawingMarks;
                         pNewGandLine.DrawingG = PointDrawing;
                         pNewGandLine.gg = m_pFun.MyFloatToStr00(pNewGandLine.g, m_fTitlEcof, m_pLineMapCfg.ThisCfg.m_iClinDot);
@@ -1523,7 +1599,7 @@ namespace Settlement10x
             dd = m_iNoteFontHeight * 1.2 * m_MapOfBuilding.fCofForPrinter;
 
 
-            s = "略图单位:m , 水平位移单位:" + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit];
+            s = "略图单位:m , " + m_cKind + "单位:" + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit];
             if (ToCanvas)
                 m_pFun.TextOutA(m_MapOfBuilding.Canvas, ii, jj, s);
             else
@@ -1539,11 +1615,11 @@ namespace Settlement10x
                 // px/m give 96/25.4 ≈ 3.78 px/mm, so 1:1000. The scale text is never written to
                 // DXF.
                 if (m_pLineMapCfg.ThisCfg.m_bOutPutTimeScale && m_pLineMapCfg.ThisCfg.m_bOutPutHScale)
-                    s = "略图比例 1:" + ((int)(1000.00 * (m_fDpiX / 25.4) / m_fDrawingScaleD + 0.5)).ToString() + ",   水平位移比例 1:" + (m_fDpiY / 25.4 * m_pFun.fScaleParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] / m_fDrawingScaleH).ToString("f1");
+                    s = "略图比例 1:" + ((int)(1000.00 * (m_fDpiX / 25.4) / m_fDrawingScaleD + 0.5)).ToString() + ",   " + m_cKind + "比例 1:" + (m_fDpiY / 25.4 * m_pFun.fScaleParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] / m_fDrawingScaleH).ToString("f1");
                 else if (m_pLineMapCfg.ThisCfg.m_bOutPutTimeScale)
                     s = "略图比例 1:" + ((int)(1000.00 * (m_fDpiX / 25.4) / m_fDrawingScaleD + 0.5)).ToString();
                 else if (m_pLineMapCfg.ThisCfg.m_bOutPutHScale)
-                    s = "水平位移比例 1:" + (m_fDpiY / 25.4 * m_pFun.fScaleParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] / m_fDrawingScaleH).ToString("f1");
+                    s = m_cKind + "比例 1:" + (m_fDpiY / 25.4 * m_pFun.fScaleParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] / m_fDrawingScaleH).ToString("f1");
             }
             if (s.Length > 8)
             {
@@ -1558,11 +1634,11 @@ namespace Settlement10x
             s1 = m_pFun.GetDateString(m_pFun.ShowHourAndMin(tTD1.ThisTD.cHour, tTD1.ThisTD.cMinute) || m_pFun.ShowHourAndMin(tTD2.ThisTD.cHour, tTD2.ThisTD.cMinute), tTD1);
             s2 = m_pFun.GetDateString(m_pFun.ShowHourAndMin(tTD1.ThisTD.cHour, tTD1.ThisTD.cMinute) || m_pFun.ShowHourAndMin(tTD2.ThisTD.cHour, tTD2.ThisTD.cMinute), tTD2);
             if (m_pLineMapCfg.ThisCfg.m_bWriteTimesOnMap && m_pLineMapCfg.ThisCfg.m_bH)
-                s = "水平位移监测从" + s1 + "(第" + tTD1.ThisTD.TimesN + "期)到" + s2 + "(第" + tTD2.ThisTD.TimesN + "期),累计" + (m_aCurrentBuilding.BuildingTimesDate.ThisTD.TimesN - 1) + "期,历时" + ss + ".";
+                s = m_cKind + "监测从" + s1 + "(第" + tTD1.ThisTD.TimesN + "期)到" + s2 + "(第" + tTD2.ThisTD.TimesN + "期),累计" + (m_aCurrentBuilding.BuildingTimesDate.ThisTD.TimesN - 1) + "期,历时" + ss + ".";
             else if (m_pLineMapCfg.ThisCfg.m_bWriteTimesOnMap)
-                s = "水平位移监测从" + s1 + "(第" + tTD1.ThisTD.TimesN + "期)到" + s2 + "(第" + tTD2.ThisTD.TimesN + "期),累计" + (m_aCurrentBuilding.BuildingTimesDate.ThisTD.TimesN - 1) + "期.";
+                s = m_cKind + "监测从" + s1 + "(第" + tTD1.ThisTD.TimesN + "期)到" + s2 + "(第" + tTD2.ThisTD.TimesN + "期),累计" + (m_aCurrentBuilding.BuildingTimesDate.ThisTD.TimesN - 1) + "期.";
             else if (m_pLineMapCfg.ThisCfg.m_bH)
-                s = "水平位移监测历时" + ss + ".";
+                s = m_cKind + "监测历时" + ss + ".";
             if (s.Length > 8)
             {
                 if (ToCanvas)
@@ -1600,11 +1676,11 @@ namespace Settlement10x
 
 
             if (m_pLineMapCfg.ThisCfg.m_bHSpeed && m_pLineMapCfg.ThisCfg.m_bMaxHSpeed)
-                s = "累计水平位移差:最大" + s1 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + "(" + m_cZhMaxErrors1 + "," + m_cZhMaxErrors2 + "),最小" + s2 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + "(" + m_cZhMinErrors1 + "," + m_cZhMinErrors2 + ").";
+                s = "累计" + m_cKind + "差:最大" + s1 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + "(" + m_cZhMaxErrors1 + "," + m_cZhMaxErrors2 + "),最小" + s2 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + "(" + m_cZhMinErrors1 + "," + m_cZhMinErrors2 + ").";
             else if (m_pLineMapCfg.ThisCfg.m_bHSpeed)
-                s = "最大累计水平位移差:" + s1 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + "(" + m_cZhMaxErrors1 + "," + m_cZhMaxErrors2 + ").";
+                s = "最大累计" + m_cKind + "差:" + s1 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + "(" + m_cZhMaxErrors1 + "," + m_cZhMaxErrors2 + ").";
             else if (m_pLineMapCfg.ThisCfg.m_bMaxHSpeed)
-                s = "最大累计水平位移差:" + s2 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + "(" + m_cZhMinErrors1 + "," + m_cZhMinErrors2 + ").";
+                s = "最大累计" + m_cKind + "差:" + s2 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + "(" + m_cZhMinErrors1 + "," + m_cZhMinErrors2 + ").";
             if (s.Length > 8)
             {
                 if (ToCanvas)
@@ -1620,11 +1696,11 @@ namespace Settlement10x
             s1 = m_pFun.MyFloatToStr00(m_fZhMaxSpeed, m_fSpeedEcof, (int)m_pLineMapCfg.ThisCfg.m_iSpeedDot);
             s2 = m_pFun.MyFloatToStr00(m_fZhMinSpeed, m_fSpeedEcof, (int)m_pLineMapCfg.ThisCfg.m_iSpeedDot);
             if (m_pLineMapCfg.ThisCfg.m_bMaxTimeHSpeed && m_pLineMapCfg.ThisCfg.m_bLastTimesHSpeed)
-                s = "累计水平位移差速度:最大" + s1 + m_fSpeedUnit + "(" + m_cZhMaxSpeed1 + "," + m_cZhMaxSpeed2 + "),最小" + s2 + m_fSpeedUnit + "(" + m_cZhMinSpeed1 + "," + m_cZhMinSpeed2 + ").";
+                s = "累计" + m_cKind + "差速度:最大" + s1 + m_fSpeedUnit + "(" + m_cZhMaxSpeed1 + "," + m_cZhMaxSpeed2 + "),最小" + s2 + m_fSpeedUnit + "(" + m_cZhMinSpeed1 + "," + m_cZhMinSpeed2 + ").";
             else if (m_pLineMapCfg.ThisCfg.m_bMaxTimeHSpeed)
-                s = "最大累计水平位移差速度:" + s1 + m_fSpeedUnit + "(" + m_cZhMaxSpeed1 + "," + m_cZhMaxSpeed2 + ").";
+                s = "最大累计" + m_cKind + "差速度:" + s1 + m_fSpeedUnit + "(" + m_cZhMaxSpeed1 + "," + m_cZhMaxSpeed2 + ").";
             else if (m_pLineMapCfg.ThisCfg.m_bLastTimesHSpeed)
-                s = "最小累计水平位移差速度:" + s2 + m_fSpeedUnit + "(" + m_cZhMinSpeed1 + "," + m_cZhMinSpeed2 + ").";
+                s = "最小累计" + m_cKind + "差速度:" + s2 + m_fSpeedUnit + "(" + m_cZhMinSpeed1 + "," + m_cZhMinSpeed2 + ").";
             if (s.Length > 8)
             {
                 if (ToCanvas)
@@ -1647,7 +1723,8 @@ namespace Settlement10x
             else
                 s = m_pFun.FromBytesToString(m_pCommonMessage.CurrentBuilding.ThisData.BuildingName) + "-"
                 + m_pFun.FromBytesToString(m_pCommonMessage.CurrentBuildingLayer.ThisData.BuildingName);
-            s += "(" + m_pFun.GetWYType(0, m_pFun.GetBuildingsPointType(m_pCommonMessage.CurrentBuildingLayer)) + ")";
+            if (m_iID == 11)
+                s += "(" + m_pFun.GetWYType(0, m_pFun.GetBuildingsPointType(m_pCommonMessage.CurrentBuildingLayer)) + ")";
 
             TTimesDate ttd1, ttd2;
             switch (m_pLineMapCfg.ThisCfg.m_iMapNameType)
@@ -1727,8 +1804,7 @@ namespace Settlement10x
                     (bPoint.ThisData.y - pPoint.ThisData.y);
                 dbSumD += Math.Sqrt(dbH);
 
-                m_pFun.GetHOfTwoDay(bPoint, Data, m_aCurrentBuilding.BuildingTimesDate,
-                    tTD1, tTD2, 0, 0, false, 0, 0, false, m_pLineMapCfg.ThisCfg.m_cPointType);
+                GetHOfTwoDay(bPoint, Data, tTD1, tTD2, m_pLineMapCfg.ThisCfg.m_cPointType);
                 if (Math.Abs(Data.ThisData.fTotalS) < 99999999.0000)
                 {
                     dbH1 = m_pFun.fUnitParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] * Data.ThisData.fTotalS / 1000.00;
@@ -1892,7 +1968,7 @@ namespace Settlement10x
             // Returns false when the order string gives no points; the paint then stops before the
             // data is marked as loaded.
             OrderedSP = m_pFun.GetPointsOrderFromString(true, comboBox3.Text.Trim(), true, m_aCurrentBuilding, m_pLineMapCfg);
-            m_iPointNums = m_pFun.SetPointsOrderID(OrderedSP, 11, m_pFun.GetBuildingsPointType(m_aCurrentBuilding));
+            m_iPointNums = m_pFun.SetPointsOrderID(OrderedSP, m_iID, m_pFun.GetBuildingsPointType(m_aCurrentBuilding));
             if (OrderedSP.Next == null) return false; else
                 return true;
         }
@@ -1983,7 +2059,7 @@ namespace Settlement10x
         {
             double[] ED = new double[1];
             
-            m_cHUnit = "水平位移(" + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + ")";
+            m_cHUnit = m_cKind + "(" + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + ")";
             m_cDUnit = "距离(" + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteTUnit] + ")";
             m_fSpeedUnit = m_pFun.GetSpeedUnit(
                 m_pLineMapCfg.ThisCfg.m_iSpeedUnit,
@@ -2325,7 +2401,7 @@ namespace Settlement10x
             m_pCommonMessage.fScaleParameterH = m_pFun.fScaleParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit];
             m_pCommonMessage.bLoadsLine = false;
             TAdjustMapSizeForm cAdjustMapSizeForm = new
-           TAdjustMapSizeForm(m_cMapName, "水平位移", 8, null, m_pCommonMessage, m_fDpiX, m_fDpiY);
+           TAdjustMapSizeForm(m_cMapName, m_cKind, 8, null, m_pCommonMessage, m_fDpiX, m_fDpiY);
             cAdjustMapSizeForm.m_pLineMapCfg = m_pLineMapCfg;
             if (cAdjustMapSizeForm.ShowDialog() == DialogResult.OK)
             {
@@ -2412,7 +2488,7 @@ namespace Settlement10x
         private void MapCfg_Click(object sender, System.EventArgs e)
         {
             TGradientMapCfg2Form sysconfigform = new
-                 TGradientMapCfg2Form(m_pSysconfig, 11);
+                 TGradientMapCfg2Form(m_pSysconfig, m_iID);
             sysconfigform.Text = "绘图配置";
             if (sysconfigform.ShowDialog() == DialogResult.OK)
             {
@@ -2481,7 +2557,7 @@ namespace Settlement10x
 
                 if (m_pCatchedLine.Drawing)
                 {
-                    UnDrawing.Text = "取消当前水平位移展开线";
+                    UnDrawing.Text = "取消当前" + m_cKind + "展开线";
                     MarkGradient.Enabled = true;
                     if (m_pCatchedLine.DrawingG)
                         MarkGradient.Text = "取消当前斜率注记";
@@ -2489,13 +2565,13 @@ namespace Settlement10x
                         MarkGradient.Text = "添加当前斜率注记";
                     MarkPointsError.Enabled = true;
                     if (m_pCatchedLine.DrawingE)
-                        MarkPointsError.Text = "取消当前水平位移差注记";
+                        MarkPointsError.Text = "取消当前" + m_cKind + "差注记";
                     else
-                        MarkPointsError.Text = "添加当前水平位移差注记";
+                        MarkPointsError.Text = "添加当前" + m_cKind + "差注记";
                 }
                 else
                 {
-                    UnDrawing.Text = "恢复当前水平位移展开线";
+                    UnDrawing.Text = "恢复当前" + m_cKind + "展开线";
                     MarkGradient.Enabled = false;
                     MarkPointsError.Enabled = false;
                 }
@@ -2675,7 +2751,7 @@ namespace Settlement10x
 
             // The configuration must be loaded before SetZKTCombox, because building the order
             // reads it.
-            m_pLineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, 11, 8);
+            m_pLineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, m_iID, 8);
             SetZKTCombox();
 
         }

@@ -694,11 +694,11 @@ namespace Settlement10x
                         LL.i1 = (int)fx; LL.j1 = (int)fy;
                         LL.i2 = (int)xx; LL.j2 = (int)yy;
                         // e is the absolute difference between neighbours in the note unit. g
-                        // divides out the unit factor and the distance, so it is per map unit of
-                        // distance. Example: 6 and 2 mm with unit factor 1000 and 4 m apart give e
-                        // = 4 and g = 0.001.
+                        // divides out the unit factor and the distance, in ‰ as GetAutoNoteItems()
+                        // gives it. Example: 6 and 2 mm with unit factor 1000 and 4 m apart give e
+                        // = 4 and g = 1.
                         LL.e = Math.Abs(fH - h) ;
-                        LL.g = LL.e / m_pFun.fUnitParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] / dx;
+                        LL.g = 1000.0 * LL.e / m_pFun.fUnitParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] / dx;
 
                         LL.Drawing = Drawing;
                         LL.DrawingG = DrawingG;
@@ -1027,7 +1027,7 @@ namespace Settlement10x
                         LL.i1 = (int)fx; LL.j1 = (int)fy;
                         LL.i2 = (int)xx; LL.j2 = (int)yy;
                         LL.e = Math.Abs(fH - h);
-                        LL.g = LL.e / m_pFun.fUnitParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] / dx;
+                        LL.g = 1000.0 * LL.e / m_pFun.fUnitParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] / dx;
 
                         LL.Drawing = Drawing;
                         LL.DrawingG = DrawingG;
