@@ -8,51 +8,24 @@ public class ContourTests
 {
     // A settlement building with a rectangular outline and points at (x, y) whose settlement from
     // the first to the second reading is 0.4 mm per metre of x: a sloping plane.
-    static Building SlopingBuilding(TSTProject pj, string name, double x0, params (string, double, double)[] pts)
+    static Building SlopingBuilding(string name, double x0, params (string, double, double)[] pts)
     {
         var readings = new (string, double[])[pts.Length];
         for (int i = 0; i < pts.Length; i++)
             readings[i] = (pts[i].Item1, new[] { 10.0, 10.0 - 0.0004 * pts[i].Item2 });
         Building b = TestData.Project(0, readings).PNext.BNext;
         TestData.Fun.CopyStringToBytes(name, b.ThisData.BuildingName);
-        double[,] o = { { x0 - 1, -1 }, { x0 + 16, -1 }, { x0 + 16, 11 }, { x0 - 1, 11 } };
-        TOutLines last = null;
-        for (int i = 0; i < 4; i++)
-        {
-            TOutLines ol = new TOutLines();
-            ol.ThisData.x = o[i, 0]; ol.ThisData.y = o[i, 1];
-            if (last == null) b.ONext = ol; else last.Next = ol;
-            last = ol;
-        }
+        Jobs.Outline(b, x0, 16, 11);
         int k = 0;
         for (SettlementPoints p = b.SNext; p != null; p = p.Next, k++) { p.ThisData.x = pts[k].Item2; p.ThisData.y = pts[k].Item3; }
         return b;
     }
 
-    static object Field(object o, string name)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-            if (f != null) return f.GetValue(o);
-        }
-        throw new ArgumentException(name);
-    }
-
-    static ST_AreoContoursForm Open(ST_AreoContoursForm f, TSettlementData data)
-    {
-        f.m_cSTPjsData = data;
-        f.Show();
-        Application.DoEvents();
-        f.Refresh();
-        return f;
-    }
-
     // Every contour of every map drawn: level and the x of each of its points.
-    static System.Collections.Generic.List<(double h, double x)> Contours(ST_AreoContoursForm f)
+    static System.Collections.Generic.List<(double h, double x)> Contours(Form f)
     {
         var list = new System.Collections.Generic.List<(double, double)>();
-        for (TMapOfBuilding m = ((TMapOfBuilding)Field(f, "m_MapOfProjects")).Next; m != null; m = m.Next)
+        for (TMapOfBuilding m = Jobs.Field<TMapOfBuilding>(f, "m_MapOfProjects").Next; m != null; m = m.Next)
             for (TContour c = m.pContours == null ? null : m.pContours.Next; c != null; c = c.Next)
                 for (THLineData l = c.pContour; l != null; l = l.Next)
                     list.Add((c.h, l.x1));
@@ -60,23 +33,24 @@ public class ContourTests
     }
 
     // Two buildings on one sloping plane: 楼1 (the current one) settles 0 to 6 mm, 楼2 8 to 14 mm.
-    static TCommonMessage TwoBuildings(out TSettlementData data)
+    static TSettlementData TwoBuildings()
     {
-        data = new TSettlementData(10);
+        TSettlementData data = new TSettlementData(10);
         TSTProject pj = data.PNext = new TSTProject();
-        pj.BNext = SlopingBuilding(pj, "楼1", 0, ("A", 0, 0), ("B", 15, 0), ("D", 0, 10), ("E", 15, 10));
-        pj.BNext.BNext = SlopingBuilding(pj, "楼2", 20, ("G", 20, 0), ("H", 35, 0), ("J", 20, 10), ("K", 35, 10));
-        return TestData.Select(data, new TreeView());
+        TestData.Fun.CopyStringToBytes("工程1", pj.ThisPJ.ProjectName);
+        pj.BNext = SlopingBuilding("楼1", 0, ("A", 0, 0), ("B", 15, 0), ("D", 0, 10), ("E", 15, 10));
+        pj.BNext.BNext = SlopingBuilding("楼2", 20, ("G", 20, 0), ("H", 35, 0), ("J", 20, 10), ("K", 35, 10));
+        return data;
     }
 
     [Fact]
     public void BuildingContoursOfASlopingPlaneRunWhereItsSettlementEqualsTheLevel()
     {
-        TSettlementData data;
-        TCommonMessage cm = TwoBuildings(out data);
-        using (ST_ContoursForm f = new ST_ContoursForm(cm, "工程1", 2))
+        MainForm main;
+        Form f = Jobs.Open(TwoBuildings(), "ST_Contour_Click", out main);
+        try
         {
-            Open(f, data);
+            Assert.IsType<ST_ContoursForm>(f);
             // The current building alone, at an interval of 5 mm: the 5 mm line at x = 12.5 m.
             var cs = Contours(f);
             Assert.Contains(cs, c => c.h == 5);
@@ -84,16 +58,17 @@ public class ContourTests
             foreach (var c in cs)
                 Assert.Equal(c.h / 0.4, c.x, 6);
         }
+        finally { main.Dispose(); }
     }
 
     [Fact]
     public void AreaContoursJoinTheChosenBuildingsAndDropAnUncheckedOne()
     {
-        TSettlementData data;
-        TCommonMessage cm = TwoBuildings(out data);
-        using (ST_AreoContoursForm f = new ST_AreoContoursForm(cm, "工程1", 4))
+        MainForm main;
+        Form f = Jobs.Open(TwoBuildings(), "ST_AreoContour_Click", out main);
+        try
         {
-            Open(f, data);
+            Assert.IsType<ST_AreoContoursForm>(f);
             // The 10 mm line lies in the gap between the buildings, found only by the net over both.
             var cs = Contours(f);
             Assert.Contains(cs, c => c.h == 5);
@@ -102,7 +77,7 @@ public class ContourTests
                 Assert.Equal(c.h / 0.4, c.x, 6);
 
             // 选择建筑物: unchecking the second building reloads the map without it.
-            BuildingCheckListForm bc = (BuildingCheckListForm)Field(f, "m_BCheckListForm");
+            BuildingCheckListForm bc = Jobs.Field<BuildingCheckListForm>(f, "m_BCheckListForm");
             Assert.False(bc.bChanged);
             bc.checkedListBox1.SetItemChecked(1, false);
             Assert.True(bc.bChanged);
@@ -110,6 +85,7 @@ public class ContourTests
             Assert.DoesNotContain(Contours(f), c => c.h == 10);
             Assert.False(bc.bChanged);
         }
+        finally { main.Dispose(); }
     }
 
     [Fact]

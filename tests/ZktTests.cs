@@ -1,35 +1,32 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Settlement10x;
 using Xunit;
 
-public class ZktTests
+// The main window holding data's project tree, its current node as TestData.Select leaves it
+// (every point checked), and the window that one of its menu handlers opens.
+static class Jobs
 {
-    // A building of kind id (0 settlement, or a layer kind 11..16 of a pit) with a rectangular
-    // outline and points P1..P4 along y = 5 at x = 0, 10, 20, 30, each read twice.
-    static TCommonMessage Building(int id, out TSettlementData data, params double[] second)
+    public static Form Open(TSettlementData data, string handler, out MainForm main)
     {
-        var pts = new (string, double[])[second.Length];
-        for (int i = 0; i < second.Length; i++)
-            pts[i] = ("P" + (i + 1), new[] { 10.0, second[i] });
-        data = TestData.Project(id, pts);
-        Building b = data.PNext.BNext;
-        double[,] o = { { -5, -5 }, { 35, -5 }, { 35, 15 }, { -5, 15 } };
-        TOutLines last = null;
-        for (int i = 0; i < 4; i++)
-        {
-            TOutLines ol = new TOutLines();
-            ol.ThisData.x = o[i, 0]; ol.ThisData.y = o[i, 1];
-            if (last == null) b.ONext = ol; else last.Next = ol;
-            last = ol;
-        }
-        int k = 0;
-        for (SettlementPoints p = (b.NextLayers ?? b).SNext; p != null; p = p.Next, k++) { p.ThisData.x = 10 * k; p.ThisData.y = 5; }
-        return TestData.Select(data, new TreeView());
+        main = new MainForm();
+        Timer t = new Timer { Interval = 300 };     // MessageBox blocks under Mono: "没有找到加密锁" -> Cancel
+        t.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f.Modal) f.Close(); };
+        t.Start();
+        main.Show();
+        t.Stop();
+        main.m_PJSForm.m_cSTPjsData = data;
+        main.m_PJSForm.SetCurrentNode(TestData.Select(data, main.m_PJSForm.ProjectTreeView).CurrentNode);
+        typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
+        Form w = main.MdiChildren.Single(f => !(f is ST_PJSForm));
+        Application.DoEvents();
+        w.Refresh();
+        return w;
     }
 
-    static T Field<T>(object o, string name)
+    public static T Field<T>(object o, string name)
     {
         for (Type t = o.GetType(); t != null; t = t.BaseType)
         {
@@ -39,13 +36,36 @@ public class ZktTests
         throw new ArgumentException(name);
     }
 
-    static Form Open(Form f, TSettlementData data)
+    // A rectangular outline x0-1 .. x0+w, -1 .. h (settlement buildings and pits are drawn inside it).
+    public static void Outline(Building b, double x0, double w, double h)
     {
-        f.GetType().GetField("m_cSTPjsData").SetValue(f, data);
-        f.Show();
-        Application.DoEvents();
-        f.Refresh();
-        return f;
+        double[,] o = { { x0 - 1, -1 }, { x0 + w, -1 }, { x0 + w, h }, { x0 - 1, h } };
+        TOutLines last = null;
+        for (int i = 0; i < 4; i++)
+        {
+            TOutLines ol = new TOutLines();
+            ol.ThisData.x = o[i, 0]; ol.ThisData.y = o[i, 1];
+            if (last == null) b.ONext = ol; else last.Next = ol;
+            last = ol;
+        }
+    }
+}
+
+public class ZktTests
+{
+    // A building of kind id (0 settlement, or a layer kind 11..16 of a pit) with points P1..P4 along
+    // y = 5 at x = 0, 10, 20, 30, read twice: 10.0 and then the given values.
+    static TSettlementData Points(int id, params double[] second)
+    {
+        var pts = new (string, double[])[second.Length];
+        for (int i = 0; i < second.Length; i++)
+            pts[i] = ("P" + (i + 1), new[] { 10.0, second[i] });
+        TSettlementData data = TestData.Project(id, pts);
+        Building b = data.PNext.BNext;
+        Jobs.Outline(b, -4, 35, 15);
+        int k = 0;
+        for (SettlementPoints p = (b.NextLayers ?? b).SNext; p != null; p = p.Next, k++) { p.ThisData.x = 10 * k; p.ThisData.y = 5; }
+        return data;
     }
 
     static ByteStrings512 Order(string s)
@@ -59,8 +79,8 @@ public class ZktTests
     [Fact]
     public void SequencesKeptInTheBuildingAreListedAndReadBackAsPoints()
     {
-        TSettlementData data;
-        TCommonMessage cm = Building(0, out data, 9.999, 9.997, 9.996, 9.992);
+        TSettlementData data = Points(0, 9.999, 9.997, 9.996, 9.992);
+        TCommonMessage cm = TestData.Select(data, new TreeView());
         Building b = data.PNext.BNext;
         b.ZKTNext = Order("P1,P2");
         b.ThisData.ZKTNum = 1;
@@ -75,7 +95,7 @@ public class ZktTests
 
         ComboBox combo = new ComboBox();
         TestData.Fun.InsertZKTStrings("P1,P2,P3,P4", b, combo);
-        Assert.Equal(new object[] { "1:P4,P3,P1", "默认:P1,P2,P3,P4" }, new object[] { combo.Items[0].ToString(), combo.Items[1].ToString() });
+        Assert.Equal(new[] { "1:P4,P3,P1", "默认:P1,P2,P3,P4" }, combo.Items.Cast<object>().Select(i => i.ToString()));
 
         // Unchecked points drop out; the rest come back in order with their place and readings.
         b.SNext.Next.Next.ThisData.Checked = 5;
@@ -90,45 +110,84 @@ public class ZktTests
     public void UnfoldedGraph1GivesTheDifferencesAndGradientsAlongTheSequence()
     {
         // Settlements 1, 3, 4 and 8 mm, 10 m apart.
-        TSettlementData data;
-        TCommonMessage cm = Building(0, out data, 9.999, 9.997, 9.996, 9.992);
-        using (Form f = Open(new ST_ZhanKai1Form(cm, "工程1"), data))
+        MainForm main;
+        Form f = Jobs.Open(Points(0, 9.999, 9.997, 9.996, 9.992), "ST_ZKT1_Click", out main);
+        try
         {
-            Assert.Equal(8, Field<double>(f, "m_fMaxH"), 6);
-            // Steepest between P3 and P4: 4 mm over 10 m; largest difference closing back to P1.
-            Assert.Equal(0.4, Field<double>(f, "m_fZhMaxGradient"), 6);
-            Assert.Equal("P3P4", Field<string>(f, "m_cZhMaxGradient1") + Field<string>(f, "m_cZhMaxGradient2"));
-            Assert.Equal(7, Field<double>(f, "m_fZhMaxErrors"), 6);
+            Assert.IsType<ST_ZhanKai1Form>(f);
+            Assert.Equal(8, Jobs.Field<double>(f, "m_fMaxH"), 6);
+            // Steepest between P3 and P4: 4 mm over 10 m; the largest difference closes back to P1.
+            Assert.Equal(0.4, Jobs.Field<double>(f, "m_fZhMaxGradient"), 6);
+            Assert.Equal("P3P4", Jobs.Field<string>(f, "m_cZhMaxGradient1") + Jobs.Field<string>(f, "m_cZhMaxGradient2"));
+            Assert.Equal(7, Jobs.Field<double>(f, "m_fZhMaxErrors"), 6);
         }
+        finally { main.Dispose(); }
     }
 
     [Fact]
     public void UnfoldedGraph2GivesEachPointsSettlementAndTheSameGradientOnEveryRepaint()
     {
-        TSettlementData data;
-        TCommonMessage cm = Building(0, out data, 9.999, 9.997, 9.996, 9.992);
-        using (Form f = Open(new ST_DisForm(cm, "工程1"), data))
+        MainForm main;
+        Form f = Jobs.Open(Points(0, 9.999, 9.997, 9.996, 9.992), "ST_ZKT2_Click", out main);
+        try
         {
-            Assert.Equal(8, Field<double>(f, "m_fMaxH"), 6);
-            Assert.Equal(1, Field<double>(f, "m_fMinH"), 6);
-            Assert.Equal(0.4, Field<double>(f, "m_fZhMaxGradient"), 6);
+            Assert.IsType<ST_DisForm>(f);
+            Assert.Equal(8, Jobs.Field<double>(f, "m_fMaxH"), 6);
+            Assert.Equal(1, Jobs.Field<double>(f, "m_fMinH"), 6);
+            Assert.Equal(0.4, Jobs.Field<double>(f, "m_fZhMaxGradient"), 6);
             // A repaint (pan or zoom) draws from the cached values and keeps the gradient in ‰.
             f.Refresh();
-            Assert.False(Field<bool>(f, "m_bReset"));
-            Assert.Equal(0.4, Field<double>(f, "m_fZhMaxGradient"), 6);
-            Assert.Equal(7, Field<double>(f, "m_fZhMaxErrors"), 6);
+            Assert.False(Jobs.Field<bool>(f, "m_bReset"));
+            Assert.Equal(0.4, Jobs.Field<double>(f, "m_fZhMaxGradient"), 6);
+            Assert.Equal(7, Jobs.Field<double>(f, "m_fZhMaxErrors"), 6);
         }
+        finally { main.Dispose(); }
     }
 
     [Fact]
     public void UnfoldedGraph2OfWaterLevelsShowsTheReadingsAsTheirUnfoldedGraph1Does()
     {
-        TSettlementData data;
-        TCommonMessage cm = Building(15, out data, 9.5, 9.0, 8.5, 8.0);
-        using (Form f = Open(new SW_DisForm(cm, "工程1"), data))
+        MainForm main;
+        Form f = Jobs.Open(Points(15, 9.5, 9.0, 8.5, 8.0), "SW_ZKT2_Click", out main);
+        try
         {
-            Assert.Equal(9.5, Field<double>(f, "m_fMaxH"), 6);
-            Assert.Equal(8.0, Field<double>(f, "m_fMinH"), 6);
+            Assert.IsType<SW_DisForm>(f);
+            Assert.Equal(9.5, Jobs.Field<double>(f, "m_fMaxH"), 6);
+            Assert.Equal(8.0, Jobs.Field<double>(f, "m_fMinH"), 6);
         }
+        finally { main.Dispose(); }
+    }
+
+    [Fact]
+    public void LandslideViewDrawsTheCoordinateDisplacementOfEachPoint()
+    {
+        // Coordinate points moved by (k, -2) mm, with a settlement layer of the same names beside them.
+        TSettlementData data = Points(11, 0, 0, 0, 0);
+        Building pit = data.PNext.BNext, layer = pit.NextLayers;
+        int k = 0;
+        for (SettlementPoints p = layer.SNext; p != null; p = p.Next, k++)
+        {
+            p.ThisData.PointsType = 1;
+            p.PNext.ThisData.x = p.PNext.ThisData.y = 0;
+            p.PNext.Next.ThisData.x = 0.001 * k;
+            p.PNext.Next.ThisData.y = -0.002;
+        }
+        layer.BNext = Points(0, 9.999, 9.997, 9.996, 9.992).PNext.BNext;
+        layer.BNext.ThisData.BuildingID = 13;
+        pit.ThisData.NextLayersNum = 2;
+        MainForm main;
+        Form f = Jobs.Open(data, "SPWY_ZKT3_Click", out main);
+        try
+        {
+            Assert.IsType<ZBWY_DisFormHP>(f);
+            Assert.StartsWith("滑坡监测:工程1/楼1/", f.Text);
+            Assert.Equal(Math.Sqrt(13), Jobs.Field<double>(f, "m_fMaxH"), 6);
+            // The segment P3-P4 labels its gradient in ‰: (√13 − √8) mm over 10 m.
+            object seg = Jobs.Field<object>(f, "m_pGandLine");
+            do seg = Jobs.Field<object>(seg, "Next"); while (Jobs.Field<string>(seg, "sp1") != "P4");
+            Assert.Equal("P3", Jobs.Field<string>(seg, "sp2"));
+            Assert.Equal((Math.Sqrt(13) - Math.Sqrt(8)) / 10, Jobs.Field<double>(seg, "g"), 6);
+        }
+        finally { main.Dispose(); }
     }
 }
