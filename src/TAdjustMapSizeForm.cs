@@ -20,6 +20,7 @@ namespace Settlement10x
         private int m_iMapType;
         private double m_fDpiX, m_fDpiY;
         private bool m_bTScale;
+        private double[] m_fValue = new double[5];     // 宽, 高 (mm); 1:N of D, H and T
 
         public TAdjustMapSizeForm(string cMapName, string cItemName, int iMapType, TMapOfBuilding pTempMap,
             TCommonMessage pCommonMessage, double fDpiX, double fDpiY)
@@ -65,16 +66,16 @@ namespace Settlement10x
                 fScale = m_pCommonMessage.fMapScale;
                 iWidth = m_pCommonMessage.iMapWidth;
                 iHeight = m_pCommonMessage.iMapHeight;
-                textBox4.Text = (m_fDpiY / 25.4 * m_pCommonMessage.fScaleParameterH / m_pCommonMessage.fHScale).ToString("f1");
+                textBox4.Text = (m_fDpiY / 25.4 * m_pCommonMessage.fScaleParameterH / m_pCommonMessage.fHScale).ToString("g6");
             }
             // The loads band has its own scale only on line maps that draw it.
             m_bTScale = m_iMapType < 7 && m_pCommonMessage.bLoadsLine;
             label5.Visible = textBox5.Visible = m_bTScale;
             if (m_bTScale)
-                textBox5.Text = (m_fDpiY / 25.4 * m_pCommonMessage.fScaleParameterT / m_pCommonMessage.fTScale).ToString("f1");
+                textBox5.Text = (m_fDpiY / 25.4 * m_pCommonMessage.fScaleParameterT / m_pCommonMessage.fTScale).ToString("g6");
             textBox1.Text = ((int)(iWidth * 25.4 / m_fDpiX + 0.5)).ToString();
             textBox2.Text = ((int)(iHeight * 25.4 / m_fDpiY + 0.5)).ToString();
-            textBox3.Text = DScaleToN(fScale).ToString(m_iMapType < 7 ? "f2" : "f0");
+            textBox3.Text = DScaleToN(fScale).ToString("g6");
             radioButton1_CheckedChanged(null, null);
         }
 
@@ -96,10 +97,25 @@ namespace Settlement10x
 
         private void button1_Click(object sender, EventArgs e)
         {
-            double fW, fH, fD, fV, fT;
             if (radioButton1.Checked)
             {
-                if (!GetValue(textBox1, true, out fW) || !GetValue(textBox2, true, out fH)) return;
+                if (!GetValue(textBox1, true, out m_fValue[0]) || !GetValue(textBox2, true, out m_fValue[1])) return;
+            }
+            else if (!GetValue(textBox3, true, out m_fValue[2]) || !GetValue(textBox4, m_iMapType < 12, out m_fValue[3])
+                || !GetValue(textBox5, m_bTScale, out m_fValue[4])) return;
+            this.DialogResult = DialogResult.OK;
+        }
+
+        // The new scales and size are written once the dialog has closed: on closing, Mono enables
+        // the graph window again and repaints it at once, and that paint puts the window's old
+        // scales back into the shared message.
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            if (this.DialogResult != DialogResult.OK) return;
+            if (radioButton1.Checked)
+            {
+                double fW = m_fValue[0], fH = m_fValue[1];
                 if (m_iMapType >= 12)
                     m_pTempMap.fMapScale = ScaleFromSize(fW * m_fDpiX / 25.4, fH * m_fDpiY / 25.4);
                 else
@@ -118,21 +134,19 @@ namespace Settlement10x
             }
             else
             {
-                if (!GetValue(textBox3, true, out fD) || !GetValue(textBox4, m_iMapType < 12, out fV) || !GetValue(textBox5, m_bTScale, out fT)) return;
                 // 比例设置 -> 大小设置: the inverse of the 1:N formulas shown.
-                fD = DScaleToN(1) / fD;
+                double fD = DScaleToN(1) / m_fValue[2];
                 if (m_iMapType >= 12)
                     m_pTempMap.fMapScale = fD;
                 else
                 {
                     m_pCommonMessage.fMapScale = fD;
-                    m_pCommonMessage.fHScale = m_fDpiY / 25.4 * m_pCommonMessage.fScaleParameterH / fV;
+                    m_pCommonMessage.fHScale = m_fDpiY / 25.4 * m_pCommonMessage.fScaleParameterH / m_fValue[3];
                     if (m_bTScale)
-                        m_pCommonMessage.fTScale = m_fDpiY / 25.4 * m_pCommonMessage.fScaleParameterT / fT;
+                        m_pCommonMessage.fTScale = m_fDpiY / 25.4 * m_pCommonMessage.fScaleParameterT / m_fValue[4];
                     m_pFun.FromScaleSetSize(m_pCommonMessage);
                 }
             }
-            this.DialogResult = DialogResult.OK;
         }
 
         // The largest contour-map scale whose drawing and borders fit the sheet, as
