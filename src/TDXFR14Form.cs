@@ -482,9 +482,9 @@ namespace Settlement10x
             }
             try
             {
-                // Encoding.Default is the system ANSI code page, the encoding applied to the font
-                // name and text in MTEXT values. Existing content at cFileName is overwritten.
-                File.WriteAllLines(cFileName, SText, Encoding.Default);
+                // GB2312/GBK (code page 936, the c134 charset of the MTEXT values and the header's
+                // $DWGCODEPAGE), without a byte-order mark. Existing content at cFileName is overwritten.
+                File.WriteAllLines(cFileName, SText, Encoding.GetEncoding(936));
             }
             catch (Exception ee)
             {
