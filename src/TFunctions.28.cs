@@ -554,6 +554,8 @@ namespace Settlement10x
             try
             {
                 Image1 = new Bitmap(iWidth, iHeight);
+                // Windows gives a new bitmap the screen's resolution, which SetPageMargins divides by; Mono gives it 0.
+                using (Graphics g = Graphics.FromHwnd(IntPtr.Zero)) Image1.SetResolution(g.DpiX, g.DpiY);
             }
             catch (Exception e)
             {
