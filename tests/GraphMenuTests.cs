@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -20,7 +21,7 @@ public class GraphMenuTests
     static void Menu(Form f, string item) => ((ToolStripMenuItem)Field(f, item)).PerformClick();
 
     // Runs answer on the first dialog that find returns once it is up.
-    static void WhenShown(Func<Form> find, Action<Form> answer)
+    static Timer WhenShown(Func<Form> find, Action<Form> answer)
     {
         Timer t = new Timer { Interval = 100 };
         t.Tick += (s, e) =>
@@ -32,6 +33,7 @@ public class GraphMenuTests
             answer(d);
         };
         t.Start();
+        return t;
     }
 
     // Types the file name into the window's save dialog and presses its save button.
@@ -172,5 +174,30 @@ public class GraphMenuTests
         f.Refresh();
         Assert.Equal(2 * dpiY / 25.4, ((TMapParameters)Field(f, "m_MapParameters")).fDrawingScaleH, 9);
         f.Close();
+    }
+
+    [Fact]
+    public void PrintPreviewCentresThePictureOnThePageItSuits()
+    {
+        ST_MassLineForm f = MassLine(out TCommonMessage cm);
+        Margins m = null;
+        bool landscape = false;
+        // The picture is wider than high: the window offers a landscape page, which is taken.
+        Timer offer = WhenShown(() => Application.OpenForms.Cast<Form>().FirstOrDefault(o => o.GetType().Name == "MessageBoxForm"),
+            mb => mb.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick());
+        WhenShown(() => Application.OpenForms.OfType<PrintPreviewDialog>().FirstOrDefault(), pp =>
+        {
+            PrintDocument doc = ((PrintPreviewDialog)pp).Document;
+            m = doc.DefaultPageSettings.Margins;
+            landscape = doc.DefaultPageSettings.Landscape;
+            pp.Close();
+        });
+        Menu(f, "PrintPicture");
+        offer.Dispose();
+        f.Close();
+        Assert.True(landscape);
+        Assert.True(m.Left > 0 && m.Top > 0);
+        Assert.Equal(m.Left, m.Right);
+        Assert.Equal(m.Top, m.Bottom);
     }
 }
