@@ -67,9 +67,6 @@ public class GraphMenuTests
         f.m_bHaveLoadedDate = false;
         f.m_iMapType = 3;
         f.Text = "沉降过程线组合:工程1/楼1";
-        // On Windows the form's paint, which checks the tree selection, comes before the picture's;
-        // Mono may paint the picture first, so the check is made here.
-        f.GetType().GetMethod("TestCurrentNode", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, null);
         f.Show();
         Application.DoEvents();
         f.Refresh();
