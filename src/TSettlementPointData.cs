@@ -24,9 +24,13 @@ namespace Settlement10x
             InitPointsDataDetail();
         }
 
+        //没有数据时高程、累计和本次变化量为无数据标记9.9999999e+07
         public void InitPointsDataDetail()
         {
             ThisData = default(PDataDetail);
+            ThisData.fHeight = 9.9999999e+07;
+            ThisData.fTotalS = 9.9999999e+07;
+            ThisData.fThisSubS = 9.9999999e+07;
             ThisData.cState = "";
         }
 
