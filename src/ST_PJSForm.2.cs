@@ -156,9 +156,10 @@ namespace Settlement10x
             }
         }
 
-        // 把另一个工程文件中的工程加到当前的工程之后
+        // 把另一个工程文件中的工程加到打开的工程之后
         internal void LoadOtherPrjData_Click(object sender, EventArgs e)
         {
+            if (m_cSTPjsData == null) return;
             OpenFileDialog ofd = new OpenFileDialog();
             m_cFun.SetST10xOpenFileDialog(ofd, m_iVersion);
             if (ofd.ShowDialog() == DialogResult.OK) LoadOtherPrjData(ofd.FileName);
@@ -168,7 +169,6 @@ namespace Settlement10x
         {
             TSettlementData cData = m_cFun.LoadProjectData(sFile, m_iVersion);
             if (cData.PNext == null) return;
-            if (m_cSTPjsData == null) m_cSTPjsData = new TSettlementData(m_iVersion);
             // AdjustProjectNodes 按名称对应工程与节点，同名的工程要先改名
             if (ProjectTreeView.Nodes.Count > 0)
                 for (TSTProject p = cData.PNext; p != null; p = p.PNext)
