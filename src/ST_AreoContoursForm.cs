@@ -1759,7 +1759,7 @@ namespace Settlement10x
 					}
 				}
 
-				rtb.SaveFile(saveFileDialog1.FileName,RichTextBoxStreamType.PlainText);
+				System.IO.File.WriteAllLines(saveFileDialog1.FileName, rtb.Lines, System.Text.Encoding.Default);
 				
 				rtb.Dispose();				
 			}

@@ -700,7 +700,7 @@ namespace Settlement10x
 			saveFileDialog1.FileName=m_cName;
 			// Saved as plain text, so any rich-text formatting is dropped. Cancelling the dialog
 			// writes nothing.
-			if (saveFileDialog1.ShowDialog()==DialogResult.OK) richTextBox1.SaveFile(saveFileDialog1.FileName, RichTextBoxStreamType.PlainText);
+			if (saveFileDialog1.ShowDialog()==DialogResult.OK) System.IO.File.WriteAllLines(saveFileDialog1.FileName, richTextBox1.Lines, System.Text.Encoding.Default);
 		}
 	}
 }
