@@ -12,25 +12,25 @@ namespace Settlement10x
         private System.ComponentModel.IContainer components = null;
 
         private System.Windows.Forms.Panel panel1;
-        private System.Windows.Forms.Panel panel2;
+        protected System.Windows.Forms.Panel panel2;
         private System.Windows.Forms.Label label7;
         private System.Windows.Forms.Label label10;
         private System.Windows.Forms.Label label4;
         private System.Windows.Forms.Label label5;
         private System.Windows.Forms.Label label8;
-        private System.Windows.Forms.Label label66;
-        private System.Windows.Forms.ComboBox comboBox6;
-        private System.Windows.Forms.ComboBox comboBox4;
-        private System.Windows.Forms.ComboBox comboBox3;
-        private System.Windows.Forms.ComboBox comboBox1;
-        private System.Windows.Forms.PictureBox pictureBox1;
+        protected System.Windows.Forms.Label label66;
+        protected System.Windows.Forms.ComboBox comboBox6;
+        protected System.Windows.Forms.ComboBox comboBox4;
+        protected System.Windows.Forms.ComboBox comboBox3;
+        protected System.Windows.Forms.ComboBox comboBox1;
+        protected System.Windows.Forms.PictureBox pictureBox1;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
         private System.Windows.Forms.ToolStripMenuItem MassRefresh;
         private System.Windows.Forms.ToolStripMenuItem SetMapScale;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
-        private System.Windows.Forms.ToolStripMenuItem DrawingNames;
+        protected System.Windows.Forms.ToolStripMenuItem DrawingNames;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
-        private System.Windows.Forms.ToolStripMenuItem ViewDataFile1;
+        protected System.Windows.Forms.ToolStripMenuItem ViewDataFile1;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
         private System.Windows.Forms.ToolStripMenuItem PictureSaveToFile;
         private System.Windows.Forms.ToolStripMenuItem DXFR141;
@@ -38,43 +38,43 @@ namespace Settlement10x
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator4;
         private System.Windows.Forms.ToolStripMenuItem MapCfg;
         private System.Windows.Forms.ColorDialog colorDialog1;
-        private System.Windows.Forms.Button button1;
+        protected System.Windows.Forms.Button button1;
         private System.Windows.Forms.SaveFileDialog saveFileDialog1;
         private System.Windows.Forms.PrintPreviewDialog printPreviewDialog1;
-        private System.Windows.Forms.CheckBox checkBox1;
+        protected System.Windows.Forms.CheckBox checkBox1;
 
-        private TFunctions m_pFun = new TFunctions();
-        private Building m_cTCB = null;
-        private Building m_cBakTCB = null;
+        private protected TFunctions m_pFun = new TFunctions();
+        protected Building m_cTCB = null;
+        protected Building m_cBakTCB = null;
         public TSettlementData m_cSTPjsData = null;
         
-        private TMassPointsData m_pTMassPointData = null;
-        private TMassPointsData m_MLoadsData = null;
-        private TMapParameters m_MapParameters = new TMapParameters();
+        protected TMassPointsData m_pTMassPointData = null;
+        protected TMassPointsData m_MLoadsData = null;
+        protected TMapParameters m_MapParameters = new TMapParameters();
 
-        private TreeNode m_cCurrentNode = null;
+        protected TreeNode m_cCurrentNode = null;
 
-        private int m_iDrawDirection = 1;
+        protected int m_iDrawDirection = 1;
         private bool m_bCatchedName = false;
 
-        private TMassPointsData m_pMCurrentPoint = null;
-        private int m_iMCurrentPointNum = 0;
+        protected TMassPointsData m_pMCurrentPoint = null;
+        protected int m_iMCurrentPointNum = 0;
         
 
 
         //输出位图窗体相关变量
-        private int m_iCanvasType = 0;
-        private TInformationForm ShowInsertPForm = null;
-        private int m_iDx = 0;
-        private int m_iDy = 0;
+        protected int m_iCanvasType = 0;
+        protected TInformationForm ShowInsertPForm = null;
+        protected int m_iDx = 0;
+        protected int m_iDy = 0;
         Point m_p1 = Point.Empty;
         Point m_p2 = Point.Empty;
 
         //用来存放 DXF 文件
-        private TDXFR14Form m_DXFR14Form = null;
+        protected TDXFR14Form m_DXFR14Form = null;
 
         //用来存放 Bitmap 格式图形，以便打印
-        private Bitmap m_Bitmap = null;
+        protected Bitmap m_Bitmap = null;
         //基本量定义
         private bool Reload = false;
         /// <summary>
@@ -86,30 +86,30 @@ namespace Settlement10x
         public SysConfig m_pSysconfig;
         public TCommonMessage m_pCommonMessage;
         //
-        private TSTProject m_cCurrentProject;
-        private Building m_cCurrentBuilding;
+        protected TSTProject m_cCurrentProject;
+        protected Building m_cCurrentBuilding;
         public SettlementPoints m_cCurrentPoint;
 
-        private TreeNode m_cTCBNode;
-        private TreeNode m_cCurrentBuildingNode;
-        private String m_cPointName;
-        private String m_cMapName;
-        private String m_cDataFileName;
+        protected TreeNode m_cTCBNode;
+        protected TreeNode m_cCurrentBuildingNode;
+        protected String m_cPointName;
+        protected String m_cMapName;
+        protected String m_cDataFileName;
 
 
         //绘图名称的定位
-        private int m_iTextLeft, m_iTextRight;
+        protected int m_iTextLeft, m_iTextRight;
         private int m_iTextTop, m_iTextBottom;
         private int m_iFromx, m_iFromy;
         private int m_iTox, m_iToy;
         //鼠标放大缩小拖动视图
         private int m_iMouseX, m_iMouseY;
 
-        private int m_iDrawMarkExamples;
+        protected int m_iDrawMarkExamples;
 
 
-        private double m_fDpiX;
-        private double m_fDpiY;
+        protected double m_fDpiX;
+        protected double m_fDpiY;
         /// <summary>
         /// 根据当前节点状态显示工作状态 m_iMapType
         /// </summary>
@@ -541,7 +541,7 @@ namespace Settlement10x
         /// differs from the building this form first opened on, or none of its points has Checked
         /// == 7. When the count of checked points changes, the data is marked for reload.
         /// </summary>
-        private bool TestCurrentNode()
+        protected virtual bool TestCurrentNode()
         {
             //检验绘图测点绘图数据文件存在于否???
             m_cTCBNode = m_pFun.GetTCBNode(m_pCommonMessage.CurrentBuildingNode, m_pCommonMessage.CurrentBuildingLayerNode);
@@ -619,7 +619,7 @@ namespace Settlement10x
         /// current map type (3 to 6). The steps below run in a fixed order: days, notes, speeds,
         /// value ranges, scales, layout, grid, then curves.
         /// </summary>
-        private void SettlementLineMass(Graphics gs)
+        protected virtual void SettlementLineMass(Graphics gs)
         {
             int stw, uph;
             bool VCanvas;
@@ -787,7 +787,7 @@ namespace Settlement10x
         /// period shown onward. This overwrites the stored speed in place, and reloading the data
         /// is what brings back the averages.
         /// </summary>
-        private void DealwithThisSpeed()
+        protected void DealwithThisSpeed()
         {
             TSettlementPointData pb;
             //水位数据转换为本期速度数据
@@ -807,7 +807,7 @@ namespace Settlement10x
         /// Draws the chart title and then the shared notes. pn counts the named curves, not
         /// counting the load curve. The last of them is left in m_cPointName.
         /// </summary>
-        private void DrawingSetSettlemenNote(bool ToCanvas)
+        protected virtual void DrawingSetSettlemenNote(bool ToCanvas)
         {
             int x, y;
             int pn = 0;
@@ -864,7 +864,7 @@ namespace Settlement10x
         /// s2 are 1-based period numbers. Curve groups with more than one point get "组合". Map type
         /// 5 adds the point name.
         /// </summary>
-        private void GetSettlementMapName(int pn)
+        protected virtual void GetSettlementMapName(int pn)
         {
             int s1, s2;
             String needpartcolor = "";
@@ -971,7 +971,7 @@ namespace Settlement10x
         /// downward from the top of the load band. Every other curve measures y upward from the
         /// bottom of the plot.
         /// </summary>
-        private void DrawingSetSettlemenPointNames(bool ToCanvas)
+        protected void DrawingSetSettlemenPointNames(bool ToCanvas)
         {
             int x1, y1, x2, y2, xft, r;
             int textleft = 0;
@@ -1086,7 +1086,7 @@ namespace Settlement10x
         /// values, then puts them back. Without load-only mode, it also writes the first and last
         /// in-range load values on the right-hand axis.
         /// </summary>
-        private void DrawingLoadsLineInSettlementMap(bool ToCanvas)
+        protected void DrawingLoadsLineInSettlementMap(bool ToCanvas)
         {
             int ix;
             double fth = 0, fy;
@@ -1188,7 +1188,7 @@ namespace Settlement10x
         /// <summary>
         /// This stops at the load curve, which is drawn separately with its own scale.
         /// </summary>
-        private void DrawingSettlementLine(bool ToCanvas)
+        protected void DrawingSettlementLine(bool ToCanvas)
         {
 
             for (TMassPointsData mpd = m_pTMassPointData.MNext; mpd != null; mpd = mpd.MNext)
@@ -1208,7 +1208,7 @@ namespace Settlement10x
         /// n stays at -1 for a single curve and counts up from 0 for several, so numbered marks
         /// appear only in multi-curve charts.
         /// </summary>
-        private void DrawingPointMarks(bool ToCanvas)
+        protected void DrawingPointMarks(bool ToCanvas)
         {
             TMassPointsData mpd;
 
@@ -1234,7 +1234,7 @@ namespace Settlement10x
         /// of the load band, (iMaxT - iMinT) × load scale. The resulting scales are copied back
         /// into m_pCommonMessage so the size helper can update the map size from them.
         /// </summary>
-        private void SetMapForm()
+        protected void SetMapForm()
         {
             m_pFun.SetMapParameters(m_pCommonMessage, m_MapParameters);
             if (m_MapParameters.LineMapCfg.ThisCfg.m_bLoadsLine && m_MapParameters.LineMapCfg.ThisCfg.m_bLoadsLineTypeOnly)
@@ -1257,7 +1257,7 @@ namespace Settlement10x
         /// the speed range is seeded from the building's maximum speed, so the axis always covers
         /// it.
         /// </summary>
-        private void GetMaxMinHandDays()
+        protected void GetMaxMinHandDays()
         {
             m_MapParameters.iMaxH = -999999;
             m_MapParameters.iMinH = 999999;
@@ -1550,7 +1550,7 @@ namespace Settlement10x
             //
             if (maxHst.iTimes != 0) m_pFun.SetAMapNotes(m_MapParameters.TMap_LastTimesHSpeed, maxHst);
         }
-        private void CalCulateDays()
+        protected void CalCulateDays()
         {
             for (TMassPointsData mpd = m_pTMassPointData.MNext; mpd != null; mpd = mpd.MNext)
             {
@@ -1558,7 +1558,7 @@ namespace Settlement10x
                 m_pFun.CalCulateDays(mpd.PNext, m_MapParameters);
             }//计算日期
         }
-        private void SetMapCfgs()
+        protected virtual void SetMapCfgs()
         {
             m_MapParameters.TimesDate = m_cCurrentBuilding.BuildingTimesDate;
             m_MapParameters.LineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, 15, m_iMapType);
@@ -1573,7 +1573,7 @@ namespace Settlement10x
         /// stop at the first "荷载线" entry and rely on it being last. The list must already hold at
         /// least one point.
         /// </summary>
-        private void PreLoadsPointer()
+        protected void PreLoadsPointer()
         {
             TMassPointsData mp = m_pTMassPointData.MNext;
             for (; mp.MNext != null;mp=mp.MNext )
@@ -1597,7 +1597,7 @@ namespace Settlement10x
         /// an empty head node, and the data rows start at the node after it. Returns false and
         /// closes the form when no point has any data.
         /// </summary>
-        private bool LoadPointFile()
+        protected virtual bool LoadPointFile()
         {
             int cmarktype = 0;
             int n, i;
@@ -1699,7 +1699,7 @@ namespace Settlement10x
         /// Builds the single-point speed chart (map type 5) from m_cCurrentPoint. Returns false
         /// when there is no point or no data rows.
         /// </summary>
-        private bool LoadPointData()
+        protected virtual bool LoadPointData()
         {
             TSettlementPointData xtd;
             PointsDataDetail pdg = null;
@@ -1739,7 +1739,7 @@ namespace Settlement10x
         /// Builds the single mean curve for map type 6 from the building's section means. The mean
         /// type is forced to 1 before the call.
         /// </summary>
-        private bool GetOneBuildingsMean()
+        protected virtual bool GetOneBuildingsMean()
         {
             comboBox1.Items.Clear();
             m_pTMassPointData = new TMassPointsData();
@@ -1801,7 +1801,7 @@ namespace Settlement10x
         /// <summary>
         /// ikey=0:水位存入缓冲区并换成速度; ikey=1:从缓冲区复原水位
         /// </summary>
-        private void SwpBuffer(int ikey)
+        protected void SwpBuffer(int ikey)
         {
             TSettlementPointData pd;
             TMassPointsData mp = m_pTMassPointData.MNext;
@@ -1846,7 +1846,7 @@ namespace Settlement10x
         /// handler does nothing. The start period defaults to the earliest first period among the
         /// curves, unless a valid configured start time is set and design mode is off.
         /// </summary>
-        private void SetUpDowns()
+        protected void SetUpDowns()
         {
             Reload = false;
             comboBox6.Items.Clear();
@@ -2344,7 +2344,7 @@ namespace Settlement10x
             pictureBox1.Invalidate();
         }
 
-        private void SetMapScale_Click(object sender, EventArgs e)
+        protected virtual void SetMapScale_Click(object sender, EventArgs e)
         {
             TAdjustMapSizeForm f = new TAdjustMapSizeForm(m_cMapName, "水位变化", m_iMapType, null, m_pCommonMessage, m_fDpiX, m_fDpiY);
             m_pCommonMessage.fMapScale = m_MapParameters.fDrawingScaleD;
@@ -2367,7 +2367,7 @@ namespace Settlement10x
             f.Dispose();
         }
 
-        private void DrawingNames_Click(object sender, EventArgs e)
+        protected void DrawingNames_Click(object sender, EventArgs e)
         {
             DrawingNames.Checked = !DrawingNames.Checked;
             pictureBox1.Invalidate();
@@ -2376,7 +2376,7 @@ namespace Settlement10x
         /// <summary>
         /// The window title is the part of the menu text after ':'.
         /// </summary>
-        private void ViewDataFile1_Click(object sender, EventArgs e)
+        protected virtual void ViewDataFile1_Click(object sender, EventArgs e)
         {
             String str = ViewDataFile1.Text;
             String[] strs;
@@ -2400,7 +2400,7 @@ namespace Settlement10x
             f.Dispose();
         }
 
-        private void MapCfg_Click(object sender, EventArgs e)
+        protected virtual void MapCfg_Click(object sender, EventArgs e)
         {
             TSWLineMapCfgFrom f = new TSWLineMapCfgFrom(m_MapParameters.LineMapCfg, m_iMapType);
             f.Text = "绘图配置";
