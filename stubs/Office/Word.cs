@@ -1,7 +1,7 @@
 // Stand-in for the Office interop assembly Microsoft.Office.Interop.Word: only the members that
-// TFunctions.28.cs and TFunctions.29.cs call. No job uses Word yet, so this is a plain stand-in:
-// starting Word fails as it does where Word is not installed (GetWord then shows its own message),
-// and the other types only declare the members called.
+// TFunctions.28.cs and TFunctions.29.cs call. Word is a host program, so this is a plain stand-in:
+// starting Word (the analysis report, Report_STForm, through GetWord) fails as it does where Word is
+// not installed (GetWord then shows its own message), and the other types only declare the members called.
 using System;
 
 namespace Microsoft.Office.Interop.Word
