@@ -137,7 +137,7 @@ namespace Settlement10x
         }
 
         /// <summary>
-        /// 关于: 程序名、加密锁给出的版本、产品序列号和用户名。src 只用 ShowFlash(false)(帮助/关于)。
+        /// 关于: 程序名、加密锁给出的版本、产品序列号和用户名。程序只在 帮助/关于 中调用 ShowFlash(false)。
         /// </summary>
         internal void ShowFlash(bool bStart)
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -235,9 +236,114 @@ namespace Settlement10x
             if (cForm.ShowDialog() == DialogResult.OK) m_cSTPjsData.bSTDataSaved = false;
         }
 
-        // src 中没有数字水准仪数据文件的格式和平差计算，故未实现
+        // 导入数字水准仪的观测记录(TFunctions.LoadGSIFile)：当前建筑物(层)的测点和工作基点是测点，其它点名是转点或
+        // 按 m_DLevers 识别的新点；以工作基点最后一期的高程为已知高程平差各测段，平差高程作为当前建筑物(层)的测点
+        // 在输入日期的一期沉降观测数据(同粘贴输入)
         internal void MenuItemLoadDLeversData_Click(object sender, EventArgs e)
         {
+            Building cTCB = m_cFun.GetTCB(m_pCommonMessage.CurrentBuilding, m_pCommonMessage.CurrentBuildingLayer);
+            int iBID = cTCB == null ? -1 : cTCB.ThisData.BuildingID;
+            if (iBID != 0 && iBID != 3 && iBID != 13)
+            {
+                MessageBox.Show("请先选择" + m_cFun.GetABuildingIDName(13) + "的建筑物或基坑层。");
+                return;
+            }
+            TSTProject pj = GetEditProject();
+            if (pj == null) return;
+            OpenFileDialog ofd = new OpenFileDialog();
+            ofd.Filter = "Leica GSI 数据文件(*.gsi)|*.gsi|所有文件(*.*)|*.*";
+            if (ofd.ShowDialog() != DialogResult.OK) return;
+
+            Dictionary<string, double> cKnown = new Dictionary<string, double>();
+            Dictionary<string, SettlementPoints> cPoints = new Dictionary<string, SettlementPoints>();
+            for (Building b = pj.BNext; b != null; b = b.BNext)
+                for (SettlementPoints pSP = b.ThisData.BuildingID == 3 ? b.SNext : null; pSP != null; pSP = pSP.Next)
+                {
+                    PointsData pPD = pSP.PNext;
+                    while (pPD != null && pPD.Next != null) pPD = pPD.Next;
+                    string sName = m_cFun.FromBytesToString(pSP.ThisData.PointsName1).TrimStart('0');
+                    cPoints[sName] = null;
+                    if (pPD != null) cKnown[sName] = pPD.ThisData.Height;
+                }
+            for (SettlementPoints pSP = cTCB.SNext; pSP != null; pSP = pSP.Next)
+                cPoints[m_cFun.FromBytesToString(pSP.ThisData.PointsName1).TrimStart('0')] = pSP;
+            TGraphData pG = null;
+            try { pG = m_cFun.GetGraphDatas(m_cFun.LoadGSIFile(ofd.FileName), s => cPoints.ContainsKey(s) || IsANewPoint(pj.Cfg.m_DLevers, s)); }
+            catch (Exception ex) { MessageBox.Show("文件读取错误。" + ex.Message); return; }
+            if (pG == null)
+            {
+                MessageBox.Show("文件中没有两个测点之间的水准测段:" + ofd.FileName);
+                return;
+            }
+            Dictionary<string, double> cH = m_cFun.AdjustGraphDatas(pG, cKnown, pj.Cfg.ThisData.m_bStationOrRoad);
+            if (cH == null)
+            {
+                MessageBox.Show("水准路线没有连到有高程的工作基点，或有的测段与已知点不相连(法方程奇异)，不能平差。");
+                return;
+            }
+            List<string> cNames = new List<string>();
+            foreach (string sName in cH.Keys)
+                if (!cPoints.ContainsKey(sName) || cPoints[sName] != null) cNames.Add(sName);
+            if (cNames.Count == 0)
+            {
+                MessageBox.Show("水准路线中没有" + m_cFun.FromBytesToString(cTCB.ThisData.BuildingName) + "的测点。");
+                return;
+            }
+
+            // 日期的检查同粘贴输入：各测点的新一期要在前后两期之间
+            string sDate = InputDate();
+            TTimesDate cTD = sDate == null ? null : m_cFun.TestInputedDateTime(sDate, null, null, m_iVersion);
+            if (cTD == null) return;
+            PointsData pPrev, pNext;
+            foreach (string sName in cNames)
+                if (cPoints.ContainsKey(sName) && !FindDatePlace(cPoints[sName], cTD, sDate, out pPrev, out pNext)) return;
+            foreach (string sName in cNames)
+            {
+                SettlementPoints cSP = cPoints.ContainsKey(sName) ? cPoints[sName] : AddAPoint(pj, cTCB, sName, 0);
+                FindDatePlace(cSP, cTD, sDate, out pPrev, out pNext);
+                PointsData pPD = new PointsData();
+                pPD.ThisData.Year = cTD.ThisTD.Year;
+                pPD.ThisData.Month = cTD.ThisTD.Month;
+                pPD.ThisData.Day = cTD.ThisTD.Day;
+                pPD.ThisData.cHour = cTD.ThisTD.cHour;
+                pPD.ThisData.cMinute = cTD.ThisTD.cMinute;
+                pPD.ThisData.Height = cH[sName];
+                pPD.Next = pNext;
+                if (pPrev == null) cSP.PNext = pPD; else pPrev.Next = pPD;
+            }
+            RecountPeriods(cTCB, 13);
+        }
+
+        // 不是当前建筑物(层)和工作基点的点名是转点；m_DLevers.bNewPoints(发现新点)时符合点名规则的点名为新测点：
+        // bABC 时以 StrABC 中的字符(StrABC 为空时为字母)开头，bMinPointNamesLen 时不短于 iMinPointNamesLen 个字符
+        bool IsANewPoint(TDigitalLevers cDL, string sName)
+        {
+            string sABC = cDL.StrABC == null ? "" : m_cFun.FromBytesToString(cDL.StrABC);
+            return cDL.bNewPoints && sName != ""
+                && (!cDL.bABC || (sABC == "" ? char.IsLetter(sName[0]) : sABC.IndexOf(sName[0]) >= 0))
+                && (!cDL.bMinPointNamesLen || sName.Length >= cDL.iMinPointNamesLen);
+        }
+
+        // 测点观测数据中日期 cTD 的前后两期；日期不在两期之间时给出提示并返回false
+        bool FindDatePlace(SettlementPoints cSP, TTimesDate cTD, string sDate, out PointsData pPrev, out PointsData pNext)
+        {
+            pPrev = null;
+            for (pNext = cSP.PNext; pNext != null && m_cFun.TwoDateTimesCmp(cTD, pNext) > 0; pNext = pNext.Next) pPrev = pNext;
+            return m_cFun.TestInputedDateTime(sDate, pPrev, pNext, m_iVersion) != null;
+        }
+
+        // 输入观测日期的小窗口，取消时返回null
+        string InputDate()
+        {
+            Form f = new Form { Text = "观测日期", FormBorderStyle = FormBorderStyle.FixedDialog, MaximizeBox = false, MinimizeBox = false,
+                ShowInTaskbar = false, StartPosition = FormStartPosition.CenterScreen, ClientSize = new System.Drawing.Size(320, 96) };
+            TextBox t = new TextBox { Text = DateTime.Now.ToString("yyyy-M-d"), Location = new System.Drawing.Point(12, 32), Width = 296 };
+            Button ok = new Button { Text = "确定", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(152, 62) };
+            Button cancel = new Button { Text = "取消", DialogResult = DialogResult.Cancel, Location = new System.Drawing.Point(233, 62) };
+            f.Controls.AddRange(new Control[] { new Label { Text = "年-月-日 、年-月-日-时 或 年-月-日 时:分", Location = new System.Drawing.Point(12, 10), AutoSize = true }, t, ok, cancel });
+            f.AcceptButton = ok;
+            f.CancelButton = cancel;
+            return f.ShowDialog() == DialogResult.OK ? t.Text : null;
         }
 
         #endregion
@@ -553,6 +659,12 @@ namespace Settlement10x
                     break;
                 }
 
+            RecountPeriods(cTCB, iID);
+        }
+
+        // 输入数据后的期次、天数和各测点的观测次数
+        void RecountPeriods(Building cTCB, int iID)
+        {
             m_cFun.GetBuildingsTimeDate(cTCB);
             m_cFun.ReCalculatDays(cTCB);
             CountData(cTCB);

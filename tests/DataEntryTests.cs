@@ -137,6 +137,81 @@ public class DataEntryTests
         Assert.Contains(shown, s => s.StartsWith("第1行数据错误"));
         Assert.Single(Readings(Tcb(data).SNext));
     }
+
+    // TestData's project with the 工作基点 BM1 (readings from 2020-1-1) beside its building.
+    static TSettlementData WithBase(TSettlementData data, params double[] bm)
+    {
+        Building g = TestData.Project(3, ("BM1", bm)).PNext.BNext;
+        TestData.Fun.CopyStringToBytes("工作基点", g.ThisData.BuildingName);
+        data.PNext.BNext.BNext = g;
+        data.PNext.ThisPJ.BuildingsNumber = 2;
+        return data;
+    }
+
+    // A Leica GSI-8 (GSI-16) record of stations (back, fore, height difference in m): two faces, 20 m sights, units 1e-5 m.
+    static string Gsi(bool b16, params (string b, string f, double dh)[] st)
+    {
+        Func<string, string, string> w = (head, v) => head + "+" + v.PadLeft(b16 ? 16 : 8, '0');
+        List<string> lines = new List<string>();
+        foreach (var s in st)
+            foreach (var (name, wi, r) in new[] { (s.b, "33", 150000L), (s.f, "34", 150000 - (long)Math.Round(s.dh * 1e5)) })
+                lines.Add((b16 ? "*" : "") + string.Join(" ", w("11" + (lines.Count + 1).ToString("D4"), name), w("32...8", "2000000"),
+                    w((wi == "33" ? "331" : "332") + ".08", r.ToString()), w((wi == "33" ? "335" : "336") + ".08", (r + 3000).ToString())) + " ");
+        return string.Join("\r\n", lines);
+    }
+
+    // Runs the import, answering its open dialog with a file holding gsi and its date window with date; returns the messages.
+    static List<string> Import(string gsi, string date, Action handler)
+    {
+        string file = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllText(file, gsi);
+        List<string> shown = new List<string>();
+        Dialogs.Answer(d =>
+        {
+            FieldInfo text = d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (text != null) { shown.Add((string)text.GetValue(d)); d.DialogResult = DialogResult.OK; return; }
+            bool bOpen = d.GetType().Name == "DialogForm";
+            (bOpen ? d.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown) : (Control)d.Controls.OfType<TextBox>().Single()).Text = bOpen ? file : date;
+            ((Button)d.AcceptButton).PerformClick();
+        }, handler);
+        System.IO.File.Delete(file);
+        return shown;
+    }
+
+    [Fact]
+    public void ImportingADigitalLevelRecordAddsAdjustedReadings()
+    {
+        TSettlementData data = WithBase(TestData.Project(0, ("P1", new[] { 10.0 }), ("P2", new[] { 10.0 })), 11.0, 11.002);
+        MainForm main = new MainForm { m_iVersion = 10 };
+        main.m_PJSForm.m_cSTPjsData = data;
+        main.m_PJSForm.m_pCommonMessage = TestData.Select(data, main.m_PJSForm.ProjectTreeView);
+        Action import = () => typeof(MainForm).GetMethod("MenuItemLoadDLeversData_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { null, null });
+        // 101 is a turning point: P1-P2, cut off from BM1, has no known height
+        Assert.StartsWith("水准路线没有连到", Import(Gsi(true, ("BM1", "101", -0.6), ("P1", "P2", 0.001)), "2020-1-5", import).Single());
+        Assert.True(data.bSTDataSaved);
+        Assert.Empty(Import(Gsi(true, ("BM1", "101", -0.6), ("101", "P1", -0.405), ("P1", "P2", 0.001)), "2020-1-5", import));
+        Building b = data.PNext.BNext;
+        Assert.Equal(new[] { 10.0, 9.997, 10.0, 9.998 }, new[] { b.SNext, b.SNext.Next }.SelectMany(sp => Readings(sp)).Select(p => Math.Round(p.ThisData.Height, 6)));
+        PointsData pd = b.SNext.PNext.Next;
+        Assert.Equal((2020, 1, 5, 2, 2), (pd.ThisData.Year, pd.ThisData.Month, pd.ThisData.Day, pd.ThisData.TimesN, b.SNext.ThisData.MeasureNumber));
+        Assert.False(data.bSTDataSaved);
+    }
+
+    // A closed GSI-8 route BM1 (20 m) - A - 7 - B - BM1 misses by -4 mm over 4 stations: weighted by stations it is shared out 1 mm a
+    // station. With 发现新点 the name B becomes a point of the building; the number 7 stays a turning point.
+    [Fact]
+    public void TheAdjustmentSharesOutTheMisclosureOfAClosedRoute()
+    {
+        TSettlementData data = WithBase(TestData.Project(0, ("A", new[] { 21.0 })), 20.0);
+        data.PNext.Cfg.m_DLevers.bNewPoints = true;
+        ST_PJSForm f = Form(data);
+        Assert.Empty(Import(Gsi(false, ("BM1", "A", 1.0), ("A", "7", 0.3), ("7", "B", 0.2), ("B", "BM1", -1.504)), "2020-1-5", () => f.MenuItemLoadDLeversData_Click(null, null)));
+        Building b = data.PNext.BNext;
+        Assert.Equal(new[] { 21.0, 21.001 }, Readings(b.SNext).Select(p => Math.Round(p.ThisData.Height, 6)));
+        SettlementPoints sb = b.SNext.Next;
+        Assert.Equal(("B", 21.503, 2, 2), (TestData.Fun.FromBytesToString(sb.ThisData.PointsName1), Math.Round(sb.PNext.ThisData.Height, 6), sb.PNext.ThisData.TimesN, b.ThisData.PointsNumber));
+        Assert.Null(sb.Next);
+    }
 }
 
 // Modal windows block under Mono: while an action runs, a timer on the test's thread hands each modal
