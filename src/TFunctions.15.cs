@@ -11,10 +11,10 @@ namespace Settlement10x
         ///////////////////////
         public void DrawingMapLineAndGrid(bool ToCanvas, TCommonMessage Cmg, TMapParameters MapPs)
         {
-            // k keeps the pixel height of the load band until the end, where it moves iInnerTop
-            // back down. It stays 0 when no load band is drawn, so the divider line at the end is
-            // skipped.
-            int i, j, k, WorkHeight = 0;
+            // LoadHeight keeps the pixel height of the load band until the end, where it moves
+            // iInnerTop back down. It stays 0 when no load band is drawn, so the divider line at
+            // the end is skipped.
+            int i, j, k, LoadHeight, WorkHeight = 0;
             double max;
             // ColorNo is only used for DXF output. It starts at 8 for the border and is replaced
             // by the mapped grid colours below.
@@ -61,7 +61,7 @@ namespace Settlement10x
                 // interval and unit must yield at least 1.
                 i += (int)(MapPs.LineMapCfg.ThisCfg.m_iMapNoteHIntever * 1000.0 / fUnitParameter[MapPs.LineMapCfg.ThisCfg.m_iMapNoteHUnit]);
             }
-            k = 0; WorkHeight = 0;
+            LoadHeight = 0; WorkHeight = 0;
             if (MapPs.LineMapCfg.ThisCfg.m_bPartLine) // 绘制数据线化分割线
             {
                 WorkHeight = (int)(MapPs.iNoteFontHeight * 1.4);
@@ -85,11 +85,11 @@ namespace Settlement10x
             }
             if ((MapPs.LineMapCfg.ThisCfg.m_bLoadsLine) && (MapPs.LineMapCfg.ThisCfg.m_bLoadsLineTypeOnly))
             {
-                k = (int)((MapPs.iMaxT - MapPs.iMinT) * MapPs.fDrawingScaleT);
+                LoadHeight = (int)((MapPs.iMaxT - MapPs.iMinT) * MapPs.fDrawingScaleT);
                 // This temporarily grows the plot upward by the load range in pixels (range 50 at
                 // scale 2 gives 100 px), so the load grid and the outer frame cover the band.
-                // iInnerTop is lowered again by the same k after the frame is drawn.
-                MapPs.iInnerTop = MapPs.iInnerTop - k;
+                // iInnerTop is lowered again by the same height after the frame is drawn.
+                MapPs.iInnerTop = MapPs.iInnerTop - LoadHeight;
                 max = MapPs.iMaxT - MapPs.iMinT + 1.0;
                 // The load grid starts at one interval rather than zero, because the zero line
                 // falls on iInnerTop, which the frame already draws.
@@ -259,8 +259,8 @@ namespace Settlement10x
 
             // Restoring iInnerTop after the frame means the frame covers the load band. A second
             // line at the restored top then separates the load band from the settlement area.
-            MapPs.iInnerTop = MapPs.iInnerTop + k;
-            if (k != 0)
+            MapPs.iInnerTop = MapPs.iInnerTop + LoadHeight;
+            if (LoadHeight != 0)
                 if (ToCanvas)
                 {
                     MoveTo(MapPs.iInnerLeft, MapPs.iInnerTop);

@@ -181,7 +181,7 @@ namespace Settlement10x
                     if (pData.ThisData.Days - pData0.ThisData.Days > 0)
                     {
                         speed = fUnit[0] * (pData.ThisData.H - pData0.ThisData.H) / (pData.ThisData.Days - pData0.ThisData.Days);
-                        ZCZL_row[6] = m_cFun.MyFloatToStr10(speed, speed / 1000, m_cFun.fUnitParameter[m_cRpCfg.ThisCfg.m_iRpSettleUnit], m_cRpCfg.ThisCfg.m_iRpSpeedDot);
+                        ZCZL_row[6] = m_cFun.MyFloatToStr10(speed, speed, m_cFun.fUnitParameter[m_cRpCfg.ThisCfg.m_iRpSettleUnit], m_cRpCfg.ThisCfg.m_iRpSpeedDot);
                     }
                     else
                         ZCZL_row[6] = m_cFun.MyFloatToStr10(99999999.0, 99999999.0, m_cFun.fUnitParameter[m_cRpCfg.ThisCfg.m_iRpSettleUnit], m_cRpCfg.ThisCfg.m_iRpSpeedDot);

@@ -189,4 +189,50 @@ public class LineMapTests
         f.Update();
         Assert.True(f.IsDisposed);
     }
+
+    // Issue 21: with 40 daily readings the date grid has lines; the curve, the chosen fitted curve and
+    // the title are still drawn in the one frame of the picture.
+    [Fact]
+    public void SettlementLineWithAChosenRegressionIsDrawnInItsFrame()
+    {
+        double[] h = Enumerable.Range(0, 40).Select(i => 10 - 0.01 * (1 - Math.Exp(-i / 10.0))).ToArray();
+        Form f = Click(Main(TestData.Project(0, ("P1", h))), "ST_Line_Click")[0];
+        Get<ComboBox>(f, "comboBox1").SelectedIndex = 1;
+        Repaint(f);
+        PictureBox box = Get<PictureBox>(f, "pictureBox1");
+        var bmp = new System.Drawing.Bitmap(box.Width, box.Height);
+        box.DrawToBitmap(bmp, box.ClientRectangle);
+        TMapParameters m = Map(f);
+        Func<Func<System.Drawing.Color, bool>, int[]> rows = c => Enumerable.Range(0, bmp.Height)
+            .Where(y => Enumerable.Range(m.iInnerLeft + 2, m.iInnerRight - m.iInnerLeft - 4).Any(x => c(bmp.GetPixel(x, y)))).ToArray();
+        int[] curve = rows(c => c.ToArgb() == m.LineMapCfg.ThisCfg.m_cSettlementLineColor.ToArgb());
+        int[] fit = rows(c => c.ToArgb() == Get<SysConfig>(f, "m_pSysconfig").ThisData.iCurrentRegressColor.ToArgb());
+        // The point marks stand out of the frame by their radius; the title and dates are above it.
+        Assert.True(curve.Length > 50 && curve.Min() >= m.iMapInnerTop - 5 && curve.Max() <= m.iMapInnerBottom + 5, string.Join(",", curve));
+        Assert.True(fit.Length > 50 && fit.Min() >= m.iMapInnerTop && fit.Max() <= m.iMapInnerBottom, string.Join(",", fit));
+        Assert.Contains(rows(c => c.GetBrightness() < 0.3), y => y < m.iMapInnerTop - m.iNameFontHeight);
+    }
+
+    // Issue 21: the strut-force raw data (察看原始数据) gives the cumulative speed in the unit of the
+    // period speed beside it.
+    [Fact]
+    public void StrutForceRawDataGivesTheCumulativeSpeed()
+    {
+        TSettlementData data = TestData.Project(12, ("Z1", new double[4]));
+        double[] kN = { 120, 180, 260, 310 };
+        int i = 0;
+        for (PointsData pd = data.PNext.BNext.NextLayers.SNext.PNext; pd != null; pd = pd.Next, i++)
+        {
+            pd.CXNext = new TCXData();
+            TestData.Fun.CopyStringToBytes("平均", pd.CXNext.ThisData.UnitNum);
+            pd.CXNext.ThisData.WY = kN[i];
+            pd.CXNext.ThisData.ThisWY = i > 0 ? kN[i] - kN[i - 1] : 0;
+        }
+        Form f = Click(Main(data), "ZCZL_Line_Click").Single();
+        string[][] rows = null;
+        Dialogs.Answer(d => { Application.DoEvents(); rows = Get<System.Data.DataSet>(d, "ZCZL_dataSet").Tables[0].Rows.Cast<System.Data.DataRow>()
+            .Select(r => new[] { (string)r[5], (string)r[6] }).ToArray(); d.Close(); }, () => Get<ToolStripMenuItem>(f, "ViewDataFile1").PerformClick());
+        Assert.Equal(new[] { "/", "60.000", "80.000", "50.000" }, rows.Select(r => r[0]));
+        Assert.Equal(new[] { "/", "60.000", "70.000", "63.333" }, rows.Select(r => r[1]));
+    }
 }
