@@ -156,7 +156,7 @@ namespace Settlement10x
         }
 
         /// <summary>
-        /// 新建、打开工程要用加密锁给出的版本(4、5、10)建立工程数据; 保存和导入(工程树窗口的当前工程)要有打开的工程。
+        /// 新建、打开工程要用加密锁给出的版本(4、5、10)建立工程数据; 保存、拆分和导入(工程树窗口的当前工程)要有打开的工程。
         /// </summary>
         private void ProjectFileCommand_DropDownOpening(object sender, EventArgs e)
         {
@@ -166,6 +166,7 @@ namespace Settlement10x
             bool bData = (m_PJSForm.m_cSTPjsData != null);
             SaveProject.Enabled = bData;
             ProjectSaveAs.Enabled = bData;
+            ProjectDiv.Enabled = bData;
             LoadPointsData.Enabled = bData;
             LoadLeverData.Enabled = bData;
         }

@@ -36,9 +36,9 @@ namespace Settlement10x
             m_PJSForm.MenuItemLoadDLeversData_Click(null, null);
         }
 
-        // src 中没有工程拆分的规则，故未实现
         private void ProjectDiv_Click(object sender, EventArgs e)
         {
+            m_PJSForm.ProjectDiv_Click(null, null);
         }
 
         private void LoadConfigItem_Click(object sender, EventArgs e)

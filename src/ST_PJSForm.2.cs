@@ -195,6 +195,24 @@ namespace Settlement10x
             m_cSTPjsData.bSTDataSaved = false;
         }
 
+        // 工程拆分(装载外部工程数据的逆操作)：每个工程按打开的文件的格式单独写成一个以工程名称命名的文件，打开的工程不变
+        internal void ProjectDiv_Click(object sender, EventArgs e)
+        {
+            if (m_cSTPjsData == null) return;
+            FolderBrowserDialog fbd = new FolderBrowserDialog { Description = "选择存放拆分出的工程文件的文件夹" };
+            if (fbd.ShowDialog() != DialogResult.OK) return;
+            TSettlementData cData = m_cSTPjsData;
+            string sName = m_cCurrentPjsName, sExt = Path.GetExtension(cData.STDataFileName);
+            for (TSTProject p = cData.PNext, pNext; p != null; p = pNext)
+            {
+                pNext = p.PNext;
+                p.PNext = null;             // SaveProjectFile 写整个工程链，这里是只有这一个工程的链
+                m_cSTPjsData = new TSettlementData(m_iVersion) { PNext = p };
+                try { SaveProjectFile(Path.Combine(fbd.SelectedPath, m_cFun.FromBytesToString(p.ThisPJ.ProjectName) + sExt)); }
+                finally { p.PNext = pNext; m_cSTPjsData = cData; m_cCurrentPjsName = sName; }
+            }
+        }
+
         // 当前工程使用另一个工程文件中第一个工程的配置参数
         internal void LoadConfigItem_Click(object sender, EventArgs e)
         {

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Settlement10x;
@@ -181,5 +182,35 @@ public class ProjectTests
         }, () => f.导入工程沉降点数据ToolStripMenuItem_Click(null, null));
         Assert.Equal("导入 AutoCAD 2000/2004 Dxf 格式建筑物轮廓图:楼1", shown);
         Assert.True(data.bSTDataSaved);
+    }
+
+    [Fact]
+    public void SplittingWritesEachProjectIntoAFileOfItsOwnInTheOpenFilesFormat()
+    {
+        const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        TSettlementData data = TestData.Project(0, ("P1", new[] { 1.0 }));
+        data.PNext.PNext = TestData.Project(15, ("W1", new[] { 2.0 })).PNext;
+        TestData.Fun.CopyStringToBytes("工程2", data.PNext.PNext.ThisPJ.ProjectName);
+        data.STDataFileName = "open.pjs5x";
+        data.bSTDataSaved = false;
+        MainForm main = new MainForm { m_iVersion = 10 };
+        main.m_PJSForm.m_iVersion = 10;
+        main.m_PJSForm.m_cSTPjsData = data;
+        string dir = Directory.CreateDirectory(TempFile("")).FullName;
+        Dialogs.Answer(d =>
+        {
+            FolderBrowserDialog dlg = (FolderBrowserDialog)typeof(CommonDialog).GetNestedType("DialogForm", Any).GetField("owner", Any).GetValue(d);
+            dlg.SelectedPath = dir;
+            ((Button)typeof(FolderBrowserDialog).GetField("okButton", Any).GetValue(dlg)).PerformClick();
+        }, () => typeof(MainForm).GetMethod("ProjectDiv_Click", Any).Invoke(main, new object[] { null, null }));
+
+        Assert.Equal((false, "open.pjs5x", "工程2"), (data.bSTDataSaved, data.STDataFileName, TestData.Fun.FromBytesToString(data.PNext.PNext.ThisPJ.ProjectName)));
+        Assert.Equal(new[] { "工程1(楼1(P1()))", "工程2(楼1(层1(W1())))" }, Directory.GetFiles(dir).OrderBy(n => n).Select(n =>
+        {
+            main.OpenAProject(n);
+            return Dump(main.m_PJSForm.ProjectTreeView.Nodes);
+        }));
+        Assert.Equal("pjs5x", TestData.Fun.FromBytesToString(main.m_PJSForm.m_cSTPjsData.ThisData.VersionMark));
+        Directory.Delete(dir, true);
     }
 }
