@@ -45,6 +45,8 @@ namespace Settlement10x
         public ReportTablesForm(TCommonMessage CoMsg, SysConfig cfg, TSettlementData cSTPjsData)
         {
             InitializeComponent();
+            // Mono paints no form covered by its controls, so the top panel's paint runs the form's.
+            panel4.Paint += ReportTablesForm_Paint;
 
             m_CoMsg = CoMsg;
             m_cfg = cfg;

@@ -855,9 +855,8 @@ namespace Settlement10x
 		
 		private void pictureBox1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
 		{
-			// The form's Paint (TestCurrentNode) binds the project and then refreshes the picture;
-			// Mono can paint the picture box before its form.
-			if(m_cCurrentProject == null)
+			// Mono paints no form covered by its controls, so the first picture paint runs the form's check.
+			if(m_cCurrentProject == null && !TestCurrentNode())
 				return;
 			Graphics cCanvas=e.Graphics;
 

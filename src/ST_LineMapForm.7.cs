@@ -588,7 +588,8 @@ namespace Settlement10x
         // -------------------------------
         private void pictureBox1_Paint(object sender, PaintEventArgs e)
         {
-            // 窗体的Paint取得绘图配置之前不画(Mono先画子控件)
+            // Mono paints no form covered by its controls, so the first picture paint runs the form's.
+            if (m_pLineMapCfg == null) TSTLineMapForm_Paint(sender, e);
             if (m_pLineMapCfg == null) return;
             Graphics g = e.Graphics;
             // With canvas type 1, drawing goes to m_Bitmap instead of the screen. The DPI read

@@ -684,7 +684,8 @@ namespace Settlement10x
 
         private void pictureBox1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
-            // 窗体的Paint取得绘图配置之前不画(Mono先画子控件)
+            // Mono paints no form covered by its controls, so the first picture paint runs the form's.
+            if (m_pLineMapCfg == null) ZCZL_LineMapForm_Paint(sender, e);
             if (m_pLineMapCfg == null) return;
             Graphics g = e.Graphics;
             // Canvas type 1 draws into m_Bitmap instead of the screen. The DPI read here is the

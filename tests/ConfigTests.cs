@@ -44,11 +44,11 @@ public class ConfigTests
         return shown;
     }
 
-    // The window paints itself (its form paint checks the tree selection), then its picture is
-    // painted once more into a bitmap.
+    // The window paints as Mono paints it (its picture's first paint checks the tree selection),
+    // then its picture is painted once more into a bitmap.
     static Bitmap Paint(Form w)
     {
-        w.Refresh();
+        Application.DoEvents();
         PictureBox box = (PictureBox)Field(w, "pictureBox1");
         Bitmap bmp = new Bitmap(box.Width, box.Height);
         using (Graphics g = Graphics.FromImage(bmp))

@@ -88,6 +88,18 @@ public class ContourTests
         finally { main.Dispose(); }
     }
 
+    // Opened from the menu and painted only as Mono paints it, the window lists its buildings at once.
+    [Theory]
+    [InlineData("ST_Contour_Click", 1)]
+    [InlineData("ST_AreoContour_Click", 2)]
+    public void ContourWindowIsSetUpByItsFirstPaintAlone(string handler, int buildings)
+    {
+        MainForm main;
+        Form f = Jobs.Open(TwoBuildings(), handler, out main);
+        Assert.Equal(buildings, Jobs.Field<BuildingCheckListForm>(f, "m_BCheckListForm").checkedListBox1.Items.Count);
+        main.Dispose();
+    }
+
     [Fact]
     public void TriangulationOfASquareAndItsCentreGivesFourTriangles()
     {

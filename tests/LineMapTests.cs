@@ -40,7 +40,7 @@ public class LineMapTests
     static Form[] Click(MainForm main, string handler)
     {
         typeof(MainForm).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { null, null });
-        foreach (Form f in main.MdiChildren) if (f != main.m_PJSForm) Repaint(f);
+        Application.DoEvents();
         return main.MdiChildren.Where(f => f != main.m_PJSForm && !f.IsDisposed).OrderBy(f => f.Text).ToArray();
     }
 
@@ -188,5 +188,24 @@ public class LineMapTests
         f.Invalidate(false);
         f.Update();
         Assert.True(f.IsDisposed);
+    }
+
+    // Opened from the menu and painted only as Mono paints it (no form Paint while its controls
+    // cover it), each line window is set up: its period boxes hold the readings.
+    [Theory]
+    [InlineData(0, "ST_Line_Click")]
+    [InlineData(11, "SPWY_Line_Click")]
+    [InlineData(12, "ZCZL_Line_Click")]
+    [InlineData(15, "SW_Line_Click")]
+    [InlineData(16, "LF_Line_Click")]
+    public void LineWindowIsSetUpByItsFirstPaintAlone(int kind, string handler)
+    {
+        TSettlementData data = TestData.Project(kind, ("P1", new[] { 1.0, 2.0, 3.0 }));
+        for (PointsData pd = (data.PNext.BNext.NextLayers ?? data.PNext.BNext).SNext.PNext; pd != null; pd = pd.Next)
+        {
+            pd.CXNext = new TCXData();      // a strut force is read as its 平均
+            TestData.Fun.CopyStringToBytes("平均", pd.CXNext.ThisData.UnitNum);
+        }
+        Assert.Equal(3, Get<ComboBox>(Click(Main(data), handler).Single(), "comboBox6").Items.Count);
     }
 }

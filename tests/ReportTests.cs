@@ -57,7 +57,7 @@ public class ReportTests
             main.m_PJSForm.ProjectTreeView.SelectedNode = n;
             typeof(MainForm).GetMethod("RP_Tab_Click", Any).Invoke(main, new object[] { null, null });
             ReportTablesForm form = main.MdiChildren.OfType<ReportTablesForm>().Single();
-            form.Refresh();
+            Application.DoEvents();
             action(form);
         }
         finally
@@ -289,6 +289,18 @@ public class ReportTests
             Assert.Equal("楼1-沉降数据汇总表", (string)sheet.get_Range("B2").Value);
             Assert.Equal("(m)", (string)sheet.get_Range("F6").Value);
             Assert.Null(sheet.get_Range("B7").Value);
+        });
+    }
+
+    // Opened and painted only as Mono paints it, the window shows its building, periods and tables at once.
+    [Fact]
+    public void ReportWindowIsSetUpByItsFirstPaintAlone()
+    {
+        WithReport(TestData.Project(0, ("A1", new[] { 10.0, 9.99 })), new[] { 0 }, f =>
+        {
+            Assert.Equal("报表:工程1-楼1", f.Text);
+            Assert.Equal(2, Field<ComboBox>(f, "CmBoxTabE").Items.Count);
+            Assert.Equal(21, f.comboBoxTableType.Items.Count);
         });
     }
 }

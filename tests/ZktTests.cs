@@ -22,7 +22,6 @@ static class Jobs
         typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
         Form w = main.MdiChildren.Single(f => !(f is ST_PJSForm));
         Application.DoEvents();
-        w.Refresh();
         return w;
     }
 
