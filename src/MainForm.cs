@@ -846,6 +846,7 @@ namespace Settlement10x
             if (m_PJSForm.m_cCurrentProject == null) return;
             PjsManagerForm PjsManager = new PjsManagerForm(m_PJSForm.ProjectTreeView, m_PJSForm.m_cCurrentProject, m_PJSForm.m_cCurrentPjsName);
             PjsManager.ShowDialog();
+            if (!PjsManager.m_bSTDataSaved) m_PJSForm.m_cSTPjsData.bSTDataSaved = false;
             PjsManager.Dispose();
         }
         #endregion

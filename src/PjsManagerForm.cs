@@ -10,14 +10,17 @@ namespace Settlement10x
     /// edit passwords (the tree opens a project with a password locked: CanLogin/CanEdit, shown by
     /// SetProjectsImage), and the DXF background map with its two colours (loaded with the project
     /// by LoadADxfFile, drawn by DrawingTheBackGround). A locked project shows its header only after
-    /// its login password, and takes changes only after its edit password.
+    /// its login password, and takes changes only after its edit password. m_bSTDataSaved is false
+    /// when 确定 took a change.
     /// </summary>
     public partial class PjsManagerForm : Form
     {
+        public bool m_bSTDataSaved = true;
         private TFunctions m_pFun = new TFunctions();
         private TreeView m_ProjectTreeView;
         private TSTProject m_cProject;
         private TreeNode m_cProjectNode;
+        private string m_sFields;
 
         public PjsManagerForm(TreeView ProjectTreeView, TSTProject cProject, string cPjsName)
         {
@@ -56,6 +59,15 @@ namespace Settlement10x
             }
             groupBoxHeader.Enabled = groupBoxPassword.Enabled = groupBoxBackGround.Enabled = button1.Enabled = pj.CanEdit && pj.CanLogin;
             textBoxPassword.Enabled = buttonUnlock.Enabled = !(pj.CanEdit && pj.CanLogin);
+            m_sFields = GetFields();
+        }
+
+        // What the boxes hold, so that 确定 can tell a change.
+        private string GetFields()
+        {
+            return string.Join("\n", textBoxName.Text, textBoxSetName.Text, textBoxBuildUnit.Text, textBoxDesignUnit.Text, textBoxWorkers.Text,
+                textBoxProjectID.Text, textBoxMeasureDate.Text, comboBoxStatus.SelectedIndex, checkBoxLogin.Checked, textBoxLoginPassword.Text,
+                checkBoxEdit.Checked, textBoxEditPassword.Text, textBoxDxf.Text, checkBoxDrawBackGround.Checked, buttonColor.BackColor, buttonColorOfBuilding.BackColor);
         }
 
         // 解锁: the password given opens each right whose password it matches.
@@ -124,6 +136,7 @@ namespace Settlement10x
             m_cProject.ThisPJ.DrawingPrjBackGroundMap = checkBoxDrawBackGround.Checked;
             m_cProject.ThisPJ.DxfBackGroundColor = buttonColor.BackColor;
             m_cProject.ThisPJ.DxfBackGroundColorOfBuilding = buttonColorOfBuilding.BackColor;
+            if (GetFields() != m_sFields) m_bSTDataSaved = false;
             DialogResult = DialogResult.OK;
         }
     }

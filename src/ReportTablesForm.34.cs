@@ -47,8 +47,8 @@ namespace Settlement10x
 
             m_sFileNameOfMap = m_pFun.GetANewFileName(Path.GetFileNameWithoutExtension(this.saveFileDialog1.FileName), ".bmp");
 
-            // The bitmap is saved beside the data file, not beside the report.
-            m_sFileNameOfMap = Path.Combine(Path.GetDirectoryName(m_cSTPjsData.STDataFileName), m_sFileNameOfMap);
+            // The bitmap is saved beside the data file, or beside the report while the project is unsaved.
+            m_sFileNameOfMap = Path.Combine(Path.GetDirectoryName(m_cSTPjsData.STDataFileName ?? this.saveFileDialog1.FileName), m_sFileNameOfMap);
             m_Bitmap.Save(m_sFileNameOfMap, ImageFormat.Bmp);
         }
         #endregion

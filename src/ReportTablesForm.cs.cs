@@ -65,7 +65,7 @@ namespace Settlement10x
 
                     m_sFileNameOfMap = m_pFun.GetANewFileName(Path.GetFileNameWithoutExtension(saveFileDialog1.FileName), ".bmp");
 
-                    m_sFileNameOfMap = Path.Combine(Path.GetDirectoryName(m_cSTPjsData.STDataFileName), m_sFileNameOfMap);
+                    m_sFileNameOfMap = Path.Combine(Path.GetDirectoryName(m_cSTPjsData.STDataFileName ?? saveFileDialog1.FileName), m_sFileNameOfMap);
                     m_Bitmap.Save(m_sFileNameOfMap, ImageFormat.Bmp);
                 }
             }

@@ -561,6 +561,8 @@ namespace Settlement10x
                 for (PointsData pPD = pSP.PNext; pPD != null; pPD = pPD.Next)
                     pPD.ThisData.TimesN = m_cFun.GetTimesN(pPD, cTCB.BuildingTimesDate);
                 if (iID == 12 && pSP.PNext != null) m_cFun.CalculateZCZLDate(cTCB, pSP);
+                if (iID == 14)
+                    for (PointsData pPD = pSP.PNext; pPD != null; pPD = pPD.Next) m_cFun.CalculateThisWY(cTCB.BuildingTimesDate, pSP, pSP.PNext, pPD);
             }
             m_cSTPjsData.bSTDataSaved = false;
         }
@@ -610,6 +612,7 @@ namespace Settlement10x
                     TCXData pCX = new TCXData();
                     pCX.ThisData.SD = fData[0];
                     pCX.ThisData.WY = fData[1];
+                    cSP.ThisData.fData = Math.Max(cSP.ThisData.fData, pCX.ThisData.SD);
                     if (pPD.CXNext == null) pPD.CXNext = pCX;
                     else
                     {

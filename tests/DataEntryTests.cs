@@ -94,6 +94,32 @@ public class DataEntryTests
         Assert.Equal((2, 1440), (r[1].ThisData.TimesN, r[1].ThisData.iTotalDays));
     }
 
+    // 测点查询 shows the change of the last period at the depth (4.0 − 1.5 mm).
+    [Fact]
+    public void QueryOfPastedDeepDisplacementShowsTheChangeOfThePeriod()
+    {
+        TSettlementData data = TestData.Project(14);
+        Paste("S1 2020-1-1 0.5 1.0\nS1 2020-1-2 0.5 1.5\nS1 2020-1-3 0.5 4.0", () => Form(data).MenuItemPast_SCWY_Click(null, null));
+        Form q = Jobs.Open(data, "IqItem_Click", out MainForm main);
+        Jobs.Field<ComboBox>(q, "comboBox5").SelectedIndex = 1;
+        typeof(IqForm).GetMethod("button1_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(q, new object[] { null, EventArgs.Empty });
+        Assert.Equal(new[] { "2.5(1)" }, Jobs.Field<DataGridView>(q, "IQ_GridView").Rows.Cast<DataGridViewRow>().Select(r => Convert.ToString(r.Cells[2].Value)));
+        main.Dispose();
+    }
+
+    // 深层位移展开图(1) offers the depths down to the deepest one pasted.
+    [Fact]
+    public void PastedDeepDisplacementPointsKeepTheirHoleDepthForUnfoldedGraph1()
+    {
+        TSettlementData data = TestData.Project(14);
+        Paste("S1 2020-1-1 0.5 1\nS1 2020-1-1 1.5 2\nS2 2020-1-1 1.0 1\nS1 2020-1-2 0.5 2\nS1 2020-1-2 1.5 3\nS2 2020-1-2 1.0 3",
+            () => Form(data).MenuItemPast_SCWY_Click(null, null));
+        Form z = Jobs.Open(data, "SCWY_ZKT1_Click", out MainForm main);
+        Assert.Equal((1.5, 1.0), (Tcb(data).SNext.ThisData.fData, Tcb(data).SNext.Next.ThisData.fData));
+        Assert.Equal(new[] { "0.0m", "0.5m", "1.0m", "1.5m" }, Jobs.Field<ComboBox>(z, "comboBox3").Items.Cast<object>().Select(i => i.ToString()));
+        main.Dispose();
+    }
+
     [Fact]
     public void PasteStrutForceFillsTheUnitsAndTheirChange()
     {

@@ -82,6 +82,20 @@ public class DialogTests
         main.m_PJSForm.Hide();
     }
 
+    // 确定 marks the project unsaved only when the header changed.
+    [Fact]
+    public void ProjectManagementMarksAChangedHeaderUnsaved()
+    {
+        TSettlementData data = TestData.Project(0, ("A1", new[] { 10.0 }));
+        MainForm main = Main(data);
+        data.bSTDataSaved = true;
+        Drive<PjsManagerForm>(f => Field<Button>(f, "button1").PerformClick(), main, "PJSManager_Click");
+        Assert.True(data.bSTDataSaved);
+        Drive<PjsManagerForm>(f => { Field<TextBox>(f, "textBoxWorkers").Text = "张三"; Field<Button>(f, "button1").PerformClick(); }, main, "PJSManager_Click");
+        Assert.False(data.bSTDataSaved);
+        main.m_PJSForm.Hide();
+    }
+
     [Fact]
     public void ProjectLockedByItsEditPasswordTakesChangesOnlyOnceUnlocked()
     {

@@ -252,6 +252,18 @@ public class ReportTests
         Assert.Single(((HSSFPatriarch)page.DrawingPatriarch).Children);
     }
 
+    // An unsaved project (no file name) still gets the sketch (深层位移 2) and the curve (深层位移 3).
+    [Theory]
+    [InlineData(1)]
+    [InlineData(2)]
+    public void PictureOfAnUnsavedProjectIsInserted(int table)
+    {
+        TSettlementData data = Layered(14, new[] { new[] { 1.0, 2.0 }, new[] { 1.5, 2.5 } });
+        Jobs.Outline(data.PNext.BNext, 0, 10, 10);
+        ISheet page = Generate(data, new[] { 0, 0, 0 }, table, f => data.STDataFileName = null);
+        Assert.Single(((HSSFPatriarch)page.DrawingPatriarch).Children);
+    }
+
     // A unit name typed into 监测单位 is kept in ST10UnitName.txt beside the program, so the next report
     // window lists it, Chinese included.
     [Fact]
