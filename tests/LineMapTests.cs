@@ -190,7 +190,7 @@ public class LineMapTests
         Assert.True(f.IsDisposed);
     }
 
-    // Issue 21: with 40 daily readings the date grid has lines; the curve, the chosen fitted curve and
+    // With 40 daily readings the date grid has lines; the curve, the chosen fitted curve and
     // the title are still drawn in the one frame of the picture.
     [Fact]
     public void SettlementLineWithAChosenRegressionIsDrawnInItsFrame()
@@ -213,7 +213,7 @@ public class LineMapTests
         Assert.Contains(rows(c => c.GetBrightness() < 0.3), y => y < m.iMapInnerTop - m.iNameFontHeight);
     }
 
-    // Issue 21: the strut-force raw data (察看原始数据) gives the cumulative speed in the unit of the
+    // The strut-force raw data (察看原始数据) gives the cumulative speed in the unit of the
     // period speed beside it.
     [Fact]
     public void StrutForceRawDataGivesTheCumulativeSpeed()
