@@ -83,6 +83,7 @@ namespace Settlement10x
 
         private void 打开工程ToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            if (!m_PJSForm.AskToSave()) return;
             m_cFun.SetOpenFileDialog(openFileDialog1, m_iVersion);
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
                 OpenAProject(openFileDialog1.FileName);

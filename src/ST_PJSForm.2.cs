@@ -22,7 +22,7 @@ namespace Settlement10x
         }
 
         // 与退出时的提示相同；返回false表示取消
-        bool AskToSave()
+        internal bool AskToSave()
         {
             if (m_cSTPjsData == null || m_cSTPjsData.bSTDataSaved) return true;
             switch (MessageBox.Show("工程文件:" + m_cCurrentPjsName + " 未保存,保存吗?", "保存信息",

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -134,6 +135,38 @@ public class ProjectTests
         Assert.Equal("工程1(楼1(层1(W1()))),工程2(楼1(Q1()))", Dump(f.ProjectTreeView.Nodes));
         Assert.Equal(2, data.ThisData.ProjectNumber);
         Assert.Equal(1.0, data.PNext.PNext.BNext.SNext.PNext.ThisData.Height);
+        File.Delete(file);
+    }
+
+    [Fact]
+    public void OpeningAProjectAsksToSaveTheUnsavedOneFirst()
+    {
+        string file = TempFile(".pjs10");
+        Assert.True(FormOn(TestData.Project(0, ("P1", new[] { 1.0 })), "工程1").SaveProjectFile(file));
+        MainForm main = new MainForm { m_iVersion = 10 };
+        main.m_PJSForm.m_iVersion = 10;
+        main.OpenAProject(file);
+        ST_PJSForm f = main.m_PJSForm;
+        f.SetCurrentNode(Node(f, "工程1/楼1"));
+        f.MenuItemAdd_ST_Click(null, null);
+        // Message boxes get answer; the open dialog gets the file.
+        List<string> Open(DialogResult answer)
+        {
+            List<string> shown = new List<string>();
+            Dialogs.Answer(d =>
+            {
+                FieldInfo text = d.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                if (text != null) { shown.Add((string)text.GetValue(d)); d.DialogResult = answer; return; }
+                d.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                ((Button)d.AcceptButton).PerformClick();
+            }, () => typeof(MainForm).GetMethod("打开工程ToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { null, null }));
+            return shown;
+        }
+
+        Assert.Equal(new[] { "工程文件:" + file + " 未保存,保存吗?" }, Open(DialogResult.Cancel));
+        Assert.Equal(("工程1(楼1(P1(),P2()))", false), (Dump(f.ProjectTreeView.Nodes), f.m_cSTPjsData.bSTDataSaved));
+        Assert.Single(Open(DialogResult.No));
+        Assert.Equal(("工程1(楼1(P1()))", true), (Dump(f.ProjectTreeView.Nodes), f.m_cSTPjsData.bSTDataSaved));
         File.Delete(file);
     }
 
