@@ -156,7 +156,7 @@ public class DialogTests
     }
 
     [Fact]
-    public void AnalysisReportListsTheSettlementKindsAndReportsWordMissing()
+    public void AnalysisReportListsTheSettlementKindsAndCopiesTheTemplateIntoANewDocument()
     {
         // A foundation pit holding a horizontal-displacement layer beside the settlement building.
         TSettlementData data = TestData.Project(0, ("A1", new[] { 10.0, 9.99 }), ("A2", new[] { 10.0, 9.98 }));
@@ -165,6 +165,7 @@ public class DialogTests
         data.PNext.BNext.BNext = other.PNext.BNext;
         MainForm main = Main(data);
         string template = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllText(template, "变形分析报告 $$工程名称$$");
         int shown = 0;
 
         Drive<Report_STForm>(f =>
@@ -174,17 +175,20 @@ public class DialogTests
             Assert.Empty(pjNode.Nodes[0].Nodes);
             Assert.Equal(new[] { "A1", "A2" }, pjNode.Nodes[1].Nodes.Cast<TreeNode>().Select(n => n.Text));
             Field<TextBox>(f, "textBoxDot").Text = template;
-            // GetWord's "请安装 Word" box opens in its own modal loop; count it there and close it.
+            // An error box would open in its own modal loop; count it there and close it.
             Timer t = new Timer { Interval = 100 };
             t.Tick += (s, e) => { foreach (Form m in Application.OpenForms.Cast<Form>().ToArray()) if (m.Modal && m != f) { shown++; m.Close(); } };
             t.Start();
             Field<Button>(f, "button1").PerformClick();
             t.Dispose();
-            Assert.Null(Field<object>(f, "m_Word"));
+            // The new document, added after the template was opened, holds the template's text.
+            var word = Field<Microsoft.Office.Interop.Word.Application>(f, "m_Word");
+            Assert.NotNull(word);
+            Assert.Equal("变形分析报告 $$工程名称$$", word.Documents.Cast<Microsoft.Office.Interop.Word._Document>().Last().Content.Text);
             f.Close();
         }, main, "ST_Report_Click");
 
-        Assert.Equal(1, shown);
+        Assert.Equal(0, shown);
         System.IO.File.Delete(template);
         main.m_PJSForm.Hide();
     }
