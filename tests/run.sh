@@ -1,16 +1,36 @@
 #!/usr/bin/env bash
-# Builds the program and its tests, then runs every test under Mono (in Xvfb when there is no display).
+# Builds the program and its tests, then runs every test class under Mono (in Xvfb when there is no display).
 set -eu
 cd "$(dirname "$0")/.."
-dotnet build tests/Tests.csproj -nologo -v q
-export MONO_IOMAP=all
-# The runner is run from the test output, so that Application.ExecutablePath is the folder that
-# holds the program's files (report templates, unit names).
 out=tests/bin/Debug/net48
-cp -u ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* $out/
-runner=$out/xunit.console.exe
-if [ -n "${DISPLAY:-}" ]; then
-  mono "$runner" tests/bin/Debug/net48/Settlement10x.Tests.dll -parallel none "$@"
+if [ "${1:-}" != --built ]; then
+  dotnet build tests/Tests.csproj -nologo -v q
+  # The runner is run from the test output, so that Application.ExecutablePath is the folder that
+  # holds the program's files (report templates, unit names).
+  cp -u ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* $out/
+  [ -n "${DISPLAY:-}" ] || exec xvfb-run -a bash "$0" --built "$@"
 else
-  xvfb-run -a mono "$runner" tests/bin/Debug/net48/Settlement10x.Tests.dll -parallel none "$@"
+  shift
 fi
+export MONO_IOMAP=all
+# Mono's libgdiplus (6.1) now and then frees a font twice when fonts are deleted (double free in
+# GdipDeleteFont), and Mono aborts; its crash report can hang, so it is cut short (no-gdb-backtrace)
+# and each run is killed after 300 s. Each class runs in its own process, and a run that dies by a
+# signal rather than failing a test goes again.
+export MONO_DEBUG=no-gdb-backtrace
+run() {
+  local rc
+  for try in 1 2 3; do
+    rc=0
+    timeout -s KILL 300 mono $out/xunit.console.exe $out/Settlement10x.Tests.dll -parallel none "$@" || rc=$?
+    [ $rc -lt 124 ] && return $rc
+    echo "Mono died (exit $rc), not a test: running again" >&2
+  done
+  return $rc
+}
+if [ $# -gt 0 ]; then run "$@"; exit; fi
+status=0
+for class in $(sed -n 's/^public class \([A-Za-z]*Tests\)$/\1/p' tests/*.cs); do
+  run -class $class || status=1
+done
+exit $status
