@@ -96,7 +96,7 @@ namespace Settlement10x
                 }
                 pB = pB.BNext;
             }
-            AverageH = ThisAverageH / ThisSum;
+            AverageH = ThisSum != 0 ? ThisAverageH / ThisSum : 0;
 
             // The project extremes replace the last building's values in the shared fields, which
             // the caller reads as the result.
@@ -339,7 +339,7 @@ namespace Settlement10x
                 pB = pB.BNext;
             }
             
-            Avs = ThisAvs / ThisSum;
+            Avs = ThisSum != 0 ? ThisAvs / ThisSum : 0;
 
             MaxVName = FromName;
             MaxS = FromValue;
@@ -681,7 +681,7 @@ namespace Settlement10x
                 }
                 pB = pB.BNext;
             }
-            AverageH = ThisAverageH / ThisSum;
+            AverageH = ThisSum != 0 ? ThisAverageH / ThisSum : 0;
 
             MaxVName = FromName;
             MaxV = FromValue;
@@ -720,7 +720,7 @@ namespace Settlement10x
 
                     TCXData pCX = PPD.CXNext;
                     TCXData pPCX = PD.CXNext;
-                    while (pCX != null)
+                    while (pCX != null && pPCX != null)
                     {
                         // Displacement = (last WY - first WY) * unit factor, e.g. (5.5 - 2.0) * 1
                         // = 3.5.
@@ -875,7 +875,7 @@ namespace Settlement10x
                 }
                 pB = pB.BNext;
             }
-            AverageH = ThisAverageH / ThisSum;
+            AverageH = ThisSum != 0 ? ThisAverageH / ThisSum : 0;
 
             MaxVName = FromName;
             MaxV = FromValue;
@@ -979,7 +979,7 @@ namespace Settlement10x
                     {
                         TCXData pCX = PPD.CXNext;
                         TCXData pPCX = PD.CXNext;
-                        while (pCX != null)
+                        while (pCX != null && pPCX != null)
                         {
                             ThisValue = (pCX.ThisData.WY - pPCX.ThisData.WY) * m_pFun.fUnitParameter[m_IqCfg.ThisCfg.iIqSettleUnit];
                             // Rate = (WY change * unit factor) / day gap, e.g. 4.0 * 1 / 2 = 2.0
