@@ -463,10 +463,8 @@ namespace Settlement10x
         }
 
         /// <summary>
-        /// Maps the clicked column to a sort. Data columns start at index 1, and each enabled menu
-        /// item takes the next index in a fixed order: h, v1, s1, all v1, all s1. A disabled item
-        /// takes no column. This order must stay in step with the way the grid columns are laid
-        /// out.
+        /// Maps the clicked column to a sort. Data columns start at index 1, one per menu item in
+        /// a fixed order: h, v1, s1, all v1, all s1. A disabled item keeps its column, hidden.
         /// </summary>
         private void ReOrderStringGrid()
         {
@@ -480,8 +478,8 @@ namespace Settlement10x
                     Height_Click(null, null);
                     return;
                 }
-                ShowIndex++;
             }
+            ShowIndex++;
             if (TimeV1.Enabled)
             {
                 if (IQ_GridView.CurrentCell.ColumnIndex == ShowIndex)
@@ -489,8 +487,8 @@ namespace Settlement10x
                     TimeV1_Click(null, null);
                     return;
                 }
-                ShowIndex++;
             }
+            ShowIndex++;
 
             if (TimeS1.Enabled)
             {
@@ -499,8 +497,8 @@ namespace Settlement10x
                     TimeS1_Click(null, null);
                     return;
                 }
-                ShowIndex++;
             }
+            ShowIndex++;
             if (AllV1.Enabled)
             {
                 if (IQ_GridView.CurrentCell.ColumnIndex == ShowIndex)
@@ -508,8 +506,8 @@ namespace Settlement10x
                     AllV1_Click(null, null);
                     return;
                 }
-                ShowIndex++;
             }
+            ShowIndex++;
             if (AllS1.Enabled)
                 if (IQ_GridView.CurrentCell.ColumnIndex == ShowIndex)
                 {
