@@ -197,9 +197,9 @@ namespace Settlement10x
                     temp1 = Speed + 1;
                     var = 200000;
                     while (Math.Abs(temp1) > Speed){
-                        // At x = 1, ln x is 0 and the rate becomes infinite. That trips the
-                        // shrinking check and returns the default.
-                        if (temp2 > 1E-06){//'防止整数溢出；
+                        // At x = 1, ln x is 0 and the rate would be infinite, so x = 1 is
+                        // stepped past.
+                        if (temp2 > 1E-06 && Math.Abs(temp2 - 1) > 1E-06){//'防止整数溢出；
                             temp1 = Math.Log(temp2);
                             // Rate magnitude of a2/ln(x) is |a2/(x*ln(x)^2)|.
                             temp1 = m_fFunctionsParamaters[7, 2] / (temp2 * temp1 * temp1);
@@ -515,12 +515,13 @@ namespace Settlement10x
             // solid polyline.
             if (ToCanvas == false) LineType = 0;
 
-            // The current curve draws with the configured current-rate colour on the pen. Other
-            // curves take that colour only for DXF output.
+            // The current curve draws with the configured current-rate colour, on the pen and in
+            // DXF output.
             if (this.m_iCurrentRegressCurve == FunctionsN)
+            {
                 this.m_pFun.m_pen.Color = this.m_pSysconfig.ThisData.iCurrentSpeedRegressColor;
-            else
                 iExWidth[0] = this.m_pFun.GetDXFColor(this.m_pSysconfig.ThisData.iCurrentSpeedRegressColor);
+            }
 
             this.FromDaysGetSpeedCurveXY(FunctionsN, this.m_iStartDrawingDays, dx, dy);
             if (this.m_iCurrentRegressCurve == FunctionsN)
@@ -877,7 +878,7 @@ namespace Settlement10x
                     RetntValue=this.m_fFourier[0];
                     for (int i = 0; i < m_iFourierEcof; i++)
                     {
-                        RetntValue = RetntValue + m_fFourier[2 * i + 1]*Math.Cos((i + 1) * x) + m_fFourier[2 * i + 2] * Math.Cos((i + 1) * x);
+                        RetntValue = RetntValue + m_fFourier[2 * i + 1]*Math.Cos((i + 1) * x) + m_fFourier[2 * i + 2] * Math.Sin((i + 1) * x);
                     }
                     break;
                    
