@@ -24,9 +24,10 @@ namespace Settlement10x
 			if(!ToCanvas) DrawingType = 0 ;
 			
             if(m_iCurrentRegressCurve == FunctionsN)
+			{
 				m_pFun.m_pen.Color = m_pSysconfig.ThisData.iCurrentRegressColor ; 
-			else
 				DXFColor[0] = m_pFun.GetDXFColor(m_pSysconfig.ThisData.iCurrentRegressColor) ;
+			}
 			FromDaysGetCurveXY(FunctionsN, m_iStartDrawingDays, xx, yy) ;
 			x0 = xx[0] ; y0 = yy[0] ;
 			// Pixel x at the first and last curve points places the black time markers.
