@@ -133,6 +133,7 @@ namespace Settlement10x
             while (pPoint != m_pRegressEndPoint.Next)
             {
                 x = pPoint.ThisData.Days * m_fRegDays + RegressX0[FunctionsN];
+                y = RegressY0[FunctionsN] - pPoint.ThisData.H;
                 b = pPoint.ThisData.H - (arrParamaters[0] + arrParamaters[1] / Math.Log(x));
                 v += b * b;
                 f += (y - m_fMeanY[FunctionsN]) * (y - m_fMeanY[FunctionsN]);
