@@ -336,7 +336,7 @@ namespace Settlement10x
 					{
 						D=Math.Sqrt(sx/(m_iRegressPointsNo-(k+1)));
 						m_fFunctionsParamaters[FunctionsN,6]=D;
-						for(j=0; j< 15; j++)
+						for(j=0; j< 14; j++)
 						{
 							m_fPolym [j]=D*Math.Sqrt(Math.Abs(m_fNormalA [j+1,j+1]));
 						}
@@ -346,7 +346,10 @@ namespace Settlement10x
 				}
 			}
 			if(m_fFunctionsParamaters[FunctionsN,12]<0.618)
+			{
+				m_fFunctionsParamaters[FunctionsN,0]=0;
 				return ;
+			}
 
 			m_fFunctionsParamaters[FunctionsN,0]=100;
 			sx = m_fFunctionsParamaters [FunctionsN,12] * m_fFunctionsParamaters [FunctionsN,12];
@@ -475,11 +478,11 @@ namespace Settlement10x
 					m_iFourierEcof=k;
 					m_fFunctionsParamaters[FunctionsN,12]=y;
 					m_fFunctionsParamaters[FunctionsN,0]=100.0;
-					if(m_iRegressPointsNo-(k+1)>0)
+					if(m_iRegressPointsNo-(2*k+1)>0)
 					{
-						D=Math.Sqrt(sx/(m_iRegressPointsNo-(k+1)));
+						D=Math.Sqrt(sx/(m_iRegressPointsNo-(2*k+1)));
 						m_fFunctionsParamaters[FunctionsN,6]=D;
-						for(j=0;j<15;j++)
+						for(j=0;j<14;j++)
 						{
 							m_fFourierm[j]=D*(double)Math.Sqrt(Math.Abs(m_fNormalA[j+1,j+1]));
 						}
@@ -491,7 +494,10 @@ namespace Settlement10x
 					break;
 			}
 			if(m_fFunctionsParamaters[FunctionsN,12]<0.618)
+			{
+				m_fFunctionsParamaters[FunctionsN,0]=0;
 				return ;
+			}
 			m_fFunctionsParamaters [FunctionsN,0] = 100;
 			sx = m_fFunctionsParamaters [FunctionsN,12] * m_fFunctionsParamaters [FunctionsN,12];
 			if(Math.Abs(1 - sx) > 0.00001)
