@@ -25,114 +25,114 @@ namespace Settlement10x
                 case 0:
                     rtb.AppendText("直线方程:\n");
                     a = -m_fFunctionsParamaters[0, 1]; s = s0 - m_fFunctionsParamaters[0, 2] - m_fFunctionsParamaters[0, 1] * RegressX0[0];
-                    sy = " k=" + a.ToString("5f") + ",  b=" + s.ToString("3f") ;
+                    sy = " k=" + a.ToString("F5") + ",  b=" + s.ToString("F3") ;
                     rtb.AppendText(sy + "\n");
                     break;
                 case 1:
                     rtb.AppendText("幂函数:\n");
                     sry = new String[]{
-                                "s0=" , s0.ToString("3f"), 
-                                ", t0=", RegressX0[1].ToString("5f"), 
-                                ", a=" , (-m_fFunctionsParamaters[1, 1]).ToString("5f"), 
-                                ", m=" , m_fFunctionsParamaters[1, 2].ToString("5f") };
+                                "s0=" , s0.ToString("F3"), 
+                                ", t0=", RegressX0[1].ToString("F5"), 
+                                ", a=" , (-m_fFunctionsParamaters[1, 1]).ToString("F5"), 
+                                ", m=" , m_fFunctionsParamaters[1, 2].ToString("F5") };
                     sy = String.Concat(sry);
                     rtb.AppendText(sy + "\n");
                     break;
                 case 2:
                     rtb.AppendText("幂函数(S):\n");
                     sry = new String[]{
-                                "s0=" , s0.ToString("3f"),
-                                ", t0=", RegressX0[2].ToString("5f"),
-                                ", a="  , (-m_fFunctionsParamaters[2, 1]).ToString("5f"),  
-                                ", b=" , m_fFunctionsParamaters[2, 2].ToString("5f"), 
-                                ", m=" , m_fFunctionsParamaters[2, 3].ToString("5f")};
+                                "s0=" , s0.ToString("F3"),
+                                ", t0=", RegressX0[2].ToString("F5"),
+                                ", a="  , (-m_fFunctionsParamaters[2, 1]).ToString("F5"),  
+                                ", b=" , m_fFunctionsParamaters[2, 2].ToString("F5"), 
+                                ", m=" , m_fFunctionsParamaters[2, 3].ToString("F5")};
                     sy = String.Concat(sry);
                     rtb.AppendText(sy + "\n");
                     break;
                 case 3:
                     rtb.AppendText("指数函数(1):\n");
                     sry = new String[]{
-                                "s0="  , s0.ToString("3f"), 
-                                ", a=" , (-m_fFunctionsParamaters[3, 1]).ToString("5f"), 
-                                ", m=" , m_fFunctionsParamaters[3, 2].ToString("5f") };
+                                "s0="  , s0.ToString("F3"), 
+                                ", a=" , (-m_fFunctionsParamaters[3, 1]).ToString("F5"), 
+                                ", m=" , m_fFunctionsParamaters[3, 2].ToString("F5") };
                     sy = String.Concat(sry);
                     rtb.AppendText(sy + "\n");
                     break;
                 case 4:
                     rtb.AppendText("指数函数(2):\n");
                     sry = new String[]{
-                                "s0="  , s0.ToString("3f"), 
-                                ", t0=", RegressX0[4].ToString("5f"), 
-                                ", a=" , (-m_fFunctionsParamaters[4, 1]).ToString("5f"),
-                                ", m=" , m_fFunctionsParamaters[4, 2].ToString("5f")};
+                                "s0="  , s0.ToString("F3"), 
+                                ", t0=", RegressX0[4].ToString("F5"), 
+                                ", a=" , (-m_fFunctionsParamaters[4, 1]).ToString("F5"),
+                                ", m=" , m_fFunctionsParamaters[4, 2].ToString("F5")};
                     sy = String.Concat(sry);
                     rtb.AppendText(sy + "\n");
                     break;
                 case 5:
                     rtb.AppendText("指数函数(S1):\n");
                     sry = new String[]{
-                                "s0=" , s0.ToString("3f"), 
-                                ", a=" , (-m_fFunctionsParamaters[5, 1]).ToString("5f"), 
-                                ", b=" , m_fFunctionsParamaters[5, 2].ToString("5f"), 
-                                ", m=" , m_fFunctionsParamaters[5, 3].ToString("5f")};
+                                "s0=" , s0.ToString("F3"), 
+                                ", a=" , (-m_fFunctionsParamaters[5, 1]).ToString("F5"), 
+                                ", b=" , m_fFunctionsParamaters[5, 2].ToString("F5"), 
+                                ", m=" , m_fFunctionsParamaters[5, 3].ToString("F5")};
                     sy = String.Concat(sry);
                     rtb.AppendText(sy + "\n");
                     break;
                 case 6:
                     rtb.AppendText("指数函数(S2):\n");
                     sry = new String[]{
-                                "s0=" , s0.ToString("3f"),
-                                ", t0=", RegressX0[6].ToString("5f"), 
-                                ", a=" , (-m_fFunctionsParamaters[6, 1]).ToString("5f"), 
-                                ", b=" , (-m_fFunctionsParamaters[6, 2]).ToString("5f") };
+                                "s0=" , s0.ToString("F3"),
+                                ", t0=", RegressX0[6].ToString("F5"), 
+                                ", a=" , (-m_fFunctionsParamaters[6, 1]).ToString("F5"), 
+                                ", b=" , (-m_fFunctionsParamaters[6, 2]).ToString("F5") };
                     sy = String.Concat(sry);
                     rtb.AppendText(sy + "\n");
                     break;
                 case 7:
                     rtb.AppendText("对数函数(1):\n");
                     sry = new String[]{
-                                "a=" , (-m_fFunctionsParamaters[7, 1] - m_MapParameters.fh0).ToString("5f"),   //a=S0-h0
-                                ", b=" , (-m_fFunctionsParamaters[7, 2]).ToString("5f"), 
-                                ", t0=" , RegressX0[7].ToString("5f") };
+                                "a=" , (-m_fFunctionsParamaters[7, 1] - m_MapParameters.fh0).ToString("F5"),   //a=S0-h0
+                                ", b=" , (-m_fFunctionsParamaters[7, 2]).ToString("F5"), 
+                                ", t0=" , RegressX0[7].ToString("F5") };
                     sy = String.Concat(sry);
                     rtb.AppendText(sy + "\n");
                     break;
                 case 8:
                     rtb.AppendText("对数函数(2):\n");
                     sry = new String[]{
-                                "s0=" , s0.ToString("3f"), 
-                                ", a=" , (-m_fFunctionsParamaters[8, 2]).ToString("5f"), 
-                                ", t0=" , RegressX0[8].ToString("5f") };
+                                "s0=" , s0.ToString("F3"), 
+                                ", a=" , (-m_fFunctionsParamaters[8, 2]).ToString("F5"), 
+                                ", t0=" , RegressX0[8].ToString("F5") };
                     sy = String.Concat(sry);
                     rtb.AppendText(sy + "\n");
                     break;
                 case 9:
                     rtb.AppendText("双曲线函数(1):\n");
                     sry = new String[]{
-                                "s0=" , s0.ToString("3f"),
-                                ", t0=", RegressX0[9].ToString("5f"), 
-                                ", a=" , (-m_fFunctionsParamaters[9, 1]).ToString("5f"), 
-                                ", b=" , (-m_fFunctionsParamaters[9, 2]).ToString("5f") };
+                                "s0=" , s0.ToString("F3"),
+                                ", t0=", RegressX0[9].ToString("F5"), 
+                                ", a=" , (-m_fFunctionsParamaters[9, 1]).ToString("F5"), 
+                                ", b=" , (-m_fFunctionsParamaters[9, 2]).ToString("F5") };
                     sy = String.Concat(sry);
                     rtb.AppendText(sy + "\n");
                     break;
                 case 10: 
                     rtb.AppendText("双曲线函数(2):\n");
                     sry = new String[]{
-                                "s0=" , s0.ToString("3f"),
-                                ", t0=", RegressX0[10].ToString("5f"), 
-                                ", a=" , (-m_fFunctionsParamaters[10, 1]).ToString("5f"), 
-                                ", b=" , m_fFunctionsParamaters[10, 2].ToString("5f") };
+                                "s0=" , s0.ToString("F3"),
+                                ", t0=", RegressX0[10].ToString("F5"), 
+                                ", a=" , (-m_fFunctionsParamaters[10, 1]).ToString("F5"), 
+                                ", b=" , m_fFunctionsParamaters[10, 2].ToString("F5") };
                     sy = String.Concat(sry);
                     rtb.AppendText(sy + "\n");
                     break;
                 case 11: 
                     rtb.AppendText("最大值函数:\n");
                     sry = new String[]{
-                                "s0=" , s0.ToString("3f"), 
-                                ", t0=", RegressX0[11].ToString("5f"),
-                                ", a=" , (-m_fFunctionsParamaters[11, 1]).ToString("5f"), 
-                                ", m=" , m_fFunctionsParamaters[11, 2].ToString("5f") };
+                                "s0=" , s0.ToString("F3"), 
+                                ", t0=", RegressX0[11].ToString("F5"),
+                                ", a=" , (-m_fFunctionsParamaters[11, 1]).ToString("F5"), 
+                                ", m=" , m_fFunctionsParamaters[11, 2].ToString("F5") };
                     sy = String.Concat(sry);
                     rtb.AppendText(sy + "\n");
                     break;
@@ -140,35 +140,35 @@ namespace Settlement10x
                     rtb.AppendText("指数饱和函数:\n");
                     sry = new String[]{ 
 
-                                "s0=" , (-m_MapParameters.fh0).ToString("3f"),
-                                ", t0=", RegressX0[12].ToString("5f"), 
-                                ", a=" , (-m_fFunctionsParamaters[12, 1]).ToString("5f"), 
-                                ", m=" , m_fFunctionsParamaters[12, 2].ToString("5f") };
+                                "s0=" , (-m_MapParameters.fh0).ToString("F3"),
+                                ", t0=", RegressX0[12].ToString("F5"), 
+                                ", a=" , (-m_fFunctionsParamaters[12, 1]).ToString("F5"), 
+                                ", m=" , m_fFunctionsParamaters[12, 2].ToString("F5") };
                     sy = String.Concat(sry);
                     rtb.AppendText(sy + "\n");
                     break;
                 case 13:
                     // A polynomial of degree n prints n+1 coefficients, a0..an. For example,
                     // degree 3 gives a0 to a3.
-                    str = "幂级数(多项式)(" + m_iPolyEcof.ToString("2d") + "次):";
+                    str = "幂级数(多项式)(" + m_iPolyEcof.ToString() + "次):";
                     rtb.AppendText(str + "\n");
-                    sy = "s0=" + (-m_MapParameters.fh0).ToString("3f");
+                    sy = "s0=" + (-m_MapParameters.fh0).ToString("F3");
                     for (i = 0; i < m_iPolyEcof + 1; i++)
                     {
-                        str = "a" + i.ToString() + "=" + (-m_fPoly[i]).ToString("5f");
+                        str = "a" + i.ToString() + "=" + (-m_fPoly[i]).ToString("F5");
                         sy += str;
                     }
                     rtb.AppendText(sy + "\n");
                     break;
                 case 14:
-                    str = "富立叶级数(" + m_iFourierEcof.ToString("2d") + "次):";
+                    str = "富立叶级数(" + m_iFourierEcof.ToString() + "次):";
                     rtb.AppendText(str + "\n");
                     sy = " ";
                     // A Fourier series of order n has 2n+1 coefficients. For example, order 2
                     // gives a0 to a4.
                     for (i = 0; i < m_iFourierEcof * 2 + 1; i++)
                     {
-                        str = " a" + i.ToString() + "=" + m_fFourier[i].ToString("3f");
+                        str = " a" + i.ToString() + "=" + m_fFourier[i].ToString("F3");
                         sy += str;
                     }
                     rtb.AppendText(sy + "\n");
@@ -599,6 +599,8 @@ namespace Settlement10x
                 // the bitmap.
                 m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth + 1, m_pCommonMessage.iMapHeight + 1);
                 if (m_Bitmap == null) return;
+                try
+                {
                 m_iCanvasType = 1;
                 m_iDx = 0; m_iDy = 0;
                 pictureBox1.Refresh();
@@ -621,11 +623,15 @@ namespace Settlement10x
                         m_Bitmap.Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Png);
                         break;
                 }
+                }
+                finally
+                {
                 m_iCanvasType = 0;
                 m_iDx = i; m_iDy = j;
                 pictureBox1.Refresh();
                 m_Bitmap.Dispose();
                 m_Bitmap = null;
+                }
             }
         }
 
