@@ -215,7 +215,7 @@ namespace Settlement10x
 
                     bRow[4] = m_cFun.MyFloatToStr10(pSTPointData.ThisData.H, (pSTPointData.ThisData.H - pLastPointData.ThisData.H) / 1000d,
                         m_cFun.fUnitParameter[m_cRpCfg.ThisCfg.m_iRpSettleUnit], m_cRpCfg.ThisCfg.m_iRpSettleDot);
-                    if (pSTPointData.ThisData.TimesN - iLastIndex == 1)
+                    if (pSTPointData.ThisData.TimesN - iLastIndex == 1 && (pSTPointData.ThisData.Days - iLastDays) != 0)
                     {
                         // Vv[0] is the factor GetSpeedUnit wrote for the chosen speed unit. For
                         // example, with ThisXY 0.6, 3 days since the previous record and Vv[0] =
@@ -328,7 +328,8 @@ namespace Settlement10x
             if (pform.DialogResult == DialogResult.OK)
             {
                 m_cSTPjsData.bSTDataSaved = false;
-                ShowST_PointDataDetail();
+                if (m_cTabPage.Text == "荷载线") ShowLoad_PointDataDetail();
+                else ShowST_PointDataDetail();
             }
             pform.Dispose();
         }
