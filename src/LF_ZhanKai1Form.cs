@@ -1326,9 +1326,10 @@ namespace Settlement10x
                     }
                 }
                 // Appends a copy of the first point, closing the chain into a loop. This copy is
-                // not rotated, unlike the copies made inside the loop above. It assumes at least
-                // one checked point; an empty list would fail here.
+                // not rotated, unlike the copies made inside the loop above. With no checked
+                // point the sequence stays empty.
                 P = OrderedSP.Next;
+                if (P == null) return true;
                 bP.Next = new SettlementPoints((int)LineNum.LF, 0);
                 bP = bP.Next;
                 m_pFun.CopyBytesToBytes(P.ThisData.PointsName1, bP.ThisData.PointsName1);
@@ -2249,10 +2250,10 @@ namespace Settlement10x
             // selected sequence index is always copied back.
             if (m_bZKTCganged)
             {
-                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cTCB, m_cDelectedZKTString);
+                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cBakTCB, m_cDelectedZKTString);
                 m_cSTPjsData.bSTDataSaved = false;
             }
-            m_cTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
+            if (m_cBakTCB != null) m_cBakTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
 
         }
         /// <summary>
@@ -2273,6 +2274,8 @@ namespace Settlement10x
                 m_Bitmap = null;
                 m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth + 1, m_pCommonMessage.iMapHeight + 1);
                 if (m_Bitmap == null) return;
+                try
+                {
                 m_iCanvasType = 1;
                 m_iDx = 0;
                 m_iDy = 0;
@@ -2297,12 +2300,16 @@ namespace Settlement10x
                         break;
                 }
 
+                }
+                finally
+                {
                 m_iCanvasType = 0;
                 m_iDx = H1;
                 m_iDy = H2;
                 pictureBox1.Refresh();
                 m_Bitmap.Dispose();
                 m_Bitmap = null;
+                }
             }
         }
         private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
@@ -2382,7 +2389,7 @@ namespace Settlement10x
         /// </summary>
         private void LF_ZhanKai1Form_Shown(object sender, EventArgs e)
         {
-            TestCurrentNode();
+            if (!TestCurrentNode() && (m_aCurrentBuilding == null || this.IsDisposed)) return;
             m_pLineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, (int)LineNum.LF, (int)MapTypeNum.LF_ZhanKai);
             SetZKTCombox();
         }
