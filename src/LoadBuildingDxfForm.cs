@@ -462,13 +462,14 @@ namespace Settlement10x
             // Arc angles in the drawing are stored in degrees (u start, v end).
             x = (Math.PI * pLayerEntities.PositionData.ThisData.u) / 180.0;
             y = (Math.PI * pLayerEntities.PositionData.ThisData.v) / 180.0;
-            // One step is taken off the end before sampling so the last sample does not land
-            // almost on the exact end point added below. The end is wrapped by 2π when it lies
-            // before the start.
+            // The end is wrapped by 2π when it lies at or before the start. One step is then taken
+            // off the end before sampling so the last sample does not land almost on the exact end
+            // point added below. The start is always sampled, so an arc shorter than one step still
+            // keeps both its ends.
+            if (y <= x) y = y + 2 * Math.PI;
             y = y - 0.09;
-            if (y < x) y = y + 2 * Math.PI;
 
-            while (x < y)
+            while (x < y || nLine == 0)
             {
                 LLTo = new THLineData();
                 LLTo.x1 = pLayerEntities.PositionData.ThisData.x + pLayerEntities.ThisData.fres * Math.Cos(x);
