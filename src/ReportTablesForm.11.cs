@@ -951,7 +951,7 @@ namespace Settlement10x
                             AddTabelRight(m_TabsSheet, "E6", "E6", true);
                             break;
                         case 4://支撑轴力监测成果表2
-                            m_XLTTabsSheet = m_pFun.GetExcelTabsSheet("4:支撑轴力监测成果表2", m_XLTTabsBook);//获得Excel模版的工作表模版    
+                            m_XLTTabsSheet = m_pFun.GetExcelTabsSheet("4_支撑轴力监测成果表2", m_XLTTabsBook);//获得Excel模版的工作表模版    
                             if (m_XLTTabsSheet == null)
                             {
                                 return;
