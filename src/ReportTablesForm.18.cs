@@ -324,13 +324,13 @@ namespace Settlement10x
                             if (m_pDetailRES[1].ThisData.bThisS == true)
                             {
                                 // Repaired period settlement is stored scaled by 1000, so it is
-                                // divided back here. The mean adds it already multiplied by the
-                                // unit factor, while the other path adds raw fThisSubS. The sums
-                                // mix two scales only if both kinds appear in one column.
+                                // divided back here. The mean adds it without the unit factor,
+                                // like the raw fThisSubS of the other path, so one column's sums
+                                // share one scale.
                                 name = m_pFun.MyFloatToStr00(m_pDetailRES[1].ThisData.fThisS / 1000,
                                     m_pFun.fUnitParameter[m_RpCfg.ThisCfg.m_iRpSettleUnit], m_RpCfg.ThisCfg.m_iRpSettleDot);
                                 name += m_sRepairKH;
-                                fMean[k + 1] += m_pFun.fUnitParameter[m_RpCfg.ThisCfg.m_iRpSettleUnit] * m_pDetailRES[1].ThisData.fThisS / 1000;
+                                fMean[k + 1] += m_pDetailRES[1].ThisData.fThisS / 1000;
                                 iSum[k + 1] += 1;
                             }
                             else if (Math.Abs(m_pDetailRES[1].ThisData.fThisSubS) < 9.999999e+07)
