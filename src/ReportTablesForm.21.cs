@@ -96,7 +96,7 @@ namespace Settlement10x
                         if (((ulong)this.m_pDetailRES[1].ThisData.TimesN) == ((ulong)this.m_pTimesToTD.ThisTD.TimesN))
                             if (this.m_pDetailRES[1].ThisData.bThisS)
                             {
-                                str = this.m_pFun.MyFloatToStr00(this.m_pDetailRES[1].ThisData.fThisS, this.m_pFun.fUnitParameter[this.m_RpCfg.ThisCfg.m_iRpSettleUnit], this.m_RpCfg.ThisCfg.m_iRpSettleDot);
+                                str = this.m_pFun.MyFloatToStr00(this.m_pDetailRES[1].ThisData.fThisS / 1000, this.m_pFun.fUnitParameter[this.m_RpCfg.ThisCfg.m_iRpSettleUnit], this.m_RpCfg.ThisCfg.m_iRpSettleDot);
                                 str = str + this.m_sRepairKH;
                             }
                             else if (Math.Abs(this.m_pDetailRES[1].ThisData.fThisSubS) < 1.0E+08)
