@@ -181,7 +181,7 @@ namespace Settlement10x
                         s1 += "*" + m_sRepair + "(" + m_iRepaired.ToString() + ")";
 
                     // The notes always go in column 14, whichever block the point used.
-                    pRow[14] = (object)s1;
+                    pRow[14] = (object)(pRow[14].ToString() + s1);
                 }
                 pNode = pNode.NextNode; 
             }
@@ -389,13 +389,13 @@ namespace Settlement10x
                         if (m_pDetailRES[1].ThisData.TimesN == pTime.ThisTD.TimesN)
                             if (m_pDetailRES[1].ThisData.bThisS)
                             {
-                                s1 = m_pFun.MyFloatToStr00(m_pDetailRES[1].ThisData.fThisSubS / 1000.0,
+                                s1 = m_pFun.MyFloatToStr00(m_pDetailRES[1].ThisData.fThisS / 1000.0,
                                     m_pFun.fUnitParameter[m_RpCfg.ThisCfg.m_iRpSettleUnit],
                                     m_RpCfg.ThisCfg.m_iRpSettleDot);
                                 s1 += m_sRepairKH;
                                 if (pNode.Text != "长度")
                                 {
-                                    fMaxPoint[k + 1] += m_pDetailRES[1].ThisData.fThisSubS;
+                                    fMaxPoint[k + 1] += m_pDetailRES[1].ThisData.fThisS;
                                     iDayPoint[k + 1]++;
                                 }
 
