@@ -205,7 +205,7 @@ namespace Settlement10x
                             drNew[7] = str;
 
                             str = "/";
-                            if (Math.Abs(m_pDetailRES[1].ThisData.fThisSubS) < 9.999999e+07
+                            if (Math.Abs(m_pDetailRES[1].ThisData.fTotalS) < 9.999999e+07
                                 && m_pDetailRES[1].ThisData.TotalDays > 0)
                             {
                                 str = m_pFun.MyFloatToStr00(dSpeed_Ecof[0] * m_pDetailRES[1].ThisData.fTotalS / m_pDetailRES[1].ThisData.TotalDays,
@@ -428,7 +428,7 @@ namespace Settlement10x
                             drNew[7] = str;
 
                             str = "/";
-                            if (Math.Abs(m_pDetailRES[1].ThisData.fThisSubS) < 9.999999e+07
+                            if (Math.Abs(m_pDetailRES[1].ThisData.fTotalS) < 9.999999e+07
                                 && m_pDetailRES[1].ThisData.TotalDays > 0)
                             {
                                 str = m_pFun.MyFloatToStr00(dSpeed_Ecof[0] * m_pDetailRES[1].ThisData.fTotalS / m_pDetailRES[1].ThisData.TotalDays,
