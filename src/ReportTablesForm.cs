@@ -365,8 +365,9 @@ namespace Settlement10x
                     break;
             }
             //设置报表类型
-            if ((m_RpCfg.ThisCfg.m_iRpCurrentTable - 1) < comboBoxTableType.Items.Count)
-                comboBoxTableType.SelectedIndex = m_RpCfg.ThisCfg.m_iRpCurrentTable - 1;
+            if (m_RpCfg.ThisCfg.m_iRpCurrentTable < 1 || m_RpCfg.ThisCfg.m_iRpCurrentTable > comboBoxTableType.Items.Count)
+                m_RpCfg.ThisCfg.m_iRpCurrentTable = 1;
+            comboBoxTableType.SelectedIndex = m_RpCfg.ThisCfg.m_iRpCurrentTable - 1;
             // Called directly so that the per-table options load even when SelectedIndex did not
             // change and no event fires.
             comboBoxTableType_SelectedIndexChanged(null, null);
