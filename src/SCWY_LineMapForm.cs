@@ -2247,7 +2247,7 @@ namespace Settlement10x
             // when the load value mean is off.
             if (m_MapParameters.LineMapCfg.ThisCfg.m_bLoadsLine)
                 if (pMassPointData.PointName != "荷载线")
-                    if (!m_MapParameters.LineMapCfg.ThisCfg.m_bMeanLoadsValue)
+                    if (!m_MapParameters.LineMapCfg.ThisCfg.m_bMeanLoadsValue && m_MLoadsData != null)
                     {
                         m_MLoadsData.PNext = m_pFun.DeletePointData(m_MLoadsData.PNext);
                     }
@@ -3012,6 +3012,8 @@ namespace Settlement10x
                 if (m_Bitmap == null)
                     return;
 
+                try
+                {
                 m_iCanvasType = 1;  //Bitmap
                 // The pan is cleared so the image starts at the map origin. Refresh paints
                 // synchronously into the bitmap before it is saved; then the screen state and pan
@@ -3036,6 +3038,9 @@ namespace Settlement10x
                         m_Bitmap.Save(this.saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Png);
                         break;
                 }
+                }
+                finally
+                {
                 m_iCanvasType = 0;  //设置为屏幕
                 m_iDx = mdx;
                 m_iDy = mdy;
@@ -3043,6 +3048,7 @@ namespace Settlement10x
 
                 m_Bitmap.Dispose();
                 m_Bitmap = null;
+                }
             }
 
         }
