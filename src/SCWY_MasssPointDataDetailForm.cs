@@ -420,7 +420,7 @@ namespace Settlement10x
                         row[3] = m_cFun.MyFloatToStr10(9.9999999e+7, 9.9999999e+7, m_cFun.fUnitParameter[m_cRpCfg.ThisCfg.m_iRpSettleUnit], m_cRpCfg.ThisCfg.m_iRpSettleDot);
                     row[4] = m_cFun.MyFloatToStr10(pPointData.ThisData.H, (pPointData.ThisData.H - pFirstPointData.ThisData.H) / 1000, m_cFun.fUnitParameter[m_cRpCfg.ThisCfg.m_iRpSettleUnit], m_cRpCfg.ThisCfg.m_iRpSettleDot);
 
-                    if (pPointData.ThisData.TimesN - iFirstOffset == 1)
+                    if (pPointData.ThisData.TimesN - iFirstOffset == 1 && (pPointData.ThisData.Days - iFirstDate) != 0)
                     {
                         // The per-period rate is the change divided by the day gap between the
                         // consecutive records.
@@ -557,7 +557,10 @@ namespace Settlement10x
                 // Display settings live in m_cRpCfg and were changed, so the project is marked as
                 // unsaved.
                 m_cSTPjsData.bSTDataSaved = false;
-                ShowST_PointDataDetail();
+                if (m_cTabPage.Text == "荷载线")
+                    ShowLoad_PointDataDetail();
+                else
+                    ShowST_PointDataDetail();
             }
             MyDisplayForm.Dispose();
         }
