@@ -1399,6 +1399,7 @@ namespace Settlement10x
                 //--------------
                 // 自动封闭最后一个断面
                 origP = OrderedSP.Next;
+                if (origP == null) return true;
                 // The first point is appended again as a closing point, so the chain is a closed
                 // section. The check after the loop drops that closing copy again whenever the
                 // last name equals the first.
@@ -1884,11 +1885,11 @@ namespace Settlement10x
                 if (Math.Abs(cpZCZLH.ThisData.fTotalS) < 9.999999e+07)
                 {
                     H5 = m_pFun.fUnitParameter[m_pLineMapCfg.ThisCfg.m_iMapNoteTUnit] * cpZCZLH.ThisData.fTotalS / 1000;
-                    // H3 is the raw total times 1000, so H2 carries that scaled value from the
+                    // H3 is the raw total, so H2 carries that value from the
                     // previous point, and the gradient divides their difference by the plan
                     // distance. If the previous point was invalid, H2 still holds the value from
                     // before it.
-                    H3 = 1000 * cpZCZLH.ThisData.fTotalS;         // mm
+                    H3 = cpZCZLH.ThisData.fTotalS;
                     X2 = (int)(H * m_fDrawingScaleD + m_iInnerLeft);
                     Y2 = FromHGetPixelJ(H5);
                     if (Y1 != 0 && X1 != 0)
@@ -2317,10 +2318,10 @@ namespace Settlement10x
             }
             if (m_bZKTCganged)
             {
-                m_pFun.SaveZKTOrders(m_aCurrentBuilding,m_cTCB,m_cDelectedZKTString);
+                m_pFun.SaveZKTOrders(m_aCurrentBuilding,m_cBakTCB,m_cDelectedZKTString);
                 m_cSTPjsData.bSTDataSaved = false;
             }
-            m_cTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
+            if (m_cBakTCB != null) m_cBakTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
         }
         private void checkBox1_CheckedChanged(object sender, EventArgs e)
         {
@@ -2342,6 +2343,8 @@ namespace Settlement10x
             {
                 m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth + 1, m_pCommonMessage.iMapHeight + 1);
                 if (m_Bitmap == null) return;
+                try
+                {
                 m_iCanvasType = 1;
                 m_iDx = 0;
                 m_iDy = 0;
@@ -2362,12 +2365,16 @@ namespace Settlement10x
                         m_Bitmap.Save(saveFileDialog1.FileName, ImageFormat.Png);
                         break;
                 }
+                }
+                finally
+                {
                 m_iCanvasType = 0;
                 m_iDx = iX;
                 m_iDy = iY;
                 pictureBox1.Refresh();
                 m_Bitmap.Dispose();
                 m_Bitmap = null;
+                }
             }
         }
         /// <summary>
@@ -2435,7 +2442,7 @@ namespace Settlement10x
         private bool m_bCanSelect = true;
         private void SCWY_ZhanKai1Form_Shown(object sender, EventArgs e)
         {
-            TestCurrentNode();
+            if (!TestCurrentNode() && (m_aCurrentBuilding == null || this.IsDisposed)) return;
             m_pLineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, 14, 7);
             SetZKTCombox();
         }
