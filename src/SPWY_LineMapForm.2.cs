@@ -177,8 +177,9 @@ namespace Settlement10x
 					fd = 200000;
 					while (Math.Abs(fr) > Speed)
 					{
-						// ln(t) is only defined for t above zero; smaller t is skipped.
-						if (fs > 1e-6)
+						// ln(t) is only defined for t above zero and is zero at t = 1; those t
+						// are skipped.
+						if (fs > 1e-6 && Math.Abs(fs - 1) > 1e-6)
 						{
 							fr = Math.Log(fs);
 							fr = m_fFunctionsParamaters[7, 2] / (fs * fr * fr);
@@ -481,8 +482,11 @@ namespace Settlement10x
 			// the canvas.
 			if(!ToCanvas) i = 0;
 
-			if (m_iCurrentRegressCurve == FunctionsN) m_pFun.m_pen.Color = m_pSysconfig.ThisData.iCurrentSpeedRegressColor;
-			else llinetype[0] = m_pFun.GetDXFColor(m_pSysconfig.ThisData.iCurrentSpeedRegressColor);
+			if (m_iCurrentRegressCurve == FunctionsN)
+			{
+				m_pFun.m_pen.Color = m_pSysconfig.ThisData.iCurrentSpeedRegressColor;
+				llinetype[0] = m_pFun.GetDXFColor(m_pSysconfig.ThisData.iCurrentSpeedRegressColor);
+			}
 
 			// 转换为位图坐标和对应的值
 			FromDaysGetSpeedCurveXY(FunctionsN, m_iStartDrawingDays, xc, yc);
@@ -798,7 +802,7 @@ namespace Settlement10x
 						temp = m_fFourier[0];
 						for (int i = 0; i < m_iFourierEcof; i++)
 							temp += (m_fFourier[2 * i + 1] * Math.Cos((i + 1) * x) +
-							m_fFourier[2 * i + 2] * Math.Cos((i + 1) * x));
+							m_fFourier[2 * i + 2] * Math.Sin((i + 1) * x));
 						break;
 					}
 				default:
