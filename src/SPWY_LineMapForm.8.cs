@@ -25,125 +25,125 @@ namespace Settlement10x {
                     bb = (fEY0 - m_fFunctionsParamaters[0, 2] - m_fFunctionsParamaters[0, 1] * RegressX0[0]);
                     // Stored parameters have the opposite sign to the displayed ones, so most are
                     // negated for output.
-                    line = " k=" + (-m_fFunctionsParamaters[0, 1]).ToString("5f");
-                    temp = ",  b=" + bb.ToString("3f");
+                    line = " k=" + (-m_fFunctionsParamaters[0, 1]).ToString("f5");
+                    temp = ",  b=" + bb.ToString("f3");
                     line = line + temp;
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 1:
                     rtb.AppendText("幂函数:\n");
-                    line = "s0=" + fEY0.ToString("3f") + ", t0=" + RegressX0[1].ToString("5f") +
-                      ", a=" + (-m_fFunctionsParamaters[1, 1]).ToString("5f") + ", m=" +
-                      m_fFunctionsParamaters[1, 2].ToString("5f");
+                    line = "s0=" + fEY0.ToString("f3") + ", t0=" + RegressX0[1].ToString("f5") +
+                      ", a=" + (-m_fFunctionsParamaters[1, 1]).ToString("f5") + ", m=" +
+                      m_fFunctionsParamaters[1, 2].ToString("f5");
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 2:
                     rtb.AppendText("幂函数(S):\n");
-                    line = "s0=" + fEY0.ToString("3f") + ", t0=" +
-                      RegressX0[2].ToString("5f") + ", a=" + (-m_fFunctionsParamaters[2, 1]).ToString("5f")
-                     + ", b=" + m_fFunctionsParamaters[2, 2].ToString("5f") +
-                     ", m=" + m_fFunctionsParamaters[2, 3].ToString("5f");
+                    line = "s0=" + fEY0.ToString("f3") + ", t0=" +
+                      RegressX0[2].ToString("f5") + ", a=" + (-m_fFunctionsParamaters[2, 1]).ToString("f5")
+                     + ", b=" + m_fFunctionsParamaters[2, 2].ToString("f5") +
+                     ", m=" + m_fFunctionsParamaters[2, 3].ToString("f5");
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 3:
                     rtb.AppendText("指数函数(1):\n");
-                    line = "s0=" + fEY0.ToString("3f") + ", a=" +
-                        (-m_fFunctionsParamaters[3, 1]).ToString("5f") + ", m=" +
-                         m_fFunctionsParamaters[3, 2].ToString("5f");
+                    line = "s0=" + fEY0.ToString("f3") + ", a=" +
+                        (-m_fFunctionsParamaters[3, 1]).ToString("f5") + ", m=" +
+                         m_fFunctionsParamaters[3, 2].ToString("f5");
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 4:
                     rtb.AppendText("指数函数(2):\n");
-                    line = "s0=" + fEY0.ToString("3f") + ", t0=" + 
-                        RegressX0[4].ToString("5f") + ", a=" +
-                       (-m_fFunctionsParamaters[4, 1]).ToString("5f") + ", m=" +
-                        m_fFunctionsParamaters[4, 2].ToString("5f");
+                    line = "s0=" + fEY0.ToString("f3") + ", t0=" + 
+                        RegressX0[4].ToString("f5") + ", a=" +
+                       (-m_fFunctionsParamaters[4, 1]).ToString("f5") + ", m=" +
+                        m_fFunctionsParamaters[4, 2].ToString("f5");
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 5:
                     rtb.AppendText("指数函数(S1):\n");
-                    line = "s0=" + fEY0.ToString("3f") +
-                    ", a=" + (-m_fFunctionsParamaters[5, 1]).ToString("5f") + ", b=" +
-                        m_fFunctionsParamaters[5, 2].ToString("5f") + ", m=" +
-                    m_fFunctionsParamaters[5, 3].ToString("5f");
+                    line = "s0=" + fEY0.ToString("f3") +
+                    ", a=" + (-m_fFunctionsParamaters[5, 1]).ToString("f5") + ", b=" +
+                        m_fFunctionsParamaters[5, 2].ToString("f5") + ", m=" +
+                    m_fFunctionsParamaters[5, 3].ToString("f5");
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 6:
                     rtb.AppendText("指数函数(S2):\n");
-                    line = "s0=" + fEY0.ToString("3f") + ", t0=" +
-                      RegressX0[6].ToString("5f") + ", a=" +
-                     (-m_fFunctionsParamaters[6, 1]).ToString("5f") + ", b=" +
-                     (-m_fFunctionsParamaters[6, 2]).ToString("5f");
+                    line = "s0=" + fEY0.ToString("f3") + ", t0=" +
+                      RegressX0[6].ToString("f5") + ", a=" +
+                     (-m_fFunctionsParamaters[6, 1]).ToString("f5") + ", b=" +
+                     (-m_fFunctionsParamaters[6, 2]).ToString("f5");
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 7:
                     rtb.AppendText("对数函数(1):\n");
-                    line = "a=" + (-m_fFunctionsParamaters[7, 1] - m_MapParameters.fh0).ToString("5f") +
-                        ", b=" + (-m_fFunctionsParamaters[7, 2]).ToString("5f") +
-                    ", t0=" + RegressX0[7].ToString("5f");
+                    line = "a=" + (-m_fFunctionsParamaters[7, 1] - m_MapParameters.fh0).ToString("f5") +
+                        ", b=" + (-m_fFunctionsParamaters[7, 2]).ToString("f5") +
+                    ", t0=" + RegressX0[7].ToString("f5");
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 8:
                     rtb.AppendText("对数函数(2):\n");
-                    line = "s0=" + (fEY0).ToString("3f") + ", a=" +
-                           (-m_fFunctionsParamaters[8, 2]).ToString("5f") + ", t0=" +
-                           RegressX0[8].ToString("5f");
+                    line = "s0=" + (fEY0).ToString("f3") + ", a=" +
+                           (-m_fFunctionsParamaters[8, 2]).ToString("f5") + ", t0=" +
+                           RegressX0[8].ToString("f5");
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 9://双曲线函数(1)
                     rtb.AppendText("双曲线函数(1):\n");
-                    line = "s0=" + (fEY0).ToString("3f") + ", t0=" +
-                        RegressX0[9].ToString("5f") + ", a=" +
-                        (-m_fFunctionsParamaters[9, 1]).ToString("5f") + ", b=" +
-                         (-m_fFunctionsParamaters[9, 2]).ToString("5f");
+                    line = "s0=" + (fEY0).ToString("f3") + ", t0=" +
+                        RegressX0[9].ToString("f5") + ", a=" +
+                        (-m_fFunctionsParamaters[9, 1]).ToString("f5") + ", b=" +
+                         (-m_fFunctionsParamaters[9, 2]).ToString("f5");
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 10://双曲线函数(2)
                     rtb.AppendText("双曲线函数(2):\n");
-                    line = "s0=" + (fEY0).ToString("3f") + ", t0=" +
-                           RegressX0[10].ToString("5f") + ", a=" +
-                         (-m_fFunctionsParamaters[10, 1]).ToString("5f") + ", b=" +
-                         m_fFunctionsParamaters[10, 2].ToString("5f");
+                    line = "s0=" + (fEY0).ToString("f3") + ", t0=" +
+                           RegressX0[10].ToString("f5") + ", a=" +
+                         (-m_fFunctionsParamaters[10, 1]).ToString("f5") + ", b=" +
+                         m_fFunctionsParamaters[10, 2].ToString("f5");
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 11://最大值函数
                     rtb.AppendText("最大值函数:\n");
-                    line = "s0=" + (fEY0).ToString("3f") +
-                      ", t0=" + RegressX0[11].ToString("5f") + ", a=" +
-                        (-m_fFunctionsParamaters[11, 1]).ToString("5f") +
-                        ", m=" + m_fFunctionsParamaters[11, 2].ToString("5f");
+                    line = "s0=" + (fEY0).ToString("f3") +
+                      ", t0=" + RegressX0[11].ToString("f5") + ", a=" +
+                        (-m_fFunctionsParamaters[11, 1]).ToString("f5") +
+                        ", m=" + m_fFunctionsParamaters[11, 2].ToString("f5");
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 12://指数饱和函数
                     rtb.AppendText("指数饱和函数:\n");
-                    line = "s0=" + ((-m_MapParameters.fh0)).ToString("3f")
-                    + ", t0=" + RegressX0[12].ToString("5f") + ", a=" +
-                    (-m_fFunctionsParamaters[12, 1]).ToString("5f") + ", m=" +
-                    m_fFunctionsParamaters[12, 2].ToString("5f");
+                    line = "s0=" + ((-m_MapParameters.fh0)).ToString("f3")
+                    + ", t0=" + RegressX0[12].ToString("f5") + ", a=" +
+                    (-m_fFunctionsParamaters[12, 1]).ToString("f5") + ", m=" +
+                    m_fFunctionsParamaters[12, 2].ToString("f5");
                     rtb.AppendText(line + "\n"); 
                     break;
                 case 13://幂级数
-                    temp = "幂级数(多项式)(" + m_iPolyEcof.ToString("2d") + "次):";
+                    temp = "幂级数(多项式)(" + m_iPolyEcof.ToString() + "次):";
                     rtb.AppendText(temp + "\n"); 
-                    temp = "s0=" + (-m_MapParameters.fh0).ToString("3f");
+                    temp = "s0=" + (-m_MapParameters.fh0).ToString("f3");
                     line = temp; //开始
                     // A polynomial of degree m_iPolyEcof has m_iPolyEcof + 1 coefficients, e.g.
                     // degree 3 gives a0 to a3.
                     for (k = 0; k < (m_iPolyEcof + 1); k++) {
                         temp = "a" + k.ToString() + "=" +
-                        (-m_fPoly[k]).ToString("5f");
+                        (-m_fPoly[k]).ToString("f5");
                         line += temp;
                     }
                     rtb.AppendText(line + "\n");
                     break;
                 case 14://富立叶级数
-                    temp = "富立叶级数(" + m_iFourierEcof.ToString("2d") + "次):";
+                    temp = "富立叶级数(" + m_iFourierEcof.ToString() + "次):";
                     rtb.AppendText(temp + "\n"); 
                     line = " "; //开始
                     // A Fourier series of order n lists 2n + 1 coefficients: the constant term
                     // plus one sine and one cosine term per order, e.g. order 2 gives a0 to a4.
                     for (k = 0; k < (m_iFourierEcof * 2 + 1); k++) {
-                        temp = " a" + k.ToString() + "=" + m_fFourier[k].ToString("3f");
+                        temp = " a" + k.ToString() + "=" + m_fFourier[k].ToString("f3");
                         line += temp;
                     }
                     rtb.AppendText(line + "\n"); 
@@ -405,6 +405,7 @@ namespace Settlement10x {
                 m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth + 1, m_pCommonMessage.iMapHeight + 1);
                 if (m_Bitmap == null) return;
 
+                try {
                 m_iCanvasType = 1;
                 m_iDx = 0;
                 m_iDy = 0;
@@ -430,6 +431,7 @@ namespace Settlement10x {
                         m_Bitmap.Save(saveFileDialog1.FileName, ImageFormat.Png);
                         break;
                 }
+                } finally {
                 m_iCanvasType = 0;
                 m_iDx = temp_dx;
                 m_iDy = temp_dy;
@@ -437,6 +439,7 @@ namespace Settlement10x {
                 // lives for this export.
                 pictureBox1.Refresh();
                 m_Bitmap.Dispose(); m_Bitmap = null;
+                }
             }
          }
 
