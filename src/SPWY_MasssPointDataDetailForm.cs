@@ -419,7 +419,7 @@ namespace Settlement10x
                             dr[5] = "* " + m_cFun.MyFloatToStr10(XX_H, XX_H / (1000 * 1), m_cFun.fUnitParameter[m_cRpCfg.ThisCfg.m_iRpSettleUnit], m_cRpCfg.ThisCfg.m_iRpSpeedDot);
                         }
                     }
-                    else if (cPrevTSPointData.ThisData.TimesN - iS == 1)
+                    else if (cPrevTSPointData.ThisData.TimesN - iS == 1 && (cPrevTSPointData.ThisData.Days - iDays) != 0)
                     {
                         XX_H = v[0] * cPrevTSPointData.ThisData.ThisXY / (cPrevTSPointData.ThisData.Days - iDays);
                         dr[5] = m_cFun.MyFloatToStr10(XX_H, XX_H / (1000 * 1), m_cFun.fUnitParameter[m_cRpCfg.ThisCfg.m_iRpSettleUnit], m_cRpCfg.ThisCfg.m_iRpSpeedDot);
@@ -550,7 +550,7 @@ namespace Settlement10x
                 // Changing display settings flags the project data as unsaved, then redraws with
                 // the new settings.
                 m_cSTPjsData.bSTDataSaved = false;
-                this.ShowST_PointDataDetail();
+                this.tabControl1_SelectedIndexChanged(null, null);
             }
             cDis.Dispose();
         }
