@@ -819,7 +819,7 @@ namespace Settlement10x
                     cNote = "最大累计水平位移差:" + cDate1 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteTUnit] + "(" + m_cZhMaxErrors1 + "," + m_cZhMaxErrors2 + ").";
                 else
                     if (m_pLineMapCfg.ThisCfg.m_bMaxHSpeed)
-                        cNote = "最大累计水平位移差:" + cDate2 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteTUnit] + "(" + m_cZhMinErrors1 + "," + m_cZhMinErrors2 + ").";
+                        cNote = "最小累计水平位移差:" + cDate2 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteTUnit] + "(" + m_cZhMinErrors1 + "," + m_cZhMinErrors2 + ").";
             if (cNote.Length > 8)
             {
                 if (ToCanvas) m_pFun.TextOutA(m_pCanvas, x, y, cNote); else m_DXFR14Form.TextToDxf(x, this.Height - y, 8, cNote);
@@ -1842,6 +1842,7 @@ namespace Settlement10x
                 }
                 // 首点再加到末尾，形成闭合
                 pPoints1 = OrderedSP.Next;
+                if (pPoints1 == null) return true;
                 pPointM.Next = new SettlementPoints(11, 0);
                 pPointM = pPointM.Next;
                 m_pFun.CopyBytesToBytes(pPoints1.ThisData.PointsName1, pPointM.ThisData.PointsName1);
@@ -2769,11 +2770,11 @@ namespace Settlement10x
             if (m_bZKTCganged)
             {
                 //修改过测点序列要保存数据
-                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cTCB, m_cDelectedZKTString);
+                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cBakTCB, m_cDelectedZKTString);
                 m_cSTPjsData.bSTDataSaved = false;
             }
             // The chosen sequence index is always copied back, even without edits.
-            m_cTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
+            if (m_cBakTCB != null) m_cBakTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
         }
 
         private void PictureSaveToFile_Click(object sender, EventArgs e)
@@ -2790,6 +2791,8 @@ namespace Settlement10x
                 // synchronously into the bitmap before saving.
                 m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth + 1, m_pCommonMessage.iMapHeight + 1);
                 if (m_Bitmap == null) return;
+                try
+                {
                 m_iCanvasType = 1;
                 m_iDx = 0; m_iDy = 0;
 
@@ -2814,6 +2817,9 @@ namespace Settlement10x
                         break;
                 }
 
+                }
+                finally
+                {
                 // The screen mode and pan are restored, and the view is redrawn before the bitmap
                 // is freed.
                 m_iCanvasType = 0;
@@ -2821,6 +2827,7 @@ namespace Settlement10x
                 
                 pictureBox1.Refresh();
                 m_Bitmap.Dispose(); m_Bitmap = null;
+                }
             }
         }
 
@@ -2893,7 +2900,7 @@ namespace Settlement10x
 
         private void SPWY_ZhanKai1Form_Shown(object sender, EventArgs e)
         {
-            TestCurrentNode();
+            if (!TestCurrentNode() && (m_aCurrentBuilding == null || this.IsDisposed)) return;
             // The chart config must load before SetZKTCombox, because the sequence lookup reads
             // it.
             m_pLineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, 11, 7);
