@@ -1304,6 +1304,8 @@ namespace Settlement10x
 				comboBox1.SelectedIndex + 1, comboBox2.SelectedIndex+1, false);
 			
 
+			m_MapOfProjects.CurveMapCfg.ThisCfg.m_iToTime = comboBox2.SelectedIndex + 1;
+
 			// Choosing a to-period by hand ends the follow-the-latest-period setting.
 			m_MapOfProjects.CurveMapCfg.ThisCfg.m_bToTheEnd = false;
 			
@@ -1557,6 +1559,8 @@ namespace Settlement10x
 				if(m_Bitmap == null)
 					return;
 
+				try
+				{
 				m_iCanvasType = 1;
 				m_MapOfProjects.iHorzScrollBarPosition = 0;
 				m_MapOfProjects.iVertScrollBarPosition = 0;
@@ -1585,6 +1589,9 @@ namespace Settlement10x
 							System.Drawing.Imaging.ImageFormat.Png);
 						break;
 				}
+				}
+				finally
+				{
 				m_iCanvasType = 0;
 				m_MapOfProjects.iHorzScrollBarPosition = iHorzScrollBarPosition;
 				m_MapOfProjects.iVertScrollBarPosition = iVertScrollBarPosition;
@@ -1592,6 +1599,7 @@ namespace Settlement10x
 
 				m_Bitmap.Dispose();				
 				m_Bitmap=null;
+				}
 
 			}
 		}
