@@ -327,7 +327,7 @@ namespace Settlement10x
 					for(ii = 0;ii < m_iPolyEcof + 1;ii++) y += m_fPoly[ii]*Math.Pow(x,ii);
 					break;
 				case 14: y = m_fFourier[0];
-					for(ii = 0;ii < m_iFourierEcof;ii++) y += m_fFourier[2*ii+1]*Math.Cos((ii+1)*x) + m_fFourier[2*ii+2]*Math.Cos((ii+1)*x);
+					for(ii = 0;ii < m_iFourierEcof;ii++) y += m_fFourier[2*ii+1]*Math.Cos((ii+1)*x) + m_fFourier[2*ii+2]*Math.Sin((ii+1)*x);
 					break;
 			}
 			// The fitted value is measured from RegressY0 and the map base fh0, which gives the
