@@ -174,7 +174,7 @@ namespace Settlement10x
 						// On the first node, p1 equals p, so the end can still land on a reading
 						// after the requested time.
 						if (StartOrEnd!=0) p=p1;
-						fa0=p1.ThisData.ymdhm;
+						fa0=p.ThisData.ymdhm;
 						b=m_cCurrentBuilding.BuildingTimesDate.Next;
 						while (b!=null)
 						{
@@ -328,7 +328,10 @@ namespace Settlement10x
 				p=p.Next;
 			}
 			if (Math.Abs(m_MapParameters.iMaxT-m_MapParameters.iMinT)<0.001) //荷载都等几,就画到下面了
+			{
 				MaxH=m_MapParameters.iMinT;
+				m_pFun.GetTheStartH0(m_pPointData,m_MapParameters);
+			}
 			else
 			{
 				// The drawing scale and minimum are switched to the load axis only for this one
