@@ -328,7 +328,7 @@ namespace Settlement10x
                             m_iCurrentRegressCurve = m_iRegressDrawingList[0];
                             comboBox1.SelectedIndex = 0;
                         }
-                        else if (comboBox1.Items.Count == 2)
+                        else if (comboBox1.Items.Count >= 1)
                         {
                             // With only two items left, one single curve and the composite, the
                             // composite is dropped as well.
