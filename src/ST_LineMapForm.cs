@@ -304,10 +304,10 @@ namespace Settlement10x
                     Temp6 = 200000 ;
                     while (Math.Abs(Temp5) > Speed)
                     {
-                        // Log(t) is undefined for t <= 0 and zero at t = 1, so only positive t is
-                        // evaluated. The 1e-7 stall check then stops the search if the rate never
-                        // drops.
-                        if (Temp4 > 0.000001) 
+                        // Log(t) is undefined for t <= 0 and zero at t = 1, so only positive t
+                        // other than 1 is evaluated. The 1e-7 stall check then stops the search if
+                        // the rate never drops.
+                        if (Temp4 > 0.000001 && Math.Abs(Temp4 - 1) > 0.000001) 
                         {
                             Temp5 = Math.Log(Temp4);
                             Temp5 = m_fFunctionsParamaters[7, 2] / (Temp4 * Temp5 * Temp5);
