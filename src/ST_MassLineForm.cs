@@ -1779,7 +1779,7 @@ namespace Settlement10x
             // load data, so SetLoads rebuilds it from the new point on the next paint. pTMData is
             // null only if comboBox1's text matches no entry.
             if (m_MapParameters.LineMapCfg.ThisCfg.m_bLoadsLine)
-				if(pTMData.PointName != "荷载线")
+				if(pTMData != null && pTMData.PointName != "荷载线")
                     if (!m_MapParameters.LineMapCfg.ThisCfg.m_bMeanLoadsValue)
 						m_MLoadsData.PNext = m_pFun.DeletePointData(m_MLoadsData.PNext);
 			Invalidate();
@@ -1931,6 +1931,8 @@ namespace Settlement10x
 				// redrawn.
 				m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth+1,m_pCommonMessage.iMapHeight+1);
 				if ( m_Bitmap == null ) return;
+				try
+				{
 				m_iCanvasType = 1;
 				m_iDx = 0;
 				m_iDy = 0;
@@ -1953,12 +1955,16 @@ namespace Settlement10x
 						m_Bitmap.Save(saveFileDialog1.FileName,System.Drawing.Imaging.ImageFormat.Png);
 						break;
 				}
+				}
+				finally
+				{
 				m_iCanvasType = 0;
 				m_iDx = inn;
 				m_iDy = outn;
 				pictureBox1.Refresh();
 				m_Bitmap.Dispose();
 				m_Bitmap = null;
+				}
 			}
 		}
 
