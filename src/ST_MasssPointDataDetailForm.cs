@@ -572,7 +572,7 @@ namespace Settlement10x
                                       m_cFun.fUnitParameter[m_cRpCfg.ThisCfg.m_iRpSettleUnit],
                                       m_cRpCfg.ThisCfg.m_iRpSpeedDot);
                     }
-                    else if (pSTPointData.ThisData.TimesN - iOldTimesN == 1)
+                    else if (pSTPointData.ThisData.TimesN - iOldTimesN == 1 && (pSTPointData.ThisData.Days - iOldDays) != 0)
                     {
                         dStart = dUnitP[0] * pSTPointData.ThisData.ThisXY / (pSTPointData.ThisData.Days - iOldDays);
                         row[5] = m_cFun.MyFloatToStr10(dStart, dStart / 1000.0,
@@ -710,7 +710,10 @@ namespace Settlement10x
                 // Changing the display settings changes the report configuration, so the project
                 // is marked unsaved.
                 m_cSTPjsData.bSTDataSaved = false;
-                this.ShowST_PointDataDetail();
+                if (m_cTabPage.Text == "荷载线")
+                    this.ShowLoad_PointDataDetail();
+                else
+                    this.ShowST_PointDataDetail();
             }
             cCustomTabForm.Dispose();
         }
