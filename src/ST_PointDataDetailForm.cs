@@ -314,9 +314,9 @@ namespace Settlement10x
             // and rate. If no period matches, pPrev ends null and the next loop adds no rows.
             for (pPrev = this.m_pPointData.Next; pPrev != null; pPrev = pPrev.Next)
             {
-                // times and timesN trail one node behind the current one, so the per-period values
-                // below compare each row with the node just before it, even when that node is
-                // outside m_iFrom..m_iTo.
+                // times and timesN end up as the base node's own values, so the base row compares
+                // with itself and shows no per-period values; later rows compare with the node
+                // just before them, even when that node is outside m_iFrom..m_iTo.
                 times = pPrev.ThisData.Days;
                 timesN = pPrev.ThisData.TimesN;
                 if (pPrev.ThisData.TimesN == this.m_iStart)
@@ -341,11 +341,11 @@ namespace Settlement10x
                     row[0] = "[" + thisData.ThisData.TimesN.ToString("d2") + "] " + this.m_cFun.GetTablesDateTime(thisData, dateTimeType);
                     row[1] = this.m_cFun.GetTablesTimes(thisData.ThisData.Days - pPrev.ThisData.Days, this.m_cRpCfg, timesUnitType);
                     row[2] = this.m_cFun.MyFloatToStr10(thisData.ThisData.Height, thisData.ThisData.Height, this.m_cFun.fUnitParameter[this.m_cRpCfg.ThisCfg.m_iRpHeightUnit], this.m_cRpCfg.ThisCfg.m_iRpHeightDot);
-                    // A period flagged bThisS, other than the first shown, is marked "*" and its
-                    // settlement is recomputed as H minus the previous node's H rather than read
-                    // from ThisXY. H is divided by 1000 for the second argument, as with ThisXY
-                    // below.
-                    if (thisData.ThisData.bThisS && (thisData.ThisData.TimesN != this.m_iFrom))
+                    // A period flagged bThisS, other than the first shown and the base, is marked
+                    // "*" and its settlement is recomputed as H minus the previous node's H rather
+                    // than read from ThisXY. H is divided by 1000 for the second argument, as with
+                    // ThisXY below.
+                    if (thisData.ThisData.bThisS && (thisData.ThisData.TimesN != this.m_iFrom) && (thisData != pPrev))
                     {
                         row[3] = "* " + this.m_cFun.MyFloatToStr10(thisData.ThisData.H, (thisData.ThisData.H - num) / 1000.0, this.m_cFun.fUnitParameter[this.m_cRpCfg.ThisCfg.m_iRpSettleUnit], this.m_cRpCfg.ThisCfg.m_iRpSettleDot);
                     }
@@ -360,7 +360,7 @@ namespace Settlement10x
                     // Cumulative settlement is always measured against the base node, not against
                     // m_iFrom; with base H 10.0 and current H 25.0 the second argument is 0.015.
                     row[4] = this.m_cFun.MyFloatToStr10(thisData.ThisData.H, (thisData.ThisData.H - pPrev.ThisData.H) / 1000.0, this.m_cFun.fUnitParameter[this.m_cRpCfg.ThisCfg.m_iRpSettleUnit], this.m_cRpCfg.ThisCfg.m_iRpSettleDot);
-                    if (thisData.ThisData.bThisS && (thisData.ThisData.TimesN != this.m_iFrom))
+                    if (thisData.ThisData.bThisS && (thisData.ThisData.TimesN != this.m_iFrom) && (thisData != pPrev))
                     {
                         // Per-period rate = speedParameter[0] * settlement / day gap.
                         // speedParameter[0] is filled by GetSpeedUnit in the header switch, so an
@@ -369,7 +369,7 @@ namespace Settlement10x
                         num2 = (speedParameter[0] * (thisData.ThisData.H - num)) / ((double) (thisData.ThisData.Days - times));
                         row[5] = "* " + this.m_cFun.MyFloatToStr10(num2, num2 / 1000.0, this.m_cFun.fUnitParameter[this.m_cRpCfg.ThisCfg.m_iRpSettleUnit], this.m_cRpCfg.ThisCfg.m_iRpSpeedDot);
                     }
-                    else if (thisData.ThisData.TimesN - timesN == 1)
+                    else if ((thisData.ThisData.TimesN - timesN == 1) && (thisData.ThisData.Days - times != 0))
                     {
                         num2 = (speedParameter[0] * thisData.ThisData.ThisXY) / ((double) (thisData.ThisData.Days - times));
                         row[5] = this.m_cFun.MyFloatToStr10(num2, num2 / 1000.0, this.m_cFun.fUnitParameter[this.m_cRpCfg.ThisCfg.m_iRpSettleUnit], this.m_cRpCfg.ThisCfg.m_iRpSpeedDot);
