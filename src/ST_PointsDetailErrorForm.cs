@@ -751,12 +751,12 @@ namespace Settlement10x
         {
             // Double-clicking a value column ranks by it. On the name column it opens that pair's
             // tab, searched from index 1 past the summary.
-            if (e.ColumnIndex > 3)
+            if (e.ColumnIndex > 3 && e.ColumnIndex != 9)
             {
                 m_iCurrentOrder = e.ColumnIndex;
                 dataGridView_ST_ColumnHeaderMouseClick(null, null);
             }
-            else if (e.ColumnIndex == 0)
+            else if (e.ColumnIndex == 0 && e.RowIndex >= 0)
             {
                 string cstr = dataGridView_ST[e.ColumnIndex, e.RowIndex].Value.ToString();
                 for (int i = 1; i < tabControl1.TabCount; i++)
