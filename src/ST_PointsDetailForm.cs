@@ -735,7 +735,7 @@ namespace Settlement10x
                 m_iCurrentOrder = e.ColumnIndex;
                 dataGridView_ST_ColumnHeaderMouseClick(null, null);
             }
-            else if (e.ColumnIndex == 0)
+            else if (e.ColumnIndex == 0 && e.RowIndex >= 0)
             {
                 string sTabName = dataGridView_ST[e.ColumnIndex, e.RowIndex].Value.ToString();
                 for (int i = 1; i < tabControl1.TabCount; i++)
