@@ -1283,6 +1283,7 @@ namespace Settlement10x
                         q.Next = null;
                     }
                 }
+                if (OrderedSP.Next == null) return true;
                 tsp = OrderedSP.Next;
                 q.Next = new SettlementPoints(13, 0);
                 q = q.Next;
@@ -2195,12 +2196,12 @@ namespace Settlement10x
             }
             if (m_bZKTCganged)
             {
-                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cTCB,m_cDelectedZKTString);
+                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cBakTCB,m_cDelectedZKTString);
                 m_cSTPjsData.bSTDataSaved = false;
             }
             // The chosen order index is written back to the shared building even when no order was
             // edited.
-            m_cTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
+            if (m_cBakTCB != null) m_cBakTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
         }
 
         private void PictureSaveToFile_Click(object sender, EventArgs e)
@@ -2217,6 +2218,8 @@ namespace Settlement10x
                 // zero offsets so the whole sheet is captured whatever the current pan.
                 m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth + 1, m_pCommonMessage.iMapHeight + 1);
                 if (m_Bitmap == null) return;
+                try
+                {
                 m_iCanvasType = 1;
                 m_iDx = 0;
                 m_iDy = 0;
@@ -2240,12 +2243,16 @@ namespace Settlement10x
                         break;
                 }
 
+                }
+                finally
+                {
                 m_iCanvasType = 0;
                 m_iDx = tiDx;
                 m_iDy = tiDy;
                 pictureBox1.Refresh();
                 m_Bitmap.Dispose();
                 m_Bitmap = null;
+                }
             }
         }
 
@@ -2316,7 +2323,7 @@ namespace Settlement10x
 
         private void ST_ZhanKai1Form_Shown(object sender, EventArgs e)
         {
-            TestCurrentNode();
+            if (!TestCurrentNode() && (m_aCurrentBuilding == null || this.IsDisposed)) return;
             // The line config must be loaded before SetZKTCombox, since the point order and the
             // later paint read it.
             m_pLineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, 13, 7);
