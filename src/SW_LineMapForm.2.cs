@@ -217,9 +217,9 @@ namespace Settlement10x
                     num5 = 200000;
                     while (Math.Abs(num4) > Speed)
                     {
-                        // ln(x) must be positive and defined. Non-positive x is stepped past, and
-                        // the slope c/(x*ln(x)^2) is only evaluated once x > 0.
-                        if (num2 > 1E-06)
+                        // ln(x) must be defined and nonzero. Non-positive x and x = 1 are stepped
+                        // past, and the slope c/(x*ln(x)^2) is evaluated at every other x.
+                        if (num2 > 1E-06 && Math.Abs(num2 - 1) > 1E-06)
                         {
                             double d = Math.Log(num2);
                             num4 = m_fFunctionsParamaters[7, 2] / ((num2 * d) * d);
@@ -905,7 +905,7 @@ namespace Settlement10x
                     num = m_fFourier[0];
                     for (int j = 0; j < m_iFourierEcof; j++)
                     {
-                        num = ((num + (m_fFourier[(2 * j) + 1] * Math.Cos(((double)(j + 1)) * x))) + (m_fFourier[(2 * j) + 2] * Math.Cos(((double)(j + 1)) * x)));
+                        num = ((num + (m_fFourier[(2 * j) + 1] * Math.Cos(((double)(j + 1)) * x))) + (m_fFourier[(2 * j) + 2] * Math.Sin(((double)(j + 1)) * x)));
                     }
                     break;
             }
