@@ -30,66 +30,66 @@ namespace Settlement10x
                     // 10, p[0,2] = 2, p[0,1] = 0.5 and x0 = 4 give b = 6. Slope and most
                     // coefficients are printed with their sign reversed.
                     fTemp = f_h0 - m_fFunctionsParamaters[0, 2] - m_fFunctionsParamaters[0, 1] * RegressX0[0];
-                    cString = " k=" + ((-m_fFunctionsParamaters[0, 1]).ToString("5f")) + ",  b=" + fTemp.ToString("3f");
+                    cString = " k=" + ((-m_fFunctionsParamaters[0, 1]).ToString("f5")) + ",  b=" + fTemp.ToString("f3");
                     rtb.AppendText(cString + "\n");
                     break;
                 case 1:
                     rtb.AppendText("幂函数:\n");
                     cTempStr = new string[8];
-                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("3f"); cTempStr[2] = ", t0=";
-                    cTempStr[3] = (RegressX0[1]).ToString("5f"); cTempStr[4] = ", a=";
-                    cTempStr[5] = (-m_fFunctionsParamaters[1, 1]).ToString("5f"); cTempStr[6] = ", m=";
-                    cTempStr[7] = (m_fFunctionsParamaters[1, 2]).ToString("5f");
+                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("f3"); cTempStr[2] = ", t0=";
+                    cTempStr[3] = (RegressX0[1]).ToString("f5"); cTempStr[4] = ", a=";
+                    cTempStr[5] = (-m_fFunctionsParamaters[1, 1]).ToString("f5"); cTempStr[6] = ", m=";
+                    cTempStr[7] = (m_fFunctionsParamaters[1, 2]).ToString("f5");
                     cString = cTempStr[0] + cTempStr[1] + cTempStr[2] + cTempStr[3] + cTempStr[4] + cTempStr[5] + cTempStr[6] + cTempStr[7];
                     rtb.AppendText(cString + "\n");
                     break;
                 case 2://幂函数（双参数）
                     rtb.AppendText("幂函数(S):\n");
                     cTempStr = new string[10];
-                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("3f"); cTempStr[2] = ", t0=";
-                    cTempStr[3] = (RegressX0[2]).ToString("5f"); cTempStr[4] = ", a=";
-                    cTempStr[5] = (-m_fFunctionsParamaters[2, 1]).ToString("5f"); cTempStr[6] = ", b=";
-                    cTempStr[7] = (m_fFunctionsParamaters[2, 2]).ToString("5f"); cTempStr[8] = ", m=";
-                    cTempStr[9] = (m_fFunctionsParamaters[2, 3]).ToString("5f");
+                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("f3"); cTempStr[2] = ", t0=";
+                    cTempStr[3] = (RegressX0[2]).ToString("f5"); cTempStr[4] = ", a=";
+                    cTempStr[5] = (-m_fFunctionsParamaters[2, 1]).ToString("f5"); cTempStr[6] = ", b=";
+                    cTempStr[7] = (m_fFunctionsParamaters[2, 2]).ToString("f5"); cTempStr[8] = ", m=";
+                    cTempStr[9] = (m_fFunctionsParamaters[2, 3]).ToString("f5");
                     cString = cTempStr[0] + cTempStr[1] + cTempStr[2] + cTempStr[3] + cTempStr[4] + cTempStr[5] + cTempStr[6] + cTempStr[7] + cTempStr[8] + cTempStr[9];
                     rtb.AppendText(cString + "\n");
                     break;
                 case 3: //指数函数1
                     rtb.AppendText("指数函数(1):\n");
                     cTempStr = new string[6];
-                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("3f"); cTempStr[2] = ", a=";
-                    cTempStr[3] = (-m_fFunctionsParamaters[3, 1]).ToString("5f"); cTempStr[4] = ", m=";
-                    cTempStr[5] = (m_fFunctionsParamaters[3, 2]).ToString("5f");
+                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("f3"); cTempStr[2] = ", a=";
+                    cTempStr[3] = (-m_fFunctionsParamaters[3, 1]).ToString("f5"); cTempStr[4] = ", m=";
+                    cTempStr[5] = (m_fFunctionsParamaters[3, 2]).ToString("f5");
                     cString = cTempStr[0] + cTempStr[1] + cTempStr[2] + cTempStr[3] + cTempStr[4] + cTempStr[5];
                     rtb.AppendText(cString + "\n");
                     break;
                 case 4:
                     rtb.AppendText("指数函数(2):\n");
                     cTempStr = new string[8];
-                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("3f"); cTempStr[2] = ", t0=";
-                    cTempStr[3] = (RegressX0[4]).ToString("5f"); cTempStr[4] = ", a=";
-                    cTempStr[5] = (-m_fFunctionsParamaters[4, 1]).ToString("5f"); cTempStr[6] = ", m=";
-                    cTempStr[7] = (m_fFunctionsParamaters[4, 2]).ToString("5f");
+                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("f3"); cTempStr[2] = ", t0=";
+                    cTempStr[3] = (RegressX0[4]).ToString("f5"); cTempStr[4] = ", a=";
+                    cTempStr[5] = (-m_fFunctionsParamaters[4, 1]).ToString("f5"); cTempStr[6] = ", m=";
+                    cTempStr[7] = (m_fFunctionsParamaters[4, 2]).ToString("f5");
                     cString = cTempStr[0] + cTempStr[1] + cTempStr[2] + cTempStr[3] + cTempStr[4] + cTempStr[5] + cTempStr[6] + cTempStr[7];
                     rtb.AppendText(cString + "\n");
                     break;
                 case 5://指数函数（双参数）
                     rtb.AppendText("指数函数(S1):\n");
                     cTempStr = new string[8];
-                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("3f"); cTempStr[2] = ", a=";
-                    cTempStr[3] = (-m_fFunctionsParamaters[5, 1]).ToString("5f"); cTempStr[4] = ", b=";
-                    cTempStr[5] = (m_fFunctionsParamaters[5, 2]).ToString("5f"); cTempStr[6] = ", m=";
-                    cTempStr[7] = (m_fFunctionsParamaters[5, 3]).ToString("5f");
+                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("f3"); cTempStr[2] = ", a=";
+                    cTempStr[3] = (-m_fFunctionsParamaters[5, 1]).ToString("f5"); cTempStr[4] = ", b=";
+                    cTempStr[5] = (m_fFunctionsParamaters[5, 2]).ToString("f5"); cTempStr[6] = ", m=";
+                    cTempStr[7] = (m_fFunctionsParamaters[5, 3]).ToString("f5");
                     cString = cTempStr[0] + cTempStr[1] + cTempStr[2] + cTempStr[3] + cTempStr[4] + cTempStr[5] + cTempStr[6] + cTempStr[7];
                     rtb.AppendText(cString + "\n");
                     break;
                 case 6:
                     rtb.AppendText("指数函数(S2):\n");
                     cTempStr = new string[8];
-                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("3f"); cTempStr[2] = ", t0=";
-                    cTempStr[3] = (RegressX0[6]).ToString("5f"); cTempStr[4] = ", a=";
-                    cTempStr[5] = (-m_fFunctionsParamaters[6, 1]).ToString("5f"); cTempStr[6] = ", b=";
-                    cTempStr[7] = (-m_fFunctionsParamaters[6, 2]).ToString("5f");
+                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("f3"); cTempStr[2] = ", t0=";
+                    cTempStr[3] = (RegressX0[6]).ToString("f5"); cTempStr[4] = ", a=";
+                    cTempStr[5] = (-m_fFunctionsParamaters[6, 1]).ToString("f5"); cTempStr[6] = ", b=";
+                    cTempStr[7] = (-m_fFunctionsParamaters[6, 2]).ToString("f5");
                     cString = cTempStr[0] + cTempStr[1] + cTempStr[2] + cTempStr[3] + cTempStr[4] + cTempStr[5] + cTempStr[6] + cTempStr[7];
                     rtb.AppendText(cString + "\n");
                     break;
@@ -97,48 +97,48 @@ namespace Settlement10x
                     rtb.AppendText("对数函数(1):\n");
                     cTempStr = new string[6];
                     // Here a folds in the base height: a = -(p[7,1] + fh0).
-                    cTempStr[0] = "a="; cTempStr[1] = (-m_fFunctionsParamaters[7, 1] - m_MapParameters.fh0).ToString("5f"); cTempStr[2] = ", b=";
-                    cTempStr[3] = (-m_fFunctionsParamaters[7, 2]).ToString("5f"); cTempStr[4] = ", t0=";
-                    cTempStr[5] = (RegressX0[7]).ToString("5f");
+                    cTempStr[0] = "a="; cTempStr[1] = (-m_fFunctionsParamaters[7, 1] - m_MapParameters.fh0).ToString("f5"); cTempStr[2] = ", b=";
+                    cTempStr[3] = (-m_fFunctionsParamaters[7, 2]).ToString("f5"); cTempStr[4] = ", t0=";
+                    cTempStr[5] = (RegressX0[7]).ToString("f5");
                     cString = cTempStr[0] + cTempStr[1] + cTempStr[2] + cTempStr[3] + cTempStr[4] + cTempStr[5];
                     rtb.AppendText(cString + "\n");
                     break;
                 case 8:
                     rtb.AppendText("对数函数(2):\n");
                     cTempStr = new string[6];
-                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("3f"); cTempStr[2] = ", a=";
-                    cTempStr[3] = (-m_fFunctionsParamaters[8, 2]).ToString("5f"); cTempStr[4] = ", t0=";
-                    cTempStr[5] = (RegressX0[8]).ToString("5f");
+                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("f3"); cTempStr[2] = ", a=";
+                    cTempStr[3] = (-m_fFunctionsParamaters[8, 2]).ToString("f5"); cTempStr[4] = ", t0=";
+                    cTempStr[5] = (RegressX0[8]).ToString("f5");
                     cString = cTempStr[0] + cTempStr[1] + cTempStr[2] + cTempStr[3] + cTempStr[4] + cTempStr[5];
                     rtb.AppendText(cString + "\n");
                     break;
                 case 9://双曲线函数1
                     rtb.AppendText("双曲线函数(1):\n");
                     cTempStr = new string[8];
-                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("3f"); cTempStr[2] = ", t0=";
-                    cTempStr[3] = (RegressX0[9]).ToString("5f"); cTempStr[4] = ", a=";
-                    cTempStr[5] = (-m_fFunctionsParamaters[9, 1]).ToString("5f"); cTempStr[6] = ", b=";
-                    cTempStr[7] = (-m_fFunctionsParamaters[9, 2]).ToString("5f");
+                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("f3"); cTempStr[2] = ", t0=";
+                    cTempStr[3] = (RegressX0[9]).ToString("f5"); cTempStr[4] = ", a=";
+                    cTempStr[5] = (-m_fFunctionsParamaters[9, 1]).ToString("f5"); cTempStr[6] = ", b=";
+                    cTempStr[7] = (-m_fFunctionsParamaters[9, 2]).ToString("f5");
                     cString = cTempStr[0] + cTempStr[1] + cTempStr[2] + cTempStr[3] + cTempStr[4] + cTempStr[5] + cTempStr[6] + cTempStr[7];
                     rtb.AppendText(cString + "\n");
                     break;
                 case 10:
                     rtb.AppendText("双曲线函数(2):\n");
                     cTempStr = new string[8];
-                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("3f"); cTempStr[2] = ", t0=";
-                    cTempStr[3] = (RegressX0[10]).ToString("5f"); cTempStr[4] = ", a=";
-                    cTempStr[5] = (-m_fFunctionsParamaters[10, 1]).ToString("5f"); cTempStr[6] = ", b=";
-                    cTempStr[7] = (m_fFunctionsParamaters[10, 2]).ToString("5f");
+                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("f3"); cTempStr[2] = ", t0=";
+                    cTempStr[3] = (RegressX0[10]).ToString("f5"); cTempStr[4] = ", a=";
+                    cTempStr[5] = (-m_fFunctionsParamaters[10, 1]).ToString("f5"); cTempStr[6] = ", b=";
+                    cTempStr[7] = (m_fFunctionsParamaters[10, 2]).ToString("f5");
                     cString = cTempStr[0] + cTempStr[1] + cTempStr[2] + cTempStr[3] + cTempStr[4] + cTempStr[5] + cTempStr[6] + cTempStr[7];
                     rtb.AppendText(cString + "\n");
                     break;
                 case 11://最大值函数
                     rtb.AppendText("最大值函数:\n");
                     cTempStr = new string[8];
-                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("3f"); cTempStr[2] = ", t0=";
-                    cTempStr[3] = (RegressX0[11]).ToString("5f"); cTempStr[4] = ", a=";
-                    cTempStr[5] = (-m_fFunctionsParamaters[11, 1]).ToString("5f"); cTempStr[6] = ", m=";
-                    cTempStr[7] = (m_fFunctionsParamaters[11, 2]).ToString("5f");
+                    cTempStr[0] = "s0="; cTempStr[1] = (f_h0).ToString("f3"); cTempStr[2] = ", t0=";
+                    cTempStr[3] = (RegressX0[11]).ToString("f5"); cTempStr[4] = ", a=";
+                    cTempStr[5] = (-m_fFunctionsParamaters[11, 1]).ToString("f5"); cTempStr[6] = ", m=";
+                    cTempStr[7] = (m_fFunctionsParamaters[11, 2]).ToString("f5");
                     cString = cTempStr[0] + cTempStr[1] + cTempStr[2] + cTempStr[3] + cTempStr[4] + cTempStr[5] + cTempStr[6] + cTempStr[7];
                     rtb.AppendText(cString + "\n");
                     break;
@@ -147,36 +147,36 @@ namespace Settlement10x
                     cTempStr = new string[8];
                     // For this function and the polynomial, s0 is just -fh0, without the
                     // regression start value.
-                    cTempStr[0] = "s0="; cTempStr[1] = (-m_MapParameters.fh0).ToString("3f"); cTempStr[2] = ", t0=";
-                    cTempStr[3] = (RegressX0[12]).ToString("5f"); cTempStr[4] = ", a=";
-                    cTempStr[5] = (-m_fFunctionsParamaters[12, 1]).ToString("5f"); cTempStr[6] = ", m=";
-                    cTempStr[7] = (m_fFunctionsParamaters[12, 2]).ToString("5f");
+                    cTempStr[0] = "s0="; cTempStr[1] = (-m_MapParameters.fh0).ToString("f3"); cTempStr[2] = ", t0=";
+                    cTempStr[3] = (RegressX0[12]).ToString("f5"); cTempStr[4] = ", a=";
+                    cTempStr[5] = (-m_fFunctionsParamaters[12, 1]).ToString("f5"); cTempStr[6] = ", m=";
+                    cTempStr[7] = (m_fFunctionsParamaters[12, 2]).ToString("f5");
                     cString = cTempStr[0] + cTempStr[1] + cTempStr[2] + cTempStr[3] + cTempStr[4] + cTempStr[5] + cTempStr[6] + cTempStr[7];
                     rtb.AppendText(cString + "\n");
                     break;
                 case 13://幂级数(多项式)
-                    cString = "幂级数(多项式)(" + m_iPolyEcof.ToString("2d") + "次):";
+                    cString = "幂级数(多项式)(" + m_iPolyEcof.ToString("d") + "次):";
                     rtb.AppendText(cString + "\n");
                     //s0=
-                    cString = "s0=" + (-m_MapParameters.fh0).ToString("3f");
+                    cString = "s0=" + (-m_MapParameters.fh0).ToString("f3");
                     cTempString = cString;
                     // A polynomial of degree n prints n+1 coefficients, a0..an.
                     for (i = 0; i <= m_iPolyEcof; i++)
                     {
-                        cString = "a" + i.ToString() + "=" + ((-m_fPoly[i])).ToString("5f");
+                        cString = "a" + i.ToString() + "=" + ((-m_fPoly[i])).ToString("f5");
                         cTempString += cString;
                     }
                     rtb.AppendText(cTempString + "\n");
                     break;
                 case 14://富立叶级数
-                    cString = "富立叶级数(" + m_iFourierEcof.ToString("2d") + "次):";
+                    cString = "富立叶级数(" + m_iFourierEcof.ToString("d") + "次):";
                     rtb.AppendText(cString + "\n");
                     cTempString = " ";
                     // A Fourier series of order n prints 2n+1 coefficients. For example, n = 3
                     // gives a0..a6.
                     for (i = 0; i < m_iFourierEcof * 2 + 1; i++)
                     {
-                        cString = " a" + i.ToString() + "=" + m_fFourier[i].ToString("3f");
+                        cString = " a" + i.ToString() + "=" + m_fFourier[i].ToString("f3");
                         cTempString += cString;
                     }
                     rtb.AppendText(cTempString + "\n");
@@ -570,6 +570,8 @@ namespace Settlement10x
                 // into the bitmap before it is saved.
                 m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth + 1, m_pCommonMessage.iMapHeight + 1);
                 if (m_Bitmap == null) return;
+                try
+                {
                 m_iCanvasType = 1; m_iDx = 0; m_iDy = 0;
                 pictureBox1.Refresh();
                 // Unknown extensions are saved as PNG.
@@ -589,11 +591,15 @@ namespace Settlement10x
                         m_Bitmap.Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Png);
                         break;
                 }
+                }
+                finally
+                {
                 // Restore the on-screen canvas and the user's pan, then repaint the screen.
                 m_iCanvasType = 0; m_iDx = iTemp; m_iDy = jTemp;
                 pictureBox1.Refresh();
                 m_Bitmap.Dispose();
                 m_Bitmap = null;
+                }
             }
         }
         private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
