@@ -297,13 +297,14 @@ namespace Settlement10x
                     {
                         A = Math.Sqrt(x3 / (m_iRegressPointsNo - (k + 1)));
                         m_fFunctionsParamaters[FunctionsN, 6] = A;
-                        for (j = 0; j < 15; j++)
+                        for (j = 0; j < 14; j++)
                             m_fPolym[j] = A * Math.Sqrt(Math.Abs(m_fNormalA[j + 1, j + 1]));
                     }
                     else m_fFunctionsParamaters[FunctionsN, 6] = 99.99;
 
                 }
             }
+            m_fFunctionsParamaters[FunctionsN, 0] = 0;
             // The final F uses the chosen degree: the degrees of freedom are n − degree − 1.
             if (m_fFunctionsParamaters[FunctionsN, 12] < 0.618) return;
 
@@ -428,17 +429,18 @@ namespace Settlement10x
                     m_fFunctionsParamaters[FunctionsN, 12] = c;
 
                     m_fFunctionsParamaters[FunctionsN, 0] = 100;
-                    if (m_iRegressPointsNo - (k + 1) > 0)
+                    if (m_iRegressPointsNo - (2 * k + 1) > 0)
                     {
-                        A = Math.Sqrt(x3 / (m_iRegressPointsNo - (k + 1)));
+                        A = Math.Sqrt(x3 / (m_iRegressPointsNo - (2 * k + 1)));
                         m_fFunctionsParamaters[FunctionsN, 6] = A;
-                        for (j = 0; j < 15; j++)
+                        for (j = 0; j < 14; j++)
                             m_fFourierm[j] = A * Math.Sqrt(Math.Abs(m_fNormalA[j + 1, j + 1]));
                     }
                     else m_fFunctionsParamaters[FunctionsN, 6] = 99.99;
                 }
                 else break;
             }
+            m_fFunctionsParamaters[FunctionsN, 0] = 0;
             if (m_fFunctionsParamaters[FunctionsN, 12] < 0.618) return;
 
             m_fFunctionsParamaters[FunctionsN, 0] = 100;
@@ -683,7 +685,7 @@ namespace Settlement10x
                 if (m_pFun.TwoDoublesCmp(ymdhm1, ymdhm2, 0.5) > 0)
                 {
                     if (StartOrEnd != 0) pp = ppHDataI;
-                    ymdhm1 = ppHDataI.ThisData.ymdhm;
+                    ymdhm1 = pp.ThisData.ymdhm;
                     ptd = m_cCurrentBuilding.BuildingTimesDate.Next;
                     while (ptd != null)
                     {
