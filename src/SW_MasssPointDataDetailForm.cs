@@ -531,7 +531,7 @@ namespace Settlement10x
                                                    m_cFun.fUnitParameter[m_cRpCfg.ThisCfg.m_iRpSettleUnit],
                                                    m_cRpCfg.ThisCfg.m_iRpSettleDot);
                     // 本期水位变化速度
-                    if (NowData.ThisData.TimesN - PreTimesN == 1) {
+                    if (NowData.ThisData.TimesN - PreTimesN == 1 && (NowData.ThisData.Days - LastDay) != 0) {
                         // Per-period rate is the factor times this period's change divided by the
                         // days since the previous reading. For example, with factor 1, a change of
                         // 6 over 3 days gives 2.
@@ -676,7 +676,7 @@ namespace Settlement10x
                 // A changed display setting marks the project data as unsaved before the table is
                 // rebuilt.
                 m_cSTPjsData.bSTDataSaved = false;
-                ShowST_PointDataDetail ();
+                tabControl1_SelectedIndexChanged (null, null);
             }
             cSTCIQTabDisplayForm.Dispose ();
         }
