@@ -201,7 +201,7 @@ namespace Settlement10x
 
                     // Same consecutive-round rule as the per-round change. The rate is ThisXY
                     // times the speed-unit factor divided by the days since the previous reading.
-                    if ((p.ThisData.TimesN - n3) == 1)
+                    if ((p.ThisData.TimesN - n3) == 1 && (p.ThisData.Days - n2) != 0)
                     {
                         swTmp = sktmp[0] * p.ThisData.ThisXY / (p.ThisData.Days - n2);
                         dr[5] = this.m_cFun.MyFloatToStr10(swTmp, swTmp / 1000, this.m_cFun.fUnitParameter[this.m_cRpCfg.ThisCfg.m_iRpSettleUnit], this.m_cRpCfg.ThisCfg.m_iRpSpeedDot);
