@@ -1391,6 +1391,7 @@ namespace Settlement10x
 
                 // Appends a copy of the first point at the end, closing the sequence.
                 q1 = OrderedSP.Next;
+                if (q1 == null) return true;
                 q.Next = new SettlementPoints(15, 0);
                 q = q.Next;
                 m_pFun.CopyBytesToBytes(q1.ThisData.PointsName1, q.ThisData.PointsName1);
@@ -2382,10 +2383,10 @@ namespace Settlement10x
 
             if (m_bZKTCganged)
             {
-                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cTCB, m_cDelectedZKTString);
+                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cBakTCB, m_cDelectedZKTString);
                 m_cSTPjsData.bSTDataSaved = false;
             }
-            m_cTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
+            if (m_cBakTCB != null) m_cBakTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
         }
         #endregion
         #region　//打印工具
@@ -2405,6 +2406,8 @@ namespace Settlement10x
                 // the bitmap.
                 m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth + 1, m_pCommonMessage.iMapHeight + 1);
                 if (m_Bitmap == null) return;
+                try
+                {
                 //生成地图
                 m_iCanvasType = 1;
                 m_iDx = 0;
@@ -2420,12 +2423,16 @@ namespace Settlement10x
                     default: m_Bitmap.Save(saveFileDialog1.FileName, ImageFormat.Png); break;
                 }
 
+                }
+                finally
+                {
                 m_iCanvasType = 0;
                 m_iDx = lx;
                 m_iDy = ly;
                 pictureBox1.Refresh();
                 m_Bitmap.Dispose();
                 m_Bitmap = null;
+                }
             }
         }
         private void printDocument1_PrintPage(object sender, PrintPageEventArgs e)
@@ -2504,7 +2511,7 @@ namespace Settlement10x
         /// </summary>
         private void SW_ZhanKai1Form_Shown(object sender, EventArgs e)
         {
-            TestCurrentNode();
+            if (!TestCurrentNode() && (m_aCurrentBuilding == null || this.IsDisposed)) return;
             m_pLineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, 15, 7);
             SetZKTCombox();
         }
