@@ -391,9 +391,9 @@ namespace Settlement10x
                 pOrderSP = m_pFun.CopyOrderedSP(this.OrderedSP);
 
                 p = pOrderSP.Next;
-                // Starts at the head of OrderedSP, not the copy; if the first point matches, Last
-                // stays there and the cut below changes only OrderedSP's head link, not the copy.
-                Last = this.OrderedSP; //将删除的点记录
+                // Starts at the head of the copy; if the first point matches, the copy is returned
+                // as it is, since it already starts there.
+                Last = pOrderSP; //将删除的点记录
 
                 while (p != null)
                 {
@@ -407,7 +407,7 @@ namespace Settlement10x
                     Last = p;
                     p = p.Next;
                 }
-                if (p == null) return pOrderSP;
+                if (p == null || p == pOrderSP.Next) return pOrderSP;
 
 
                 //p 为当前测点
