@@ -307,11 +307,11 @@ namespace Settlement10x
             // Group 11 holds the major-axis endpoint. It is computed as the difference between the
             // transformed axis point and the transformed centre, so the map shift and iInnerLeft
             // cancel out of it.
-            NextDxfEndity.Name = ((xd - x) / AdjustScale + fOffsetX).ToString();
+            NextDxfEndity.Name = ((xd - x) / AdjustScale).ToString();
             NextDxfEndity.Next = new StringLinks(); NextDxfEndity = NextDxfEndity.Next;
             NextDxfEndity.Name = "21";
             NextDxfEndity.Next = new StringLinks(); NextDxfEndity = NextDxfEndity.Next;
-            NextDxfEndity.Name = ((Height - (yd - y)) / AdjustScale + fOffsetY).ToString();
+            NextDxfEndity.Name = ((y - yd) / AdjustScale).ToString();
 
             NextDxfEndity.Next = new StringLinks(); NextDxfEndity = NextDxfEndity.Next;
             NextDxfEndity.Name = "40";              //椭圆短长半轴之比
