@@ -896,15 +896,18 @@ namespace Settlement10x
 
             // GDI+ angles run clockwise because y is flipped. Start 360 - v with sweep v - u
             // reproduces the counter-clockwise DXF arc. For example, u = 30 and v = 90 give start
-            // 270 and sweep 60.
+            // 270 and sweep 60. An arc crossing 0 degrees (u = 350, v = 10) gets 360 added to its
+            // sweep: start 350 and sweep 20.
             if (ToCanvas)
             {
                 // Very large values are clamped before the casts to int for DrawArc.
                 if (Math.Abs(x) > 655350f) x = 655300f;
                 if (Math.Abs(y) > 655350f) y = 655350f;
                 if (Math.Abs(R) > 655350f) R = 655400f;
+                double fSweep = pTempPosition.ThisData.v - pTempPosition.ThisData.u;
+                if (fSweep < 0) fSweep += 360;
                 pMapOfB.Canvas.DrawArc(m_pen, (int)(x - R), (int)(y - R), (int)(2 * R), (int)(2 * R),
-                                               (float)(360 - pTempPosition.ThisData.v), (float)(pTempPosition.ThisData.v - pTempPosition.ThisData.u));
+                                               (float)(360 - pTempPosition.ThisData.v), (float)fSweep);
             }
             else
                 pMapOfB.DXFR14Form.ArcToDxf(x, pMapOfB.iHeight - y, R, pTempPosition.ThisData.u, pTempPosition.ThisData.v, pLayerEntities.ThisData.iColorNum);
