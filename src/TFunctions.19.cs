@@ -409,7 +409,11 @@ namespace Settlement10x
                     PointsDataDetail Start = Detail.Next;
                     for (; Start != null; Start = Start.Next)
                     {
-                        if (TwoDoublesCmp(Start.ThisData.ymdhm, fFromYmdhm, 0.5) == 0) break;
+                        if (TwoDoublesCmp(Start.ThisData.ymdhm, fFromYmdhm, 0.5) == 0)
+                        {
+                            if (System.Math.Abs(Start.ThisData.fTotalS) >= 9.999999e+07) Start = null;
+                            break;
+                        }
                     }
                     for (Cur = FromPD; Cur != null; Cur = Cur.Next)
                     {
