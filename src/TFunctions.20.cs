@@ -76,7 +76,7 @@ namespace Settlement10x
 
                     // Keeps a sliding pair: after the loop pNode2 is the last valid reading and
                     // pNode1 the one before it. With a single valid reading, pNode1 is left on
-                    // pFromDetail, which may itself be a sentinel node.
+                    // pFromDetail; if that is a sentinel node, pNode1 is then set to pNode2.
                     for (pNode = pFromDetail; pNode != null; pNode = pNode.Next)
                     {
                         if (Math.Abs(pNode.ThisData.fTotalS) < 99999990.0)
@@ -85,6 +85,8 @@ namespace Settlement10x
                             pNode2 = pNode;
                         }
                     }
+                    if (Math.Abs(pNode1.ThisData.fTotalS) >= 99999990.0)
+                        pNode1 = pNode2;
                 }
                 delta_s = 0.0;
                 delta_Loads = 0.0;
