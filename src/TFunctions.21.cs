@@ -624,7 +624,7 @@ namespace Settlement10x
 
             if (ToCanvas)
                 MoveTo(OutX + 0.5, OutY + 0.5);
-            else
+            else if (InSide)
             {
                 DxfArrayHead = new TOutLines();
                 DxfArray = DxfArrayHead;
