@@ -515,7 +515,7 @@ namespace Settlement10x
                     }
                     pp = pp.Next;
                 }
-                qn = pp.Next;
+                qn = (pp != null) ? pp.Next : null;
                 qq = pPointData0;
             }
             else
@@ -523,7 +523,7 @@ namespace Settlement10x
                 qq = pPointData0.Next;
                 qs = qq.Next;
                 pp = pPointData.Next;
-                qn = pp.Next;
+                qn = (pp != null) ? pp.Next : null;
             }
             // With fewer than two points there is no segment to draw.
             if (qn == null) return;
@@ -641,6 +641,7 @@ namespace Settlement10x
                     else
                         MoveTo(Hp.x + MapPs.iInnerLeft, MapPs.iInnerBottom - Hp.y);
                 }
+                if (Hp == null) return;
                 if (iMapType == 0)
                 {
                     d = Hp.x + MapPs.iInnerTop;
