@@ -874,7 +874,7 @@ namespace Settlement10x
                         // The depth lists of the latest round and the baseline round are walked in
                         // step. This assumes both rounds hold the same depths in the same order.
                         pCX1 = p2.CXNext;
-						while(pCX != null)
+						while(pCX != null && pCX1 != null)
 						{
 							// The total displacement at a depth is the latest WY minus the
 							// baseline WY. For example, 12.5 minus 3.0 gives 9.5 mm.
