@@ -378,6 +378,7 @@ namespace Settlement10x
             try
             {
                 formatter = new BinaryFormatter();
+                formatter.Binder = new ProjectDataBinder();
                 stream = new FileStream(SYData.STDataFileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                 SYData.ThisData = (STHeaderData)formatter.Deserialize(stream);
 
@@ -440,6 +441,21 @@ namespace Settlement10x
             }
             stream.Close();
             return SYData;
+        }
+
+        private sealed class ProjectDataBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                System.Reflection.Assembly own = typeof(TFunctions).Assembly;
+                Type t = new System.Reflection.AssemblyName(assemblyName).Name == own.GetName().Name ? own.GetType(typeName, false) : Type.GetType(typeName + ", " + assemblyName, false);
+                Type e = t;
+                while (e != null && e.IsArray)
+                    e = e.GetElementType();
+                if (e == null || !(e.Assembly == own || e.IsPrimitive || e == typeof(String) || e == typeof(Decimal) || e == typeof(DateTime) || e == typeof(System.Drawing.Color)))
+                    throw new SerializationException("Unexpected type in project file: " + typeName);
+                return t;
+            }
         }
 
         Boolean LoadAProject100(Stream strm, IFormatter fmt, TSTProject cProject, int VersionMark)
