@@ -272,7 +272,7 @@ namespace Settlement10x
                         SPNetxPoint = MPNetxPoint.PNext.Next;
                         while(SPNetxPoint !=null)
                         {
-                            if (SPNetxPoint.ThisData.H > Pointer.ThisData.H)
+                            if (Pointer == null || SPNetxPoint.ThisData.H > Pointer.ThisData.H)
                             {
                                 ShowPoint = MPNetxPoint;
                                 Pointer = SPNetxPoint;
@@ -484,19 +484,19 @@ namespace Settlement10x
                     if (iTag == 0)
                     {
                         PointsDataDetail cPDD = (PointsDataDetail)cGridView[1, irow].Tag;
-                        if (cPDD != null) cExcelSheet.Cells[irow + ifromExcelRow, ifromExcelCol] = cPDD.ThisData.TimesN.ToString().PadLeft(2, ' ');
+                        if (cPDD != null) cExcelSheet.Cells[irow - ifromRow + ifromExcelRow, ifromExcelCol] = cPDD.ThisData.TimesN.ToString().PadLeft(2, ' ');
                     }
                     else
                     {
                         PointsData cPD = (PointsData)cGridView[0, irow].Tag;
-                        if (cPD != null) cExcelSheet.Cells[irow + ifromExcelRow, ifromExcelCol] = cPD.ThisData.TimesN.ToString().PadLeft(2, ' ');
+                        if (cPD != null) cExcelSheet.Cells[irow - ifromRow + ifromExcelRow, ifromExcelCol] = cPD.ThisData.TimesN.ToString().PadLeft(2, ' ');
                     }
                 }
                 iNum++;
             }
             for (icol = ifromCol; icol < iToCol; icol++) if (cGridView.Columns[icol].Visible)
                 {
-                    for (irow = ifromRow; irow < iToRow; irow++) cExcelSheet.Cells[irow + ifromExcelRow, iNum + ifromExcelCol] = cGridView[icol, irow].Value.ToString();
+                    for (irow = ifromRow; irow < iToRow; irow++) cExcelSheet.Cells[irow - ifromRow + ifromExcelRow, iNum + ifromExcelCol] = Convert.ToString(cGridView[icol, irow].Value);
                     range = cExcelSheet.get_Range(IntToExcelStr(ifromExcelCol + iNum) + "1", System.Reflection.Missing.Value);
                     range.ColumnWidth = cGridView.Columns[icol].Width / 7.0;
                     iNum++;
@@ -544,7 +544,7 @@ namespace Settlement10x
                 DataRow cDataRow = cDataTable.Rows[iRow];
                 Excel.Range range = cExcelSheet.get_Range(range1, range2);
                 Excel.Range range2C = cExcelSheet.get_Range(range1, m_objOpt);
-                string s = range2C.get_Value(System.Reflection.Missing.Value);
+                string s = Convert.ToString((object)range2C.get_Value(System.Reflection.Missing.Value));
                 if (s.Contains(sR)) range.set_Value(System.Reflection.Missing.Value, s.Replace(sR, cDataRow[iCol].ToString()));
                 else range.set_Value(System.Reflection.Missing.Value, cDataRow[iCol].ToString());
             }
@@ -553,7 +553,7 @@ namespace Settlement10x
         public void ReplaceCellString(Excel.Worksheet cExcelSheet, string range1, string range2, string sR, string sValve)
         {
             Excel.Range range2C = cExcelSheet.get_Range(range1, m_objOpt);
-            string s = range2C.get_Value(System.Reflection.Missing.Value);
+            string s = Convert.ToString((object)range2C.get_Value(System.Reflection.Missing.Value));
             if (s.Contains(sR)) range2C.set_Value(System.Reflection.Missing.Value, s.Replace(sR, sValve));
             else range2C.set_Value(System.Reflection.Missing.Value, sValve);//替换和替换加
         }
