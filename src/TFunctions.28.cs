@@ -371,11 +371,11 @@ namespace Settlement10x
             SettlementPoints pSP1, pSP2;
             int iAN = 0;
 
-            // When the flag is set, every unordered pair of selected points is compared, starting
+            // When the flag is clear, every unordered pair of selected points is compared, starting
             // each inner walk at pSP1.Next so that a pair is never counted twice. Otherwise only
             // the stored error pairs whose two names both resolve to points are used. The return
             // value is the number of pairs compared.
-            if (reportCfg.bOnlyInputedPairs)
+            if (!reportCfg.bOnlyInputedPairs)
             {
                 pSP1 = cTCB.SNext;
                 for (; pSP1 != null; pSP1 = pSP1.Next)
