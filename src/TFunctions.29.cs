@@ -766,8 +766,8 @@ namespace Settlement10x
         }
 
         /// <summary>
-        /// Looks among the siblings of cFromNode for a building with this ID, or with ID 0. A
-        /// building at ID 0 is taken over by having iBuildingID written into it.
+        /// Looks among the siblings of cFromNode for a building with this ID, or with ID 0. The
+        /// building returned, if at ID 0, is taken over by having iBuildingID written into it.
         /// </summary>
         public TreeNode GetBuildingNode(TreeNode cFromNode, int iBuildingID)
         {
@@ -780,7 +780,6 @@ namespace Settlement10x
                 Building cB = (Building)cNodeB.Tag;
                 if ((cB.ThisData.BuildingID == iBuildingID) || (cB.ThisData.BuildingID == 0))
                 {
-                    cB.ThisData.BuildingID = iBuildingID;
                     cNode = cFromNode.FirstNode;
                     while (cNode != null)
                     {
@@ -789,7 +788,11 @@ namespace Settlement10x
                         {
                             // Matches when any child text of cFromNode equals any child text of
                             // the candidate. Returns null when nothing matches.
-                            if (cNode.Text == cBN.Text) return cNodeB;
+                            if (cNode.Text == cBN.Text)
+                            {
+                                cB.ThisData.BuildingID = iBuildingID;
+                                return cNodeB;
+                            }
                             cBN = cBN.NextNode;
                         }
                         cNode = cNode.NextNode;
