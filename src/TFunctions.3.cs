@@ -606,7 +606,7 @@ namespace Settlement10x
         /// <summary>
         /// A building time is removed only when no point other than cSP has a reading at the same
         /// time. Points are matched by PointsName1. Each other point's scan stops at its first
-        /// reading earlier than cPD.
+        /// reading later than cPD.
         /// </summary>
         public void PointsTimeDateREMOVE(Building cB, SettlementPoints cSP, PointsData cPD)
         {
@@ -627,7 +627,7 @@ namespace Settlement10x
                             bIsNew = false;
                             break;
                         }
-                        else if (i < 0)
+                        else if (i > 0)
                         {
                             break;
                         }
@@ -762,8 +762,8 @@ namespace Settlement10x
         }
         /// <summary>
         /// iDateTimePickerFormat remembers which way of setting the picker worked. 0 means untried,
-        /// 1 means Value, 2 means Text with '/' separators, 3 means both failed. At 3 every later
-        /// call returns false with no message.
+        /// 1 means Value, 2 means Text with '/' separators. When both fail it goes back to 0, so
+        /// the next call probes both routes again. At 3 a call returns false with no message.
         /// </summary>
         public bool SetDateTimePicker(DateTimePicker pDTPicker, int iYear, int iMonth, int iDay, int iHour, int icMinute)
         {
@@ -791,7 +791,7 @@ namespace Settlement10x
                         catch (Exception tt)
                         {
                             MessageBox.Show("日期出错! " + tt.Message);
-                            iDateTimePickerFormat = 3;
+                            iDateTimePickerFormat = 0;
                             return false;
                         }
                     }
