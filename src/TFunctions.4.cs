@@ -724,7 +724,7 @@ namespace Settlement10x
                             }
                             if (pNode1 == null)
                             {
-                                pNode1 = new TreeNode(GetANewNuiqeName(pNode, null, FromBytesToString(pBuilding.ThisData.BuildingName)));
+                                pNode1 = new TreeNode(GetANewNuiqeName(pNode.FirstNode, null, FromBytesToString(pBuilding.ThisData.BuildingName)));
                                 CopyStringToBytes(pNode1.Text, pBuilding.ThisData.BuildingName);
                                 pNode1.Tag = pBuilding;
                                 pNode1.ImageIndex = GetAImageIndex(pBuilding.ThisData.BuildingID);
@@ -774,7 +774,7 @@ namespace Settlement10x
                 }
                 if (pNode == null)
                 {
-                    pNode = new TreeNode(GetANewNuiqeName(Node, null, FromBytesToString(pBuilding1.ThisData.BuildingName)));
+                    pNode = new TreeNode(GetANewNuiqeName(Node.FirstNode, null, FromBytesToString(pBuilding1.ThisData.BuildingName)));
                     CopyStringToBytes(pNode.Text, pBuilding1.ThisData.BuildingName);
                     pNode.Tag = pBuilding1;
                     pNode.ImageIndex = GetAImageIndex(pBuilding1.ThisData.BuildingID);
@@ -825,7 +825,7 @@ namespace Settlement10x
                                         }
                                         if (pNode == null)
                                         {
-                                            pNode = new TreeNode(GetANewNuiqeName(pBNode, null, FromBytesToString(pPointsDump.ThisData.PointsName1)));
+                                            pNode = new TreeNode(GetANewNuiqeName(pBNode.FirstNode, null, FromBytesToString(pPointsDump.ThisData.PointsName1)));
                                             CopyStringToBytes(pNode.Text, pPointsDump.ThisData.PointsName1);
                                             pNode.Tag = pPointsDump;
                                             pNode.ImageIndex = GetAImageIndex(pPointsDump.ThisData.PointsID);
@@ -858,7 +858,7 @@ namespace Settlement10x
                                                     }
                                                     if (pNode1 == null)
                                                     {
-                                                        pNode1 = new TreeNode(GetANewNuiqeName(pNode, null, FromBytesToString(pPointsDump.ThisData.PointsName1)));
+                                                        pNode1 = new TreeNode(GetANewNuiqeName(pNode.FirstNode, null, FromBytesToString(pPointsDump.ThisData.PointsName1)));
                                                         CopyStringToBytes(pNode1.Text, pPointsDump.ThisData.PointsName1);
                                                         pNode1.Tag = pPointsDump;
                                                         pNode1.ImageIndex = GetAImageIndex(pPointsDump.ThisData.PointsID);
