@@ -403,6 +403,7 @@ namespace Settlement10x
                     switch (pSP.ThisData.PointsID)
                     {
                         case 3:
+                        case 4:
                         case 11:
                         case 13:
                         case 15:
@@ -422,6 +423,7 @@ namespace Settlement10x
                             break;
                         case 12:
                         case 14:
+                            pThePointsDataDetail = new PointsDataDetail();
                             pThePointsDataDetail.ThisData.TimesN = -1;
                             PointsData thePointsData = pSP.PNext;
                             TCXData theCXData = null;
