@@ -742,8 +742,15 @@ namespace Settlement10x {
 				        && CanBeATriangleEdge(pTriangleNet , pNewTriangle , 2)) {
 
 				        angle = TriangleAngle( pNewTriangle.m_pVertix[0].x - pV.x , pNewTriangle.m_pVertix[0].y - pV.y , pNewTriangle.m_pVertix[1].x - pV.x , pNewTriangle.m_pVertix[1].y - pV.y );
-				        // An early return keeps the edge links set for this candidate.
-				        if (angle > 0.001 && pNewTriangle.m_iStatus == 2) return true;
+				        // Such a candidate is taken at once and keeps the edge links set for it.
+				        if (angle > 0.001 && pNewTriangle.m_iStatus == 2) {
+					        pVSelected = pV;
+					        for (j = 0; j < 3; ++j) {
+						        pSelectedTemp.m_pVertix[j] = pNewTriangle.m_pVertix[j];
+						        pSelectedTemp.m_pEdge[j] = pNewTriangle.m_pEdge[j];
+					        }
+					        break;
+				        }
 
 				        pNewTriangle.m_iStatus = 0;
 				        if (angle > MinAngle) {
