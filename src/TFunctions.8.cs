@@ -343,15 +343,14 @@ namespace Settlement10x
             {
                 if (pTriangle.m_iStatus != 0)
                 {
-                    //Get legth of the three edges
+                    //Set the divisor for each of the three edges
                     for (i = 0; i < 3; i++)
                     {
                         j = i + 1;
                         if (j == 3) j = 0;
-                        // The edge lengths are scaled by 10, so dividing each offset by pD[] moves
-                        // one tenth of an edge. A zero-length edge makes this a division by zero.
-                        pD[i] = 10 * DS(pTriangle.m_pVertix[i].x, pTriangle.m_pVertix[i].y, 0,
-                              pTriangle.m_pVertix[j].x, pTriangle.m_pVertix[j].y, 0);
+                        // Dividing each edge offset by pD[] moves one tenth of the way along that
+                        // edge, whatever its length.
+                        pD[i] = 10;
                     }
 
                     for (i = 0; i < 3; i++)
