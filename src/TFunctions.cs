@@ -438,9 +438,9 @@ namespace Settlement10x
 
             // Every byte that is not an ASCII digit becomes a space, so any separator works, for
             // example "2020-3-5 8:30" becomes "2020 3 5 8 30". Under a multibyte default encoding
-            // the byte count can exceed length, and only the first length bytes are scanned.
+            // the byte count can exceed length, and every byte is scanned.
             pCh2 = System.Text.Encoding.Default.GetBytes(strInput);
-            for (i = 0; i < length; i++)
+            for (i = 0; i < pCh2.Length; i++)
             {
                 if (pCh2[i] < 0x30 || pCh2[i] > 0x39)
                     pCh2[i] = 0x20;
