@@ -1474,6 +1474,7 @@ namespace Settlement10x
 
             m_comboBoxItem = (ComboBoxItem)(comboBox2.Items[comboBox2.SelectedIndex]);
             tk = (TTimesDate)m_comboBoxItem.Value;
+            bool bWarnDays = m_LastTD != tk;
             m_LastTD = tk;
 
             m_iZhTimesDays = m_pFun.TwoDays(true,
@@ -1539,9 +1540,10 @@ namespace Settlement10x
                             h = Math.Abs(lf - fH) / m_iZhTimesDays;
                         else
                         {
-                            // A span of zero or negative days shows a message for every segment
+                            // A span of zero or negative days shows a message once for a new span
                             // and records -99.99 as the rate.
-                            MessageBox.Show("累计天数太小!");
+                            if (bWarnDays) MessageBox.Show("累计天数太小!");
+                            bWarnDays = false;
                             h = -99.99;
                         }
                         if (h > m_fZhMaxSpeed)
@@ -1759,9 +1761,10 @@ namespace Settlement10x
                     }
                     tn = tn.NextNode;
                 }
-                // The closing copy assumes at least one checked point. With none, OrderedSP.Next
-                // is null here.
+                // The closing copy needs at least one checked point. With none, OrderedSP.Next
+                // is null here and the sequence stays empty.
                 mMP2 = OrderedSP.Next;
+                if (mMP2 == null) return true;
                 mMP1.Next = new SettlementPoints(11, 1);
                 mMP1 = mMP1.Next;
 
@@ -1933,6 +1936,7 @@ namespace Settlement10x
             // The old segment list and the pick rectangle are discarded because they belong to the
             // previous span.
             m_pGandLine = null;
+            m_LastTD = null;
             m_iPerX1 = 0;
             m_iPerX2 = 0;
             m_iPerY1 = 0;
@@ -2347,11 +2351,11 @@ namespace Settlement10x
 
             if (m_bZKTCganged)
             {
-                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cTCB, m_cDelectedZKTString);
+                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cBakTCB, m_cDelectedZKTString);
                 m_cSTPjsData.bSTDataSaved = false;
             }
             // The selected sequence index is copied back from the working clone to the real node.
-            m_cTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
+            if (m_cBakTCB != null) m_cBakTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
         }
 
         private void checkBox1_CheckedChanged(object sender, EventArgs e)
@@ -2402,6 +2406,8 @@ namespace Settlement10x
             {
                 m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth + 1, m_pCommonMessage.iMapHeight + 1);
                 if (m_Bitmap == null) return;
+                try
+                {
                 // Canvas type 1 makes the paint handler draw into m_Bitmap instead of the control.
                 m_iCanvasType = 1;
                 m_iDx = 0; m_iDy = 0;
@@ -2423,10 +2429,14 @@ namespace Settlement10x
                         break;
                 }
 
+                }
+                finally
+                {
                 m_iCanvasType = 0;
                 m_iDx = b; m_iDy = d;
                 this.pictureBox1.Refresh();
                 m_Bitmap.Dispose(); m_Bitmap = null;
+                }
                 
             }
         }
@@ -2525,7 +2535,7 @@ namespace Settlement10x
         {
             // TestCurrentNode runs before m_pLineMapCfg is created. The paint handler uses the
             // configuration, so it must exist before the first real paint.
-            TestCurrentNode();
+            if (!TestCurrentNode() && (m_aCurrentBuilding == null || this.IsDisposed)) return;
             m_pLineMapCfg = new TLineMapCfg(8, 11);
             m_pLineMapCfg.ThisCfg.m_bDrawAll = false;
             m_pLineMapCfg.ThisCfg.m_bOutPutTimeScale = true;
