@@ -157,10 +157,10 @@ namespace Settlement10x
                 Param[3] = Param[3] + m_fNormalA[4, 5];
 
                 //判斷是否修正成功
-                if (Math.Abs(OldParam[1] - m_fNormalA[1, 5]) < 0.001 && //判斷修正量
-                   Math.Abs(OldParam[2] - m_fNormalA[2, 5]) < 0.01 &&
-                   Math.Abs(OldParam[3] - m_fNormalA[3, 5]) < 0.01 &&
-                   Math.Abs(OldParam[4] - m_fNormalA[4, 5]) < 0.1)
+                if (Math.Abs(m_fNormalA[1, 5]) < 0.001 && //判斷修正量
+                   Math.Abs(m_fNormalA[2, 5]) < 0.01 &&
+                   Math.Abs(m_fNormalA[3, 5]) < 0.01 &&
+                   Math.Abs(m_fNormalA[4, 5]) < 0.1)
                 {
                     break; //小於，修正成功跳出迴圈
                 }
@@ -696,6 +696,7 @@ namespace Settlement10x
                 t = R.ThisData.Days * m_fRegDays + RegressX0[FunctionsN];//時間進度
 
 
+                s = RegressY0[FunctionsN] - R.ThisData.H;//矯正距離
                 h = Param[1] / Math.Log(t);//h = b / log(D + U)
                 W = R.ThisData.H - (Param[0] + h);//殘差
                 sum_hC += W * W;
