@@ -248,12 +248,11 @@ namespace Settlement10x
                 dX[1] += m_fNormalA[2, 5];
                 dX[2] += m_fNormalA[3, 5];
                 dX[3] += m_fNormalA[4, 5];
-                // Converges when the step stops changing between passes, not when the step becomes
-                // small. m1 holds the previous step and starts at zero.
-                if (Math.Abs(m1[1] - m_fNormalA[1, 5]) < 0.0001
-                 && Math.Abs(m1[2] - m_fNormalA[2, 5]) < 0.001
-                 && Math.Abs(m1[3] - m_fNormalA[3, 5]) < 0.001
-                 && Math.Abs(m1[4] - m_fNormalA[4, 5]) < 0.0001)
+                // Converges when every step is below its tolerance.
+                if (Math.Abs(m_fNormalA[1, 5]) < 0.0001
+                 && Math.Abs(m_fNormalA[2, 5]) < 0.001
+                 && Math.Abs(m_fNormalA[3, 5]) < 0.001
+                 && Math.Abs(m_fNormalA[4, 5]) < 0.0001)
                 {
                     break;    
                 }
@@ -577,12 +576,12 @@ namespace Settlement10x
                     {
                         x = Math.Sqrt(Q / (m_iRegressPointsNo - (j + 1)));
                         this.m_fFunctionsParamaters[FunctionsN, 6] = x;
-                        for (k = 0; k < 15; k++) this.m_fPolym[k] = x * Math.Sqrt(Math.Abs(this.m_fNormalA[k + 1, k + 1]));
+                        for (k = 0; k < 14; k++) this.m_fPolym[k] = x * Math.Sqrt(Math.Abs(this.m_fNormalA[k + 1, k + 1]));
                     }
                     else this.m_fFunctionsParamaters[FunctionsN, 6] = 99.99;
                 }
             }
-            if (this.m_fFunctionsParamaters[FunctionsN, 12] < 0.618) return;
+            if (this.m_fFunctionsParamaters[FunctionsN, 12] < 0.618) { this.m_fFunctionsParamaters[FunctionsN, 0] = 0; return; }
             this.m_fFunctionsParamaters[FunctionsN, 0] = 100;
             Q = this.m_fFunctionsParamaters[FunctionsN, 12] * this.m_fFunctionsParamaters[FunctionsN, 12];
             if (Math.Abs(1 - Q) > 0.00001) this.m_fFunctionsParamaters[FunctionsN, 13] = Q * (m_iRegressPointsNo - m_iPolyEcof - 1) / (1 - Q);
@@ -695,11 +694,11 @@ namespace Settlement10x
                     m_iFourierEcof = j;
                     this.m_fFunctionsParamaters[FunctionsN, 12] = t;
                     this.m_fFunctionsParamaters[FunctionsN, 0] = 100;
-                    if (m_iRegressPointsNo - (j + 1) > 0)
+                    if (m_iRegressPointsNo - (2 * j + 1) > 0)
                     {
-                        x = Math.Sqrt(Q / (m_iRegressPointsNo - (j + 1)));
+                        x = Math.Sqrt(Q / (m_iRegressPointsNo - (2 * j + 1)));
                         this.m_fFunctionsParamaters[FunctionsN, 6] = x;
-                        for (k = 0; k < 15; k++) this.m_fFourierm[k] = x * Math.Sqrt(Math.Abs(this.m_fNormalA[k + 1, k + 1]));
+                        for (k = 0; k < 14; k++) this.m_fFourierm[k] = x * Math.Sqrt(Math.Abs(this.m_fNormalA[k + 1, k + 1]));
                     }
                     else this.m_fFunctionsParamaters[FunctionsN, 6] = 99.99;
                 }
@@ -708,7 +707,7 @@ namespace Settlement10x
                     break;
                 }
             }
-            if (this.m_fFunctionsParamaters[FunctionsN, 12] < 0.618) return;
+            if (this.m_fFunctionsParamaters[FunctionsN, 12] < 0.618) { this.m_fFunctionsParamaters[FunctionsN, 0] = 0; return; }
             this.m_fFunctionsParamaters[FunctionsN, 0] = 100;
             Q = this.m_fFunctionsParamaters[FunctionsN, 12] * this.m_fFunctionsParamaters[FunctionsN, 12];
             if (Math.Abs(1 - Q) > 0.00001) this.m_fFunctionsParamaters[FunctionsN, 13] = Q * (m_iRegressPointsNo - 2) / (1 - Q);
