@@ -34,9 +34,10 @@ namespace Settlement10x
             // LineTo. DXF output therefore always takes the solid polyline branch.
             if (!ToCanvas) Ltype = 0;
             if (m_iCurrentRegressCurve == FunctionsN)
+            {
                 m_pFun.m_pen.Color = m_pSysconfig.ThisData.iCurrentSpeedRegressColor;
-            else
                 dxfLtype[0] = m_pFun.GetDXFColor(m_pSysconfig.ThisData.iCurrentSpeedRegressColor);
+            }
 
             FromDaysGetSpeedCurveXY(FunctionsN, m_iStartDrawingDays, px, py);
             if (m_iCurrentRegressCurve == FunctionsN)
@@ -382,7 +383,7 @@ namespace Settlement10x
                 case 14: // 傅立叶级数
                     result = m_fFourier[0];
                     for (int i = 0; i < m_iFourierEcof; i++)
-                        result += m_fFourier[2 * i + 1] * Math.Cos((i + 1) * x) + m_fFourier[2 * i + 2] * Math.Cos((i + 1) * x);
+                        result += m_fFourier[2 * i + 1] * Math.Cos((i + 1) * x) + m_fFourier[2 * i + 2] * Math.Sin((i + 1) * x);
                     break;
             }
             // The fitted value is subtracted from RegressY0, so a larger fitted settlement plots
@@ -442,9 +443,10 @@ namespace Settlement10x
             // As with the speed curve, DXF output always uses the solid polyline branch.
             if (!ToCanvas) Ltype = 0;
             if (m_iCurrentRegressCurve == FunctionsN)
+            {
                 m_pFun.m_pen.Color = m_pSysconfig.ThisData.iCurrentRegressColor;
-            else
                 dxfLtype[0] = m_pFun.GetDXFColor(m_pSysconfig.ThisData.iCurrentRegressColor);
+            }
 
             FromDaysGetCurveXY(FunctionsN, m_iStartDrawingDays, px, py);
             x = px[0]; y = py[0];
