@@ -529,7 +529,7 @@ namespace Settlement10x
                     //Row[4]
                     newRow[4] = m_cFun.MyFloatToStr10(cTmp.ThisData.H, cTmp.ThisData.H - PrevData.ThisData.H, m_cFun.fUnitParameter[m_cRpCfg.ThisCfg.m_iRpSettleUnit], m_cRpCfg.ThisCfg.m_iRpSettleDot);
 
-                    if (cTmp.ThisData.TimesN - iPrevXY == 1)
+                    if (cTmp.ThisData.TimesN - iPrevXY == 1 && (cTmp.ThisData.Days - iPrevDay) != 0)
                     {
                         // Per-period rate divides this period's change by the days since the
                         // previous record, scaled by the factor GetSpeedUnit wrote into UnitP.
@@ -664,7 +664,10 @@ namespace Settlement10x
                 // is redrawn with the new units.
                 m_cSTPjsData.bSTDataSaved = false;
 
-                this.ShowST_PointDataDetail();
+                if (m_cTabPage.Text == "荷载线")
+                    this.ShowLoad_PointDataDetail();
+                else
+                    this.ShowST_PointDataDetail();
             }
             cCustomIQTabDisplayForm.Dispose();
         }
