@@ -1679,6 +1679,7 @@ namespace Settlement10x
                 // A copy of the first point is appended, which closes the sequence back to its
                 // start.
                 sp2 = OrderedSP.Next;
+                if (sp2 == null) return true;
                 sp1.Next = new SettlementPoints(12, 0);
                 sp1 = sp1.Next;
                 m_pFun.CopyBytesToBytes(sp2.ThisData.PointsName1, sp1.ThisData.PointsName1);
@@ -2635,11 +2636,11 @@ namespace Settlement10x
             // opened.
             if (m_bZKTCganged)//保存支撑轴力测点序列.
             {
-                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cTCB, m_cDelectedZKTString);
+                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cBakTCB, m_cDelectedZKTString);
                 m_cSTPjsData.bSTDataSaved = false;
             }
-            if (m_cTCB != null && m_aCurrentBuilding != null)
-                m_cTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
+            if (m_cBakTCB != null && m_aCurrentBuilding != null)
+                m_cBakTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
         }
 
         #region 绘制图形文档
@@ -2659,6 +2660,8 @@ namespace Settlement10x
                 // offsets are restored.
                 m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth + 1, m_pCommonMessage.iMapHeight + 1);
                 if (m_Bitmap == null) return;
+                try
+                {
                 m_iCanvasType = 1;
                 m_iDx = 0;
                 m_iDy = 0;
@@ -2681,12 +2684,16 @@ namespace Settlement10x
                         m_Bitmap.Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Png);
                         break;
                 }
+                }
+                finally
+                {
                 m_iCanvasType = 0;
                 m_iDx = oldDx;
                 m_iDy = oldDy;
                 pictureBox1.Refresh();
                 m_Bitmap.Dispose();
                 m_Bitmap = null;
+                }
             }
         }
 
@@ -2758,7 +2765,7 @@ namespace Settlement10x
 
         private void ZCZL_ZhanKai1Form_Shown(object sender, EventArgs e)
         {
-            TestCurrentNode();
+            if (!TestCurrentNode() && (m_aCurrentBuilding == null || this.IsDisposed)) return;
             // The line-map config is loaded here, after TestCurrentNode has set up the building
             // copy that the point-order setup below reads.
             m_pLineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, 12, 7);
