@@ -23,11 +23,10 @@ namespace Settlement10x
             // The DXF output has no curve mode, so a file export always uses the straight polyline
             // path of case 0.
             if(ToCanvas == false) n = 0;
-            // On screen the selected curve uses the highlight pen colour; for every other curve
-            // the DXF colour index is taken from the same highlight setting.
-            if (m_iCurrentRegressCurve == FunctionsN) m_pFun.m_pen.Color = m_pSysconfig.ThisData.iCurrentRegressColor;
-            else
+            // The selected curve uses the highlight colour, on screen and in DXF output.
+            if (m_iCurrentRegressCurve == FunctionsN)
             {
+                m_pFun.m_pen.Color = m_pSysconfig.ThisData.iCurrentRegressColor;
                 color[0] = m_pFun.GetDXFColor(m_pSysconfig.ThisData.iCurrentRegressColor );
             }
             FromDaysGetCurveXY(FunctionsN,m_iStartDrawingDays, xx, yy);
