@@ -303,7 +303,7 @@ namespace Settlement10x
                         m_fFunctionsParamaters[FunctionsN, 6] = 99.99;
                 }
             }
-            if (m_fFunctionsParamaters[FunctionsN, 12] < 0.618) return;
+            if (m_fFunctionsParamaters[FunctionsN, 12] < 0.618) { m_fFunctionsParamaters[FunctionsN, 0] = 0; return; }
             m_fFunctionsParamaters[FunctionsN, 0] = 100;	//已找到合适的多项式		
             VV = m_fFunctionsParamaters[FunctionsN, 12] * m_fFunctionsParamaters[FunctionsN, 12];
             if (Math.Abs(1 - VV) > 1e-5)
@@ -424,12 +424,12 @@ namespace Settlement10x
                     m_iFourierEcof = i;
                     m_fFunctionsParamaters[FunctionsN, 12] = R;
                     m_fFunctionsParamaters[FunctionsN, 0] = 100;
-                    if (m_iRegressPointsNo - (i + 1) > 0)
+                    if (m_iRegressPointsNo - (2 * i + 1) > 0)
                     {
-                        tempTime = Math.Sqrt((VV / (m_iRegressPointsNo - (i + 1))));
+                        tempTime = Math.Sqrt((VV / (m_iRegressPointsNo - (2 * i + 1))));
                         m_fFunctionsParamaters[FunctionsN, 6] = tempTime; //单位权中误差
 
-                        for (j = 0; j < 15; j++)
+                        for (j = 0; j < 14; j++)
                             m_fFourierm[j] = tempTime * Math.Sqrt(Math.Abs(m_fNormalA[j + 1, j + 1]));
                     }
                     else
@@ -440,7 +440,7 @@ namespace Settlement10x
                     break;
                 }
             }
-            if (m_fFunctionsParamaters[FunctionsN, 12] < 0.618) return;
+            if (m_fFunctionsParamaters[FunctionsN, 12] < 0.618) { m_fFunctionsParamaters[FunctionsN, 0] = 0; return; }
             m_fFunctionsParamaters[FunctionsN, 0] = 100;	//已找到合适的傅立叶级数		
             VV = m_fFunctionsParamaters[FunctionsN, 12] * m_fFunctionsParamaters[FunctionsN, 12];
             if (Math.Abs(1 - VV) > 1e-5)
@@ -836,6 +836,7 @@ namespace Settlement10x
             if (System.Math.Abs(m_MapParameters.iMaxT - m_MapParameters.iMinT) < 0.001)
             {
   				tempDouble2 = m_MapParameters.iMinT;
+                m_pFun.GetTheStartH0(m_pPointData, m_MapParameters);
             }
     		else
     		{
