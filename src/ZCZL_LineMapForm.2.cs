@@ -890,17 +890,13 @@ namespace Settlement10x
                 Para[2] = Para[2] + m_fNormalA[3, 5];
                 Para[3] = Para[3] + m_fNormalA[4, 5];
                 //判定计算精度
-                if (Math.Abs(AA[1] - m_fNormalA[1, 5]) < 0.001 &&
-                    Math.Abs(AA[2] - m_fNormalA[2, 5]) < 0.001 &&
-                    Math.Abs(AA[3] - m_fNormalA[3, 5]) < 0.01 &&
-                    Math.Abs(AA[4] - m_fNormalA[4, 5]) < 0.1)
+                if (Math.Abs(m_fNormalA[1, 5]) < 0.001 &&
+                    Math.Abs(m_fNormalA[2, 5]) < 0.001 &&
+                    Math.Abs(m_fNormalA[3, 5]) < 0.01 &&
+                    Math.Abs(m_fNormalA[4, 5]) < 0.1)
                 {
                     break; // 结束循环
                 }
-                // AA keeps this pass's corrections, so the test above compares successive
-                // corrections rather than their size. Because AA starts at zero, the first pass is
-                // an absolute test. A fit whose corrections settle at a steady nonzero step also
-                // counts as converged.
                 for (j = 0; j < 5; j++) AA[j] = m_fNormalA[j, 5];
             }
             #endregion
