@@ -510,14 +510,11 @@ public partial class LF_LineMapForm : Form
             parameters_m[1] += m_fNormalA[2, 5];
             parameters_m[2] += m_fNormalA[3, 5];
             parameters_m[3] += m_fNormalA[4, 5];
-            // Convergence here compares each increment with the one from the previous step, not
-            // with zero. The first step compares against zeros from the reset above.
-            if (Math.Abs(tempParameters_m2[1] - m_fNormalA[1, 5]) < 0.001 && Math.Abs(tempParameters_m2[2] - m_fNormalA[2, 5]) < 0.001 && Math.Abs(tempParameters_m2[3] - m_fNormalA[3, 5]) < 0.01 && Math.Abs(tempParameters_m2[4] - m_fNormalA[4, 5]) < 0.1)
+            // Converges when every increment is below its tolerance.
+            if (Math.Abs(m_fNormalA[1, 5]) < 0.001 && Math.Abs(m_fNormalA[2, 5]) < 0.001 && Math.Abs(m_fNormalA[3, 5]) < 0.01 && Math.Abs(m_fNormalA[4, 5]) < 0.1)
             {
                 break;
             }
-            // Saves this step's increments for the next comparison; index 0 is copied but never
-            // tested.
             for (int j = 0; j < 5; j++)
             {
                 tempParameters_m2[j] = m_fNormalA[j, 5];
@@ -710,9 +707,8 @@ public partial class LF_LineMapForm : Form
             parameters_m[1] += m_fNormalA[2, 5];
             parameters_m[2] += m_fNormalA[3, 5];
             parameters_m[3] += m_fNormalA[4, 5];
-            // Like RegressFunctions4, this stops when the increments have stopped changing between
-            // steps, not when they are small.
-            if (Math.Abs(tempParameters_m2[1] - m_fNormalA[1, 5]) < 0.001 && Math.Abs(tempParameters_m2[2] - m_fNormalA[2, 5]) < 0.01 && Math.Abs(tempParameters_m2[3] - m_fNormalA[3, 5]) < 0.01 && Math.Abs(tempParameters_m2[4] - m_fNormalA[4, 5]) < 0.1)
+            // Like RegressFunctions4, this stops when every increment is below its tolerance.
+            if (Math.Abs(m_fNormalA[1, 5]) < 0.001 && Math.Abs(m_fNormalA[2, 5]) < 0.01 && Math.Abs(m_fNormalA[3, 5]) < 0.01 && Math.Abs(m_fNormalA[4, 5]) < 0.1)
             {
                 break;
             }
