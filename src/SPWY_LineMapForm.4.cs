@@ -478,20 +478,16 @@ namespace Settlement10x
                 L[1] = L[1] + this.m_fNormalA[2, 5];
                 L[2] = L[2] + this.m_fNormalA[3, 5];
                 L[3] = L[3] + this.m_fNormalA[4, 5];
-                // Unlike the previous methods, convergence here compares each correction with the
-                // one from the previous iteration. It stops when successive steps stop changing,
-                // rather than when they reach zero.
-                if ((System.Math.Abs(tmpF1[1] - this.m_fNormalA[1, 5]) < 0.001) && (System.Math.Abs(tmpF1[2] - this.m_fNormalA[2, 5]) < 0.001)
-                 && (System.Math.Abs(tmpF1[3] - this.m_fNormalA[3, 5]) < 0.01) && (System.Math.Abs(tmpF1[4] - this.m_fNormalA[4, 5]) < 0.1))
+                // Converges when every correction is below its tolerance.
+                if ((System.Math.Abs(this.m_fNormalA[1, 5]) < 0.001) && (System.Math.Abs(this.m_fNormalA[2, 5]) < 0.001)
+                 && (System.Math.Abs(this.m_fNormalA[3, 5]) < 0.01) && (System.Math.Abs(this.m_fNormalA[4, 5]) < 0.1))
                     break;
-                // The current corrections are saved for the next comparison. At the first
-                // iteration, tmpF1 holds the zeros set before the loop.
                 for (j = 0; j <= 4; j++)
                     tmpF1[j] = this.m_fNormalA[j, 5];
             }
 
-            // The value 1501 means the step changes never settled. In that case no parameters are
-            // stored.
+            // The value 1501 means the corrections never became small. In that case no parameters
+            // are stored.
             if (k > 1500) return;
 
             this.m_fFunctionsParamaters[FunctionsN, 1] = L[0];
@@ -655,11 +651,11 @@ namespace Settlement10x
                 L[1] = L[1] + this.m_fNormalA[2, 5];
                 L[2] = L[2] + this.m_fNormalA[3, 5];
                 L[3] = L[3] + this.m_fNormalA[4, 5];
-                // As in the reciprocal-exponential fit, the loop ends once successive corrections
-                // agree within their tolerances. The tolerances are 0.001 for a, 0.01 for b and c,
-                // and 0.1 for y0.
-                if ((System.Math.Abs(tmpF1[1] - this.m_fNormalA[1, 5]) < 0.001) && (System.Math.Abs(tmpF1[2] - this.m_fNormalA[2, 5]) < 0.01)
-                 && (System.Math.Abs(tmpF1[3] - this.m_fNormalA[3, 5]) < 0.01) && (System.Math.Abs(tmpF1[4] - this.m_fNormalA[4, 5]) < 0.1))
+                // As in the reciprocal-exponential fit, the loop ends once every correction is
+                // within its tolerance. The tolerances are 0.001 for a, 0.01 for b and c, and 0.1
+                // for y0.
+                if ((System.Math.Abs(this.m_fNormalA[1, 5]) < 0.001) && (System.Math.Abs(this.m_fNormalA[2, 5]) < 0.01)
+                 && (System.Math.Abs(this.m_fNormalA[3, 5]) < 0.01) && (System.Math.Abs(this.m_fNormalA[4, 5]) < 0.1))
                     break;
                 for (j = 0; j <= 4; j++)
                     tmpF1[j] = this.m_fNormalA[j, 5];
