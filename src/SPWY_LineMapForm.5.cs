@@ -659,15 +659,11 @@ namespace Settlement10x
                 x[2] = x[2] + m_fNormalA[3, 5];
                 x[3] = x[3] + m_fNormalA[4, 5];
 
-                // Unlike the other models, convergence here means the corrections stopped changing
-                // between passes, not that they became small. px holds the previous pass's
-                // corrections.
-                if (Math.Abs(px[1] - m_fNormalA[1, 5]) < 0.0001 && Math.Abs(px[2] - m_fNormalA[2, 5]) < 0.001 && Math.Abs(px[3] - m_fNormalA[3, 5]) < 0.001 && Math.Abs(px[4] - m_fNormalA[4, 5]) < 0.0001)
+                // Convergence means every correction is below its tolerance.
+                if (Math.Abs(m_fNormalA[1, 5]) < 0.0001 && Math.Abs(m_fNormalA[2, 5]) < 0.001 && Math.Abs(m_fNormalA[3, 5]) < 0.001 && Math.Abs(m_fNormalA[4, 5]) < 0.0001)
                 {
                     break;
                 }
-                // The corrections are saved for the next pass's comparison only when this pass did
-                // not converge.
                 for (i = 0; i < 5; i++) px[i] = m_fNormalA[i, 5];
             }
             if (k > 1500) return;
