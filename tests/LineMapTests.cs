@@ -254,4 +254,20 @@ public class LineMapTests
         }
         Assert.Equal(3, Get<ComboBox>(Click(Main(data), handler).Single(), "comboBox6").Items.Count);
     }
+
+    // The coefficients of the current fitted curve are written as numbers (s0 with 3 decimals,
+    // the others with 5).
+    [Theory]
+    [InlineData(11, "SPWY_Line_Click")]
+    [InlineData(16, "LF_Line_Click")]
+    public void RegressionCoefficientsAreShownAsNumbers(int kind, string handler)
+    {
+        TSettlementData data = TestData.Project(kind, ("P1", new[] { 0.0, 2.0, 5.0, 7.0, 8.0, 9.0 }));
+        TestData.Fun.GetALineMapCfg(data.PNext.Cfg, kind, 0).ThisCfg.m_bRegressSettlement = true;
+        Form f = Click(Main(data), handler).Single();
+        var rtb = new RichTextBox();
+        f.GetType().GetMethod("OutputRegressEcof", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(f, new object[] { rtb, Get<int>(f, "m_iCurrentRegressCurve") });
+        Assert.Matches(@"\ns0=-?\d+\.\d{3}, a=-?\d+\.\d{5}", rtb.Text);
+    }
 }
