@@ -560,6 +560,7 @@ namespace Settlement10x
                     else m_fFunctionsParamaters[FunctionsN, 6] = 99.99;
                 }
             }
+            m_fFunctionsParamaters[FunctionsN, 0] = 0.0;
             // The final statistic is recomputed with n - (degree + 1) degrees of freedom for the
             // degree that was kept, which replaces the n - 2 value stored inside the loop.
             if (m_fFunctionsParamaters[FunctionsN, 12] < 0.618) return;
@@ -675,11 +676,11 @@ namespace Settlement10x
                     m_iFourierEcof = k;
                     m_fFunctionsParamaters[FunctionsN, 12] = QQ;
                     m_fFunctionsParamaters[FunctionsN, 0] = 100.0;   // 如果相关系数大于前面的相关系数则保留
-                    if (m_iRegressPointsNo - (k + 1) > 0)
+                    if (m_iRegressPointsNo - (2 * k + 1) > 0)
                     {
-                        u = Math.Sqrt(AA / (m_iRegressPointsNo - (k + 1)));
+                        u = Math.Sqrt(AA / (m_iRegressPointsNo - (2 * k + 1)));
                         m_fFunctionsParamaters[FunctionsN, 6] = u;
-                        for (m = 0; m < 15; m++) m_fFourierm[m] = u * Math.Sqrt(Math.Abs(m_fNormalA[m + 1, m + 1]));
+                        for (m = 0; m < 14; m++) m_fFourierm[m] = u * Math.Sqrt(Math.Abs(m_fNormalA[m + 1, m + 1]));
                     }
                     else m_fFunctionsParamaters[FunctionsN, 6] = 99.99;
                 }
@@ -688,6 +689,7 @@ namespace Settlement10x
                     break;
                 }
             }
+            m_fFunctionsParamaters[FunctionsN, 0] = 0.0;
             if (m_fFunctionsParamaters[FunctionsN, 12] < 0.618) return;
             m_fFunctionsParamaters[FunctionsN, 0] = 100.0;
             AA = m_fFunctionsParamaters[FunctionsN, 12] * m_fFunctionsParamaters[FunctionsN, 12];
