@@ -270,4 +270,18 @@ public class LineMapTests
             .Invoke(f, new object[] { rtb, Get<int>(f, "m_iCurrentRegressCurve") });
         Assert.Matches(@"\ns0=-?\d+\.\d{3}, a=-?\d+\.\d{5}", rtb.Text);
     }
+
+    // Two single curves are left once the combined one is deleted; deleting the current of them
+    // makes the other one current.
+    [Fact]
+    public void DeletingTheLastButOneCurveMakesTheOtherCurrent()
+    {
+        Form f = Click(Main(TestData.Project(0, ("P1", P1))), "ST_Line_Click")[0];
+        ToolStripMenuItem delete = Get<ToolStripMenuItem>(f, "DeleteCurrentRegress");
+        Get<ComboBox>(f, "comboBox1").SelectedIndex = 2;
+        delete.PerformClick();
+        delete.PerformClick();
+        Assert.Equal(9, Get<int>(f, "m_iCurrentRegressCurve"));
+        Assert.Equal(0, Get<ComboBox>(f, "comboBox1").SelectedIndex);
+    }
 }
