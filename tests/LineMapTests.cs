@@ -284,4 +284,19 @@ public class LineMapTests
         Assert.Equal(9, Get<int>(f, "m_iCurrentRegressCurve"));
         Assert.Equal(0, Get<ComboBox>(f, "comboBox1").SelectedIndex);
     }
+
+    // The Fourier curve (14) is drawn with the cos and sin terms it was fitted with, and its m0
+    // takes the 2k + 1 coefficients off the freedoms.
+    [Fact]
+    public void FourierCurveGoesThroughItsFitAndItsM0CountsEveryCoefficient()
+    {
+        double[] h = Enumerable.Range(0, 12).Select(i => 10 - 0.01 * (1 - Math.Exp(-i / 4.0)) - 0.0005 * Math.Sin(i)).ToArray();
+        TSettlementData data = TestData.Project(0, ("P1", h));
+        foreach (TLineMapCfg c in data.PNext.Cfg.m_LineMapCfg) if (c != null) c.ThisCfg.m_bRegressFunction[14] = true;
+        Form f = Click(Main(data), "ST_Line_Click")[0];
+        int k = Get<int>(f, "m_iFourierEcof");
+        Assert.True(k > 0);
+        double[] r = Drawn(f).Select(p => p.ThisData.H - Map(f).fh0 - Call(f, "GetFunctionsY", (double)p.ThisData.Days, 14)).ToArray();
+        Assert.Equal(Get<double[,]>(f, "m_fFunctionsParamaters")[14, 6], Math.Sqrt(r.Sum(x => x * x) / (r.Length - 2 * k - 1)), 4);
+    }
 }
