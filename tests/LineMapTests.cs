@@ -299,4 +299,25 @@ public class LineMapTests
         double[] r = Drawn(f).Select(p => p.ThisData.H - Map(f).fh0 - Call(f, "GetFunctionsY", (double)p.ThisData.Days, 14)).ToArray();
         Assert.Equal(Get<double[,]>(f, "m_fFunctionsParamaters")[14, 6], Math.Sqrt(r.Sum(x => x * x) / (r.Length - 2 * k - 1)), 4);
     }
+
+    // The water level polynomial is fitted and listed; the coefficients are printed as numbers,
+    // and its degree as it is.
+    [Fact]
+    public void WaterLevelRegressionCoefficientsArePrintedAsNumbers()
+    {
+        TSettlementData data = TestData.Project(15, ("S1", new[] { 3.0, 3.2, 3.3, 3.35, 3.38, 3.4 }));
+        Form f = Click(Main(data), "SW_Line_Click").Single();
+        Map(f).LineMapCfg.ThisCfg.m_bRegressSettlement = true;
+        Map(f).LineMapCfg.ThisCfg.m_bRegressFunction[13] = true;
+        Repaint(f);
+        Assert.Contains(13, Get<int[]>(f, "m_iRegressDrawingList"));
+        Func<int, string[]> text = n =>
+        {
+            var rtb = new RichTextBox();
+            f.GetType().GetMethod("OutputRegressEcof", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { rtb, n });
+            return rtb.Text.Split('\n');
+        };
+        Assert.Matches(@"^s0=-?\d+\.\d{3}, a=-?\d+\.\d{5}, t0=-?\d+\.\d{5}$", text(8)[1]);
+        Assert.Equal("幂级数(多项式)(" + Get<int>(f, "m_iPolyEcof") + "次):", text(13)[0]);
+    }
 }
