@@ -2304,7 +2304,7 @@ namespace Settlement10x
                 }
             }
             if (m_MapParameters.LineMapCfg.ThisCfg.m_bLoadsLine)
-                if (mp.PointName != "荷载线")//不在这里设定就不会复位!!!!!
+                if (mp != null && mp.PointName != "荷载线")//不在这里设定就不会复位!!!!!
                     if (!m_MapParameters.LineMapCfg.ThisCfg.m_bMeanLoadsValue)
                         m_MLoadsData.PNext = m_pFun.DeletePointData(m_MLoadsData.PNext);
             this.Invalidate();
@@ -2450,6 +2450,8 @@ namespace Settlement10x
                 m_Bitmap = m_pFun.GetABitmap((int)(m_pCommonMessage.iMapWidth+1), (int)(m_pCommonMessage.iMapHeight+1));
                 if (m_Bitmap == null)
                     return;
+                try
+                {
                 m_iCanvasType = 1;
                 m_iDx = 0; m_iDy = 0;//让视图回到原始位置
                 pictureBox1.Refresh();
@@ -2471,11 +2473,15 @@ namespace Settlement10x
                         m_Bitmap.Save(saveFileDialog1.FileName, System.Drawing.Imaging.ImageFormat.Png);
                         break;
                 }
+                }
+                finally
+                {
                 m_iCanvasType = 0;
                 m_iDx = ix; m_iDy = iy;
                 pictureBox1.Refresh();
                 m_Bitmap.Dispose();
                 m_Bitmap = null;
+                }
             }
         }
         private void printDocument1_PrintPage(object sender, System.Drawing.Printing.PrintPageEventArgs e)
