@@ -2226,7 +2226,7 @@ namespace Settlement10x
 
             if (m_MapParameters.LineMapCfg.ThisCfg.m_bLoadsLine)
             {
-                if (pMp.PointName != "荷载线")
+                if (pMp != null && pMp.PointName != "荷载线")
                     if (!m_MapParameters.LineMapCfg.ThisCfg.m_bMeanLoadsValue)
                         m_MLoadsData.PNext = m_pFun.DeletePointData(m_MLoadsData.PNext);
             }
@@ -2413,6 +2413,8 @@ namespace Settlement10x
                 if (m_Bitmap == null)
                     return;
 
+                try
+                {
                 m_iCanvasType = 1;
 
                 m_iDx = 0;
@@ -2437,6 +2439,9 @@ namespace Settlement10x
                         break;
                 }
 
+                }
+                finally
+                {
                 m_iCanvasType = 0;
                 m_iDx = iDx;
                 m_iDy = iDy;
@@ -2444,6 +2449,7 @@ namespace Settlement10x
                 
                 m_Bitmap.Dispose();
                 m_Bitmap = null;
+                }
             }
         }
 
