@@ -443,7 +443,7 @@ namespace Settlement10x
                         m_cFun.fUnitParameter[m_cRpCfg.ThisCfg.m_iRpSettleUnit],
                         m_cRpCfg.ThisCfg.m_iRpSettleDot);
                     //本期沉降速度
-                    if (pExplain1.ThisData.TimesN - iTimesN == 1)
+                    if (pExplain1.ThisData.TimesN - iTimesN == 1 && (pExplain1.ThisData.Days - iDay) != 0)
                     {
                         // Rate = factor × change / days since the previous node. For example, a
                         // ThisXY of 2.0 over 7 days with a factor of 1 gives about 0.286.
