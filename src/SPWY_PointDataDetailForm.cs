@@ -174,6 +174,7 @@ namespace Settlement10x
                     {
                         dr[3] = m_cFun.MyFloatToStr10(p.ThisData.ThisXY, p.ThisData.ThisXY / 1000, fUS, m_cRpCfg.ThisCfg.m_iRpSettleDot);
                         fTmp = v[0] * p.ThisData.ThisXY / (p.ThisData.Days - iDays);
+                        if (p.ThisData.Days == iDays) fTmp = 99999999;
                         dr[5] = m_cFun.MyFloatToStr10(fTmp, fTmp / 1000, fUS, m_cRpCfg.ThisCfg.m_iRpSpeedDot);
                     }
                     else
