@@ -251,4 +251,51 @@ public class MassLineTests
             }
         }
     }
+
+    [Fact]
+    public void DisplaySettingsAcceptedOnTheLoadTabKeepItsLoadTable()
+    {
+        TSettlementData data = TestData.Project(0, ("P1", new[] { 10.0, 10.002, 10.005 }), ("P2", new[] { 5.0, 4.999, 4.996 }));
+        for (SettlementPoints p = data.PNext.BNext.SNext; p != null; p = p.Next)
+        {
+            int i = 0;
+            for (PointsData d = p.PNext; d != null; d = d.Next) d.ThisData.Loads = 100 * ++i;
+        }
+        TLineMapCfg cfg = TestData.Fun.GetALineMapCfg(data.PNext.Cfg, 13, 3);
+        cfg.ThisCfg.m_bLoadsLine = true;
+        cfg.ThisCfg.m_bMeanLoadsValue = true;
+        using (MainWindow w = new MainWindow(data, 0))
+        {
+            ST_MassLineForm f = w.Click<ST_MassLineForm>("ST_MassLine_Click").Single();
+            // As ViewDataFile1_Click makes it, for periods 1 to 3.
+            using (var raw = new ST_MasssPointDataDetailForm(f.m_cSTPjsData, Field<Building>(f, "m_cTCB"), f.m_pSysconfig,
+                Field<TMassPointsData>(f, "m_pTMassPointData"), Field<TMassPointsData>(f, "m_MLoadsData"), 3, 1, 1, 3))
+            {
+                raw.Show();
+                TabControl tabs = Field<TabControl>(raw, "tabControl1");
+                Assert.Equal(new[] { "P1", "P2", "荷载线" }, tabs.TabPages.Cast<TabPage>().Select(t => t.Text));
+                tabs.SelectedIndex = 2;
+                DataGridView grid = (DataGridView)tabs.TabPages[2].Tag;
+                Func<string[]> loads = () => Enumerable.Range(0, grid.RowCount).Select(r => grid[2, r].Value.ToString()).ToArray();
+                string[] shown = loads();
+                Assert.Equal("荷载数", grid.Columns[2].HeaderText);
+
+                // 设置显示属性, accepted as it stands; the window's closer would cancel it.
+                Timer closer = Field<Timer>(w, "closer"), ok = new Timer { Interval = 50 };
+                ok.Tick += (s, e) =>
+                {
+                    TCustomIQTabDisplayForm d = Application.OpenForms.OfType<TCustomIQTabDisplayForm>().FirstOrDefault(x => x.Visible);
+                    if (d == null) return;
+                    ok.Stop();
+                    d.button1.PerformClick();
+                };
+                closer.Stop();
+                ok.Start();
+                try { typeof(ST_MasssPointDataDetailForm).GetMethod("SetDisplay_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(raw, new object[] { null, EventArgs.Empty }); }
+                finally { ok.Dispose(); closer.Start(); data.bSTDataSaved = true; }
+                Assert.Equal("荷载数", grid.Columns[2].HeaderText);
+                Assert.Equal(shown, loads());
+            }
+        }
+    }
 }
