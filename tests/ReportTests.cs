@@ -315,4 +315,18 @@ public class ReportTests
             Assert.Equal(21, f.comboBoxTableType.Items.Count);
         });
     }
+
+    // A table number saved for a longer list (an HP layer without points shares the settings of
+    // building points but lists 7 tables) opens the window of building points on the first table.
+    [Fact]
+    public void SavedTableNumberPastTheListOpensTheFirstTable()
+    {
+        TSettlementData data = TestData.Project(11, ("D1", new[] { 50.0, 50.3 }));
+        TestData.Fun.GetRpSysConfig(data.PNext.Cfg, 11, 0).ThisCfg.m_iRpCurrentTable = 7;
+        WithReport(data, new[] { 0, 0 }, f =>
+        {
+            Assert.Equal(5, f.comboBoxTableType.Items.Count);
+            Assert.Equal(0, f.comboBoxTableType.SelectedIndex);
+        });
+    }
 }
