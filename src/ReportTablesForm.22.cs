@@ -162,12 +162,12 @@ namespace Settlement10x
 						if (m_pDetailRES[1].ThisData.TimesN == pTimesTD.ThisTD.TimesN)
 						if(m_pDetailRES[1].ThisData.bThisS)
 						{
-							s=m_pFun.MyFloatToStr00(m_pDetailRES[1].ThisData.fThisSubS, m_pFun.fUnitParameter[m_RpCfg.ThisCfg.m_iRpSettleUnit], m_RpCfg.ThisCfg.m_iRpSettleDot);
+							s=m_pFun.MyFloatToStr00(m_pDetailRES[1].ThisData.fThisS / 1000, m_pFun.fUnitParameter[m_RpCfg.ThisCfg.m_iRpSettleUnit], m_RpCfg.ThisCfg.m_iRpSettleDot);
 							// A period settlement flagged by bThisS gets the repair mark added,
 							// and it is still counted in the average.
 							s += m_sRepairKH;
 
-							avg[k+1] = avg[k+1] + m_pDetailRES[1].ThisData.fThisSubS;
+							avg[k+1] = avg[k+1] + m_pDetailRES[1].ThisData.fThisS / 1000;
 							avgc[k+1] += 1;
 						}
 						else if(Math.Abs(m_pDetailRES[1].ThisData.fThisSubS) < 9.999999e+07)
