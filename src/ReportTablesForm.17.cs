@@ -148,9 +148,9 @@ namespace Settlement10x
 						if( m_pDetailRES[1].ThisData.TimesN == pTimesDate.ThisTD.TimesN )
 							if( m_pDetailRES[1].ThisData.bThisS )
 						{
-							sTemp = m_pFun.MyFloatToStr00(m_pDetailRES[1].ThisData.fThisSubS, m_pFun.fUnitParameter[m_RpCfg.ThisCfg.m_iRpSettleUnit], m_RpCfg.ThisCfg.m_iRpSettleDot );
+							sTemp = m_pFun.MyFloatToStr00(m_pDetailRES[1].ThisData.fThisS/1000, m_pFun.fUnitParameter[m_RpCfg.ThisCfg.m_iRpSettleUnit], m_RpCfg.ThisCfg.m_iRpSettleDot );
 							sTemp += m_sRepairKH;
-							fSpeedAverage[iPerLine+1] += m_pDetailRES[1].ThisData.fThisSubS;
+							fSpeedAverage[iPerLine+1] += m_pDetailRES[1].ThisData.fThisS/1000;
 							iSpeedCount[iPerLine+1] ++;
 						}
 						else if( Math.Abs(m_pDetailRES[1].ThisData.fThisSubS) < 9.999999e7 )
