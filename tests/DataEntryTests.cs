@@ -238,6 +238,16 @@ public class DataEntryTests
         Assert.Equal(("B", 21.503, 2, 2), (TestData.Fun.FromBytesToString(sb.ThisData.PointsName1), Math.Round(sb.PNext.ThisData.Height, 6), sb.PNext.ThisData.TimesN, b.ThisData.PointsNumber));
         Assert.Null(sb.Next);
     }
+
+    [Fact]
+    public void PasteTakesADateWrittenWithChineseUnits()
+    {
+        TSettlementData data = TestData.Project(0, ("P1", new[] { 10.0 }));
+        ST_PJSForm f = Form(data);
+        Paste("P1 2020年1月3日 9.998", () => f.MenuItemPast_ST_Click(null, null));
+        PointsData pd = Readings(Tcb(data).SNext)[1];
+        Assert.Equal((2020, 1, 3, 9.998), (pd.ThisData.Year, pd.ThisData.Month, pd.ThisData.Day, pd.ThisData.Height));
+    }
 }
 
 // Modal windows block under Mono: while an action runs, a timer on the test's thread hands each modal
