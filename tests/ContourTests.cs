@@ -122,4 +122,32 @@ public class ContourTests
         }
         Assert.Equal(4, n);
     }
+
+    // 到 ? 期: an end period chosen by hand is kept in the map's settings, as the start period is.
+    [Fact]
+    public void AreaContoursKeepTheEndPeriodChosenByHand()
+    {
+        TSettlementData data = TestData.Project(0, ("A", new[] { 10.0, 9.999, 9.998 }), ("B", new[] { 10.0, 9.998, 9.996 }),
+                                                   ("D", new[] { 10.0, 9.999, 9.997 }), ("E", new[] { 10.0, 9.997, 9.995 }));
+        Building b = data.PNext.BNext;
+        Jobs.Outline(b, 0, 16, 11);
+        int k = 0;
+        double[,] xy = { { 0, 0 }, { 15, 0 }, { 0, 10 }, { 15, 10 } };
+        for (SettlementPoints p = b.SNext; p != null; p = p.Next, k++) { p.ThisData.x = xy[k, 0]; p.ThisData.y = xy[k, 1]; }
+        MainForm main;
+        Form f = Jobs.Open(data, "ST_AreoContour_Click", out main);
+        try
+        {
+            TMapOfBuilding map = Jobs.Field<TMapOfBuilding>(f, "m_MapOfProjects");
+            ComboBox to = Jobs.Field<ComboBox>(f, "comboBox2");
+            Assert.Equal(3, to.Items.Count);
+            foreach (int period in new[] { 2, 3, 2 })
+            {
+                to.SelectedIndex = period - 1;
+                Assert.Equal(period, map.CurveMapCfg.ThisCfg.m_iToTime);
+            }
+            Assert.False(map.CurveMapCfg.ThisCfg.m_bToTheEnd);
+        }
+        finally { main.Dispose(); }
+    }
 }
