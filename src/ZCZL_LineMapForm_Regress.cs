@@ -388,10 +388,9 @@ namespace Settlement10x
                     num = 200000;
                     while (Math.Abs(y) > Speed)
                     {
-                        // Log(x) is defined only for positive x, so non-positive steps are
-                        // skipped. At x = 1 the log is zero and y becomes infinite; num then takes
-                        // that value and the scan goes on.
-                        if (x > 0.000001)
+                        // Log(x) is defined only for positive x and is zero at x = 1, so
+                        // non-positive steps and x = 1 are skipped.
+                        if (x > 0.000001 && Math.Abs(x - 1) > 0.000001)
                         {
                             y = Math.Log(x);
                             y = m_fFunctionsParamaters[7, 2] / (x * y * y);
