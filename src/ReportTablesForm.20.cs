@@ -213,12 +213,11 @@ namespace Settlement10x
             // CalculateThisWY has to run before the loop, because the loop reads ThisWY from the
             // end period's nodes.
             m_pFun.CalculateThisWY(m_RpTCB.BuildingTimesDate, m_RpCurrentPoint, pSPD, pEPD);
-            // The start and end node lists are walked in step, and the loop ends only when the end
-            // list runs out. The start list must therefore have at least as many nodes as the end
-            // list.
+            // The start and end node lists are walked in step, and the loop ends when either list
+            // runs out.
             pSCX = pSPD.CXNext;
             pECX = pEPD.CXNext;
-            while (pECX != null)
+            while (pECX != null && pSCX != null)
             {
                 r = RP_dataSet.Tables["ST_Tab_1"].NewRow();
                 RP_dataSet.Tables["ST_Tab_1"].Rows.Add(r);
@@ -336,7 +335,7 @@ namespace Settlement10x
             m_pFun.CalculateThisWY(m_RpTCB.BuildingTimesDate, m_RpCurrentPoint, pSPD, pEPD);
             pSCX = pSPD.CXNext;//起始
             pECX = pEPD.CXNext;//本次
-            while (pECX != null)
+            while (pECX != null && pSCX != null)
             {
                 r = RP_dataSet.Tables["ST_Tab_1"].NewRow();
                 RP_dataSet.Tables["ST_Tab_1"].Rows.Add(r);
@@ -449,7 +448,7 @@ namespace Settlement10x
             m_pFun.CalculateThisWY(m_RpTCB.BuildingTimesDate, m_RpCurrentPoint, pSPD, pEPD);
             pSCX = pSPD.CXNext;//起始
             pECX = pEPD.CXNext;//本次
-            while (pECX != null)
+            while (pECX != null && pSCX != null)
             {
                 r = RP_dataSet.Tables["ST_Tab_1"].NewRow();
                 RP_dataSet.Tables["ST_Tab_1"].Rows.Add(r);
