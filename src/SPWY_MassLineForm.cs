@@ -2370,6 +2370,8 @@ namespace Settlement10x
                 this.m_Bitmap = this.m_pFun.GetABitmap(this.m_pCommonMessage.iMapWidth + 1, this.m_pCommonMessage.iMapHeight + 1);
                 if (this.m_Bitmap != null)
                 {
+                    try
+                    {
                     this.m_iCanvasType = 1;
                     this.m_iDx = 0;
                     this.m_iDy = 0;
@@ -2390,12 +2392,16 @@ namespace Settlement10x
                             this.m_Bitmap.Save(this.saveFileDialog1.FileName, ImageFormat.Png);
                             break;
                     }
+                    }
+                    finally
+                    {
                     this.m_iCanvasType = 0;
                     this.m_iDx = mDx;
                     this.m_iDy = mDy;
                     this.pictureBox1.Refresh();
                     this.m_Bitmap.Dispose();
                     this.m_Bitmap = null;
+                    }
                 }
             }
         }
