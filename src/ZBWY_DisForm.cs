@@ -1680,7 +1680,7 @@ namespace Settlement10x
             else if (m_pLineMapCfg.ThisCfg.m_bHSpeed)
                 s = "最大累计" + m_cKind + "差:" + s1 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + "(" + m_cZhMaxErrors1 + "," + m_cZhMaxErrors2 + ").";
             else if (m_pLineMapCfg.ThisCfg.m_bMaxHSpeed)
-                s = "最大累计" + m_cKind + "差:" + s2 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + "(" + m_cZhMinErrors1 + "," + m_cZhMinErrors2 + ").";
+                s = "最小累计" + m_cKind + "差:" + s2 + m_pFun.charUnit[m_pLineMapCfg.ThisCfg.m_iMapNoteHUnit] + "(" + m_cZhMinErrors1 + "," + m_cZhMinErrors2 + ").";
             if (s.Length > 8)
             {
                 if (ToCanvas)
@@ -2022,8 +2022,9 @@ namespace Settlement10x
                         pPoint.Next = null;
                     }
                 }
-                // If no point is checked, aPoint is null here.
+                // If no point is checked, the sequence stays empty.
                 aPoint = OrderedSP.Next;
+                if (aPoint == null) return true;
                 pPoint.Next = new SettlementPoints(11,
                    1);
                 pPoint = pPoint.Next;
@@ -2606,12 +2607,12 @@ namespace Settlement10x
             }
             if (m_bZKTCganged)
             {
-                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cTCB, m_cDelectedZKTString);
+                m_pFun.SaveZKTOrders(m_aCurrentBuilding, m_cBakTCB, m_cDelectedZKTString);
                 m_cSTPjsData.bSTDataSaved = false;
             }
             // The chosen sequence index is written back to the shared structure, because this form
             // only edited its clone.
-            m_cTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
+            if (m_cBakTCB != null) m_cBakTCB.ThisData.CurrentZKT = m_aCurrentBuilding.ThisData.CurrentZKT;
         }
 
         private void checkBox1_CheckedChanged(object sender, EventArgs e)
@@ -2655,6 +2656,8 @@ namespace Settlement10x
                 // and is restored afterwards.
                 m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth + 1, m_pCommonMessage.iMapHeight + 1);
                 if (m_Bitmap == null) return;//没有内存
+                try
+                {
                 m_iCanvasType = 1; m_iDx = 0; m_iDy = 0; pictureBox1.Refresh();
                 switch (System.IO.Path.GetExtension(saveFileDialog1.FileName).ToLower())
                 {
@@ -2672,8 +2675,12 @@ namespace Settlement10x
                         m_Bitmap.Save(saveFileDialog1.FileName, ImageFormat.Png);
                         break;
                 }
+                }
+                finally
+                {
                 m_iCanvasType = 0; m_iDx = i; m_iDy = j; pictureBox1.Refresh();
                 m_Bitmap.Dispose(); m_Bitmap = null;
+                }
             }
         }
 
@@ -2747,7 +2754,7 @@ namespace Settlement10x
 
         private void ZBWY_DisForm_Shown(object sender, EventArgs e)
         {
-            TestCurrentNode();
+            if (!TestCurrentNode() && (m_aCurrentBuilding == null || this.IsDisposed)) return;
 
             // The configuration must be loaded before SetZKTCombox, because building the order
             // reads it.
