@@ -77,6 +77,8 @@ namespace Settlement10x
 				//图形位图
 				m_Bitmap = m_pFun.GetABitmap(m_pCommonMessage.iMapWidth+1,m_pCommonMessage.iMapHeight+1);
 				if(m_Bitmap == null) return;
+				try
+				{
 				//画图对象 画位图
 				m_iCanvasType = 1;
 				m_iDx = 0;
@@ -95,6 +97,9 @@ namespace Settlement10x
 					default:
 						m_Bitmap.Save(saveFileDialog1.FileName,ImageFormat.Png);break;
 				}
+				}
+				finally
+				{
 				//重返屏幕画图
 				m_iCanvasType = 0;
 				m_iDx = iDx;
@@ -102,6 +107,7 @@ namespace Settlement10x
 				pictureBox1.Refresh();
 				m_Bitmap.Dispose();
 				m_Bitmap = null;
+				}
 			}
 		}
 		private void ST_Refresh_Click(object sender, System.EventArgs e)
