@@ -133,6 +133,8 @@ namespace Settlement10x
                 m_Bitmap=m_pFun.GetABitmap(m_pCommonMessage.iMapWidth + 1,m_pCommonMessage.iMapHeight + 1);
                 if(m_Bitmap==null)
                     return ;
+                try
+                {
                 m_iCanvasType=1;
                 m_iDx = 0;
                 m_iDy = 0;
@@ -162,6 +164,9 @@ namespace Settlement10x
                         break;
                 }
 
+                }
+                finally
+                {
                 // The canvas type and scroll offsets must be restored before the repaint, or the
                 // window keeps drawing to the bitmap at offset zero.
                 m_iCanvasType=0;
@@ -170,6 +175,7 @@ namespace Settlement10x
                 pictureBox1.Refresh();
                 m_Bitmap.Dispose();
                 m_Bitmap=null;
+                }
             }
         }
 
