@@ -189,4 +189,48 @@ public class ZktTests
         }
         finally { main.Dispose(); }
     }
+
+    [Fact]
+    public void UnfoldedGraphsClosedByChoosingAnotherBuildingLeaveThatBuildingsSequenceAlone()
+    {
+        foreach (string handler in new[] { "ST_ZKT1_Click", "ST_ZKT2_Click" })
+        {
+            TSettlementData data = Points(0, 9.999, 9.997, 9.996, 9.992);
+            Building other = Points(0, 9.999, 9.997, 9.996, 9.992).PNext.BNext;
+            data.PNext.BNext.BNext = other;
+            data.PNext.ThisPJ.BuildingsNumber = 2;
+            other.ZKTNext = Order("P1,P2");
+            other.ZKTNext.Next = Order("P2,P3");
+            other.ThisData.ZKTNum = 2;
+            other.ThisData.CurrentZKT = 1;
+            MainForm main;
+            Form f = Jobs.Open(data, handler, out main);
+            try
+            {
+                // The window closes at its next paint once another building is current.
+                main.m_PJSForm.SetCurrentNode(main.m_PJSForm.ProjectTreeView.Nodes[0].Nodes[1]);
+                f.Refresh();
+                Assert.True(f.IsDisposed);
+                Assert.Equal(1, other.ThisData.CurrentZKT);
+            }
+            finally { main.Dispose(); }
+        }
+    }
+
+    [Fact]
+    public void UnfoldedGraph1WithNoPointCheckedOpensWithAnEmptySequence()
+    {
+        TSettlementData data = Points(0, 9.999, 9.997, 9.996, 9.992);
+        MainForm main;
+        Jobs.Open(data, "ST_ZKT1_Click", out main).Close();
+        try
+        {
+            // Every point unchecked, the window is opened again.
+            for (SettlementPoints p = data.PNext.BNext.SNext; p != null; p = p.Next) p.ThisData.Checked = 5;
+            typeof(MainForm).GetMethod("ST_ZKT1_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
+            ST_ZhanKai1Form f = main.MdiChildren.OfType<ST_ZhanKai1Form>().Single();
+            Assert.Null(Jobs.Field<SettlementPoints>(f, "OrderedSP").Next);
+        }
+        finally { main.Dispose(); }
+    }
 }
