@@ -254,4 +254,70 @@ public class LineMapTests
         }
         Assert.Equal(3, Get<ComboBox>(Click(Main(data), handler).Single(), "comboBox6").Items.Count);
     }
+
+    // The coefficients of the current fitted curve are written as numbers (s0 with 3 decimals,
+    // the others with 5).
+    [Theory]
+    [InlineData(11, "SPWY_Line_Click")]
+    [InlineData(16, "LF_Line_Click")]
+    public void RegressionCoefficientsAreShownAsNumbers(int kind, string handler)
+    {
+        TSettlementData data = TestData.Project(kind, ("P1", new[] { 0.0, 2.0, 5.0, 7.0, 8.0, 9.0 }));
+        TestData.Fun.GetALineMapCfg(data.PNext.Cfg, kind, 0).ThisCfg.m_bRegressSettlement = true;
+        Form f = Click(Main(data), handler).Single();
+        var rtb = new RichTextBox();
+        f.GetType().GetMethod("OutputRegressEcof", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(f, new object[] { rtb, Get<int>(f, "m_iCurrentRegressCurve") });
+        Assert.Matches(@"\ns0=-?\d+\.\d{3}, a=-?\d+\.\d{5}", rtb.Text);
+    }
+
+    // Two single curves are left once the combined one is deleted; deleting the current of them
+    // makes the other one current.
+    [Fact]
+    public void DeletingTheLastButOneCurveMakesTheOtherCurrent()
+    {
+        Form f = Click(Main(TestData.Project(0, ("P1", P1))), "ST_Line_Click")[0];
+        ToolStripMenuItem delete = Get<ToolStripMenuItem>(f, "DeleteCurrentRegress");
+        Get<ComboBox>(f, "comboBox1").SelectedIndex = 2;
+        delete.PerformClick();
+        delete.PerformClick();
+        Assert.Equal(9, Get<int>(f, "m_iCurrentRegressCurve"));
+        Assert.Equal(0, Get<ComboBox>(f, "comboBox1").SelectedIndex);
+    }
+
+    // The Fourier curve (14) is drawn with the cos and sin terms it was fitted with, and its m0
+    // takes the 2k + 1 coefficients off the freedoms.
+    [Fact]
+    public void FourierCurveGoesThroughItsFitAndItsM0CountsEveryCoefficient()
+    {
+        double[] h = Enumerable.Range(0, 12).Select(i => 10 - 0.01 * (1 - Math.Exp(-i / 4.0)) - 0.0005 * Math.Sin(i)).ToArray();
+        TSettlementData data = TestData.Project(0, ("P1", h));
+        foreach (TLineMapCfg c in data.PNext.Cfg.m_LineMapCfg) if (c != null) c.ThisCfg.m_bRegressFunction[14] = true;
+        Form f = Click(Main(data), "ST_Line_Click")[0];
+        int k = Get<int>(f, "m_iFourierEcof");
+        Assert.True(k > 0);
+        double[] r = Drawn(f).Select(p => p.ThisData.H - Map(f).fh0 - Call(f, "GetFunctionsY", (double)p.ThisData.Days, 14)).ToArray();
+        Assert.Equal(Get<double[,]>(f, "m_fFunctionsParamaters")[14, 6], Math.Sqrt(r.Sum(x => x * x) / (r.Length - 2 * k - 1)), 4);
+    }
+
+    // The water level polynomial is fitted and listed; the coefficients are printed as numbers,
+    // and its degree as it is.
+    [Fact]
+    public void WaterLevelRegressionCoefficientsArePrintedAsNumbers()
+    {
+        TSettlementData data = TestData.Project(15, ("S1", new[] { 3.0, 3.2, 3.3, 3.35, 3.38, 3.4 }));
+        Form f = Click(Main(data), "SW_Line_Click").Single();
+        Map(f).LineMapCfg.ThisCfg.m_bRegressSettlement = true;
+        Map(f).LineMapCfg.ThisCfg.m_bRegressFunction[13] = true;
+        Repaint(f);
+        Assert.Contains(13, Get<int[]>(f, "m_iRegressDrawingList"));
+        Func<int, string[]> text = n =>
+        {
+            var rtb = new RichTextBox();
+            f.GetType().GetMethod("OutputRegressEcof", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { rtb, n });
+            return rtb.Text.Split('\n');
+        };
+        Assert.Matches(@"^s0=-?\d+\.\d{3}, a=-?\d+\.\d{5}, t0=-?\d+\.\d{5}$", text(8)[1]);
+        Assert.Equal("幂级数(多项式)(" + Get<int>(f, "m_iPolyEcof") + "次):", text(13)[0]);
+    }
 }
