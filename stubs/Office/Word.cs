@@ -1,9 +1,9 @@
 // Stand-in for the Office interop assembly Microsoft.Office.Interop.Word: only the members that
-// TFunctions.28.cs and TFunctions.29.cs call. Word is a host program, so this is a plain stand-in that
-// lets the program's code run: Word starts, a document holds the plain text of its file (read as text,
-// no Word format), its Content and its one section's Range stand for that text, Copy/PasteAndFormat
-// carry a text through a clipboard of this stand-in's own, and Find looks for and replaces texts.
-// It holds no tables. Word's window is not rebuilt: nothing is shown, and Quit, Select and Close do nothing.
+// TFunctions.StatsAndTree.cs and TFunctions.TreeAndReport.cs call. Word is a host program, so this is a plain
+// stand-in that lets the program's code run: Word starts, a document holds the plain text of its file (read as
+// text, no Word format), its Content and its one section's Range stand for that text, Copy/PasteAndFormat carry a
+// text through a clipboard of this stand-in's own, and Find looks for and replaces texts. It holds no tables.
+// Word's window is not rebuilt: nothing is shown, and Quit, Select and Close do nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
