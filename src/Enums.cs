@@ -5,9 +5,9 @@ namespace Settlement10x
     //树中的建筑物类型
     public enum SetBuildingType
     {
-        BT_LayerHorz = 1,           //分层的建筑物
-        BT_LayerVertOnGround = 2,   //分层的基坑
-        BT_List = 13                //沉降层
+        BT_LayeredBuilding = 1,     //分层的建筑物
+        BT_LayeredPit = 2,          //分层的基坑
+        BT_SettlementLayer = 13     //沉降层
     }
 
     public enum SetImageIndex
@@ -30,39 +30,39 @@ namespace Settlement10x
     //报表的监测类型(BuildingID)
     public enum DataType
     {
-        ConstructSP = 0,            //沉降
-        TunnelSP = 3,               //工作基点
-        RoadSP = 4,                 //基点高差
-        ShieldDSP = 13,             //沉降层
-        HPData = 11,                //水平位移
+        Settlement = 0,             //沉降
+        WorkBasePoint = 3,          //工作基点
+        BaseHeightDiff = 4,         //基点高差
+        SettlementLayer = 13,       //沉降层
+        HorzDisplacement = 11,      //水平位移
         AxialForce = 12,            //支撑轴力
-        SDXPoints = 14,             //深层位移
-        PressureGauge = 15,         //水位
+        DeepDisplacement = 14,      //深层位移
+        WaterLevel = 15,            //水位
         Crackmeter = 16             //裂缝
     }
 
     //查询中的建筑物类型(BuildingID)
     public enum BUILDINGS_INDEX
     {
-        BID_HEADGATE = 1,           //分层的建筑物
-        BID_DESILTING = 2,          //分层的基坑
-        BID_BOTHTAILWATER = 10      //坐标水平位移
+        BID_LAYEREDBUILDING = 1,    //分层的建筑物
+        BID_LAYEREDPIT = 2,         //分层的基坑
+        BID_COORDDISPLACEMENT = 10  //坐标水平位移
     }
 
     public class POINTSTYPE_INDEX
     {
-        public const int TYPE_REALPOINT = 1;    //坐标类水平位移点
+        public const int TYPE_COORDPOINT = 1;   //坐标类水平位移点
     }
 
     public enum MonitoringPoint
     {
-        PointOfBuild = 0            //距离类水平位移点
+        DistancePoint = 0           //距离类水平位移点
     }
 
     public class eBuildingLevel
     {
         public const int bID_MultiBuilding = 1;
-        public const int bID_MultiMuBan = 2;
+        public const int bID_MultiPit = 2;
     }
 
     //变化量的单位(fUnitParameter的下标)
@@ -75,21 +75,6 @@ namespace Settlement10x
     public enum PointUsed
     {
         TimeUsed = 7
-    }
-
-    public enum METHODINDEX
-    {
-        Settlement = 7
-    }
-
-    public enum LineNum
-    {
-        LF = 16
-    }
-
-    public enum TPointFunctions
-    {
-        TLINEMAP = 15
     }
 
     //线图配置的行号
@@ -108,7 +93,7 @@ namespace Settlement10x
 
         public enum DateNoteType
         {
-            Yer = 6
+            Year = 6
         }
 
         public enum YearIntervel

@@ -100,11 +100,11 @@ namespace Settlement10x
                         m_pFun.FromBytesToString(b.ThisData.BuildingName),
                         m_pFun.FromBytesToString(TBuilding.ThisData.BuildingName));
                         // A layer is kept when its BuildingID equals the queried type. For the
-                        // BID_BOTHTAILWATER query, a layer is also kept when its point type is
-                        // TYPE_REALPOINT.
+                        // BID_COORDDISPLACEMENT query, a layer is also kept when its point type is
+                        // TYPE_COORDPOINT.
                         if (TBuilding.ThisData.BuildingID == m_iIqID ||
-                            ( m_iIqID == (int)(BUILDINGS_INDEX.BID_BOTHTAILWATER)
-                            && m_pFun.GetBuildingsPointType(TBuilding) == POINTSTYPE_INDEX.TYPE_REALPOINT)
+                            ( m_iIqID == (int)(BUILDINGS_INDEX.BID_COORDDISPLACEMENT)
+                            && m_pFun.GetBuildingsPointType(TBuilding) == POINTSTYPE_INDEX.TYPE_COORDPOINT)
                             )
                         {
                             if (Pointsstatis.Next != null)
@@ -156,8 +156,8 @@ namespace Settlement10x
                         // Here the filter is tested before calculating, so only matching layers
                         // run the per-building calculation.
                         if (TBuilding.ThisData.BuildingID == m_iIqID ||
-                            (m_iIqID == (int)(BUILDINGS_INDEX.BID_BOTHTAILWATER)
-                            && m_pFun.GetBuildingsPointType(TBuilding) == POINTSTYPE_INDEX.TYPE_REALPOINT)
+                            (m_iIqID == (int)(BUILDINGS_INDEX.BID_COORDDISPLACEMENT)
+                            && m_pFun.GetBuildingsPointType(TBuilding) == POINTSTYPE_INDEX.TYPE_COORDPOINT)
                             )
                         { 
                             CalculateBuildingsErrorsInfPointsFromTo(
@@ -198,7 +198,7 @@ namespace Settlement10x
 
                 InquireString = "名称:" + m_pFun.FromBytesToString(IqCurrentProject.ThisPJ.ProjectName);
                 m_pFun.AppendText(richTextBox1, InquireString);
-                if (m_iIqID == (int)(BUILDINGS_INDEX.BID_BOTHTAILWATER))
+                if (m_iIqID == (int)(BUILDINGS_INDEX.BID_COORDDISPLACEMENT))
                 {
                     m_cxyName = "坐标位移方向选择: " + m_pFun.GetWYType(m_IqCfg.ThisCfg.cIqPointType, 1);
                     m_pFun.AppendText(richTextBox1, m_cxyName);
@@ -223,7 +223,7 @@ namespace Settlement10x
 
                 InquireString = "名称:" + m_pFun.FromBytesToString(IqCurrentProject.ThisPJ.ProjectName);
                 m_pFun.AppendText(richTextBox1, InquireString);
-                if (m_iIqID == (int)(BUILDINGS_INDEX.BID_BOTHTAILWATER))
+                if (m_iIqID == (int)(BUILDINGS_INDEX.BID_COORDDISPLACEMENT))
                 {
                     m_cxyName = "坐标位移方向选择: " + m_pFun.GetWYType(m_IqCfg.ThisCfg.cIqPointType, 1);
                     m_pFun.AppendText(richTextBox1, m_cxyName);
@@ -368,7 +368,7 @@ namespace Settlement10x
                             + m_pFun.FromBytesToString(IqCurrentErrorsPairs.P2.ThisData.PointsName1) + "]";
                         m_pFun.AppendText(richTextBox1, InquireString);
                         if (IqCurrentErrorsPairs.P1.ThisData.PointsID == 11
-                            && IqCurrentErrorsPairs.P1.ThisData.PointsType == (int)(POINTSTYPE_INDEX.TYPE_REALPOINT))
+                            && IqCurrentErrorsPairs.P1.ThisData.PointsType == (int)(POINTSTYPE_INDEX.TYPE_COORDPOINT))
                         {
                             m_cxyName = "坐标位移方向选择: " + m_pFun.GetWYType(m_IqCfg.ThisCfg.cIqPointType, 1);
                             m_pFun.AppendText(richTextBox1, m_cxyName + "\n");
@@ -609,7 +609,7 @@ namespace Settlement10x
                         {
                             IqCurrentBuildingNode = PubNode;
                             IqCurrentBuilding = (Building)IqCurrentBuildingNode.Tag;
-                            if (IqCurrentBuilding.ThisData.BuildingID == (int)BUILDINGS_INDEX.BID_HEADGATE || IqCurrentBuilding.ThisData.BuildingID == (int)BUILDINGS_INDEX.BID_DESILTING)
+                            if (IqCurrentBuilding.ThisData.BuildingID == (int)BUILDINGS_INDEX.BID_LAYEREDBUILDING || IqCurrentBuilding.ThisData.BuildingID == (int)BUILDINGS_INDEX.BID_LAYEREDPIT)
                             {
                                 PubNode = FromNameGetNode(IqCurrentBuildingNode.FirstNode, ts[1]);
                                 if (PubNode != null)
@@ -656,7 +656,7 @@ namespace Settlement10x
                         {
                             IqCurrentBuildingNode = PubNode;
                             IqCurrentBuilding = (Building)IqCurrentBuildingNode.Tag;
-                            if (IqCurrentBuilding.ThisData.BuildingID == (int)BUILDINGS_INDEX.BID_HEADGATE || IqCurrentBuilding.ThisData.BuildingID == (int)BUILDINGS_INDEX.BID_DESILTING)
+                            if (IqCurrentBuilding.ThisData.BuildingID == (int)BUILDINGS_INDEX.BID_LAYEREDBUILDING || IqCurrentBuilding.ThisData.BuildingID == (int)BUILDINGS_INDEX.BID_LAYEREDPIT)
                             {
                                 PubNode = FromNameGetNode(IqCurrentBuildingNode.FirstNode, ts[1]);
                                 if (PubNode != null)
@@ -689,8 +689,8 @@ namespace Settlement10x
                         {
                             IqCurrentBuildingNode = PubNode;
                             IqCurrentBuilding = (Building)IqCurrentBuildingNode.Tag;
-                            if (IqCurrentBuilding.ThisData.BuildingID == (int)BUILDINGS_INDEX.BID_HEADGATE
-                                || IqCurrentBuilding.ThisData.BuildingID == (int)BUILDINGS_INDEX.BID_DESILTING)
+                            if (IqCurrentBuilding.ThisData.BuildingID == (int)BUILDINGS_INDEX.BID_LAYEREDBUILDING
+                                || IqCurrentBuilding.ThisData.BuildingID == (int)BUILDINGS_INDEX.BID_LAYEREDPIT)
                             {
                                 PubNode = FromNameGetNode(IqCurrentBuildingNode.FirstNode, ts[1]);
                                 if (PubNode != null)

@@ -1259,7 +1259,7 @@ namespace Settlement10x
         private bool GetSelectedPointsOrder()
         {
             OrderedSP = m_pFun.GetPointsOrderFromString(true,comboBox3.Text.Trim(),true, m_aCurrentBuilding, m_pLineMapCfg);
-            m_iPointNums = m_pFun.SetPointsOrderID(OrderedSP, (int)LineNum.LF, m_pFun.GetBuildingsPointType(m_aCurrentBuilding));
+            m_iPointNums = m_pFun.SetPointsOrderID(OrderedSP, (int)DataType.Crackmeter, m_pFun.GetBuildingsPointType(m_aCurrentBuilding));
             if (OrderedSP.Next == null) return false;
             else return true;
         }
@@ -1285,12 +1285,12 @@ namespace Settlement10x
                 // The draft form is shown and painted only so that its point map is filled in
                 // before it is read. It is disposed right after the order is taken.
                 OrderedSP = m_pFun.GetPointsOrder(true,0,0, true, m_cDraftMapForm.MapOfBHeader.Next, m_pLineMapCfg.ThisCfg.PointsID);
-                m_pFun.SetPointsOrderID(OrderedSP, (int)LineNum.LF, m_pFun.GetBuildingsPointType(m_aCurrentBuilding));
+                m_pFun.SetPointsOrderID(OrderedSP, (int)DataType.Crackmeter, m_pFun.GetBuildingsPointType(m_aCurrentBuilding));
                 m_cDraftMapForm.Dispose();
             }
             else
             {
-                OrderedSP = new SettlementPoints((int)LineNum.LF, 0);
+                OrderedSP = new SettlementPoints((int)DataType.Crackmeter, 0);
                 OrderedSP.Next = null;
             }
             if (OrderedSP.Next == null)
@@ -1302,7 +1302,7 @@ namespace Settlement10x
                     P = (SettlementPoints)tdpt.Tag;
                     if (P.ThisData.Checked == 7)
                     {
-                        bP.Next = new SettlementPoints((int)LineNum.LF, 0);
+                        bP.Next = new SettlementPoints((int)DataType.Crackmeter, 0);
                         bP = bP.Next;
                         m_pFun.CopyBytesToBytes(P.ThisData.PointsName1, bP.ThisData.PointsName1);
                         m_pFun.CopyBytesToBytes(P.ThisData.PointsName2, bP.ThisData.PointsName2);
@@ -1330,7 +1330,7 @@ namespace Settlement10x
                 // point the sequence stays empty.
                 P = OrderedSP.Next;
                 if (P == null) return true;
-                bP.Next = new SettlementPoints((int)LineNum.LF, 0);
+                bP.Next = new SettlementPoints((int)DataType.Crackmeter, 0);
                 bP = bP.Next;
                 m_pFun.CopyBytesToBytes(P.ThisData.PointsName1, bP.ThisData.PointsName1);
                 m_pFun.CopyBytesToBytes(P.ThisData.PointsName2, bP.ThisData.PointsName2);
@@ -2103,7 +2103,7 @@ namespace Settlement10x
         /// </summary>
         private void MapCfg_Click(object sender, EventArgs e)
          {
-            TGradientMapCfg1Form m_cPJMapCfg1Form = new TGradientMapCfg1Form(m_pSysconfig, (int)LineNum.LF);
+            TGradientMapCfg1Form m_cPJMapCfg1Form = new TGradientMapCfg1Form(m_pSysconfig, (int)DataType.Crackmeter);
             m_cPJMapCfg1Form.Text = "绘图配置";
 
             //开始绘图配置
@@ -2390,7 +2390,7 @@ namespace Settlement10x
         private void LF_ZhanKai1Form_Shown(object sender, EventArgs e)
         {
             if (!TestCurrentNode() && (m_aCurrentBuilding == null || this.IsDisposed)) return;
-            m_pLineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, (int)LineNum.LF, (int)MapTypeNum.LF_ZhanKai);
+            m_pLineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, (int)DataType.Crackmeter, (int)MapTypeNum.LF_ZhanKai);
             SetZKTCombox();
         }
         private void SetZKTCombox()

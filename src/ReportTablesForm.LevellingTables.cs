@@ -66,7 +66,7 @@ namespace Settlement10x
                 // With "all points" ticked, every node is reported. Otherwise only nodes whose
                 // Checked value equals the Settlement method are reported.
                 if (checkBoxAllPoint.Checked ||
-                    TCPTag.ThisData.Checked == (int)METHODINDEX.Settlement)
+                    TCPTag.ThisData.Checked == (int)PointUsed.TimeUsed)
                 {//检查上后选择哪些点
                     // Shows the point being processed. Refresh repaints the label at once, because
                     // this loop does not return to the message loop.
@@ -387,7 +387,7 @@ namespace Settlement10x
             {//游览每个观测点
                 TCPTag = (SettlementPoints)tn.Tag;
                 if (checkBoxAllPoint.Checked ||
-                    TCPTag.ThisData.Checked == (int)METHODINDEX.Settlement)
+                    TCPTag.ThisData.Checked == (int)PointUsed.TimeUsed)
                 {//检查上后选择哪些点
                     label11.Text = tn.Text;
                     label11.Refresh();

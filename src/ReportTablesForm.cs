@@ -97,7 +97,7 @@ namespace Settlement10x
             if (m_CoMsg.CurrentPointNode != null && m_RpCurrentPointNode != m_CoMsg.CurrentPointNode)
             {
                 SettlementPoints sPoint = (SettlementPoints)m_CoMsg.CurrentPointNode.Tag;
-                if (sPoint.ThisData.PointsID == (int)DataType.SDXPoints)
+                if (sPoint.ThisData.PointsID == (int)DataType.DeepDisplacement)
                     bSetPointType = true;
             }
 
@@ -129,7 +129,7 @@ namespace Settlement10x
                 label3.Text = m_pFun.GetABuildingIDName(m_RpTCB.ThisData.BuildingID);
                 // Inclinometer reports are per point, so a structure of this type with no point
                 // selected cannot be reported on.
-                if (m_RpTCB.ThisData.BuildingID == (int)DataType.SDXPoints && m_RpCurrentPointNode == null)
+                if (m_RpTCB.ThisData.BuildingID == (int)DataType.DeepDisplacement && m_RpCurrentPointNode == null)
                 {
                     LabeTimes.Text = "请选择测点.";
                     LabeTimes.BackColor = Color.Red;
@@ -140,7 +140,7 @@ namespace Settlement10x
                 this.Text = ("报表:" + m_CurrentPBLName);
                 label5.Text = ("报表对象:" + m_CurrentPBLName);
 
-                if (m_RpTCB.ThisData.BuildingID == (int)DataType.SDXPoints)
+                if (m_RpTCB.ThisData.BuildingID == (int)DataType.DeepDisplacement)
                 {
                     // For inclinometer data the point name is appended to the caption name after
                     // the window title and label have been set, so only later uses see the point
@@ -194,7 +194,7 @@ namespace Settlement10x
             CmBoxTabE.Items.Clear();
             CmBoxSS.Items.Clear();
 
-            if (m_RpTCB.ThisData.BuildingID == (int)DataType.SDXPoints)
+            if (m_RpTCB.ThisData.BuildingID == (int)DataType.DeepDisplacement)
             {
                 // Inclinometer periods come from the single point and fill all three combo boxes
                 // in one call; other types fill the range boxes and the start-period box
@@ -235,10 +235,10 @@ namespace Settlement10x
             switch (m_RpTCB.ThisData.BuildingID)
             {
                 //沉降
-                case (int)DataType.ConstructSP:
-                case (int)DataType.TunnelSP:
-                case (int)DataType.RoadSP:
-                case (int)DataType.ShieldDSP:
+                case (int)DataType.Settlement:
+                case (int)DataType.WorkBasePoint:
+                case (int)DataType.BaseHeightDiff:
+                case (int)DataType.SettlementLayer:
                     label7.Text = "沉降计算开始期:";
 
                     comboBoxTableType.Items.Clear();
@@ -270,13 +270,13 @@ namespace Settlement10x
 
                     break;
                 //位移
-                case (int)DataType.HPData:
+                case (int)DataType.HorzDisplacement:
                     label7.Text = "位移计算开始期:";
 
                     // Displacement of building points offers no coordinate tables (3 and 4), so
                     // list positions differ from the other branch. For example, index 2 here is
                     // table "5".
-                    if (m_pFun.GetBuildingsPointType(m_RpTCB) == (int)MonitoringPoint.PointOfBuild)
+                    if (m_pFun.GetBuildingsPointType(m_RpTCB) == (int)MonitoringPoint.DistancePoint)
                     {
                         comboBoxTableType.Items.Clear();
                         comboBoxTableType.Items.Add(" 1:水平位移观测成果表");
@@ -319,7 +319,7 @@ namespace Settlement10x
                     break;
 
                 //测斜
-                case (int)DataType.SDXPoints:
+                case (int)DataType.DeepDisplacement:
                     label7.Text = "位移计算开始期:";
 
                     comboBoxTableType.Items.Clear();
@@ -333,7 +333,7 @@ namespace Settlement10x
 
                     break;
                 //水位
-                case (int)DataType.PressureGauge:
+                case (int)DataType.WaterLevel:
                     label7.Text = "水位计算开始期:";
 
                     comboBoxTableType.Items.Clear();
@@ -451,10 +451,10 @@ namespace Settlement10x
             int bID = m_RpTCB.ThisData.BuildingID;
 
             //水平位移
-            if (bID == (int)DataType.HPData)
+            if (bID == (int)DataType.HorzDisplacement)
             {
                 checkBoxAllErrors.Visible = false;
-                if (m_pFun.GetBuildingsPointType(m_RpTCB) == (int)MonitoringPoint.PointOfBuild)
+                if (m_pFun.GetBuildingsPointType(m_RpTCB) == (int)MonitoringPoint.DistancePoint)
                 {
                     switch (iCurrent)
                     {
@@ -525,8 +525,8 @@ namespace Settlement10x
                 }
             }
             //沉降
-            else if (bID == (int)DataType.ConstructSP || bID == (int)DataType.TunnelSP ||
-                            bID == (int)DataType.RoadSP || bID == (int)DataType.ShieldDSP)
+            else if (bID == (int)DataType.Settlement || bID == (int)DataType.WorkBasePoint ||
+                            bID == (int)DataType.BaseHeightDiff || bID == (int)DataType.SettlementLayer)
             {
                 // Settlement reports always use the first sign convention; the note choice is
                 // locked.
@@ -568,7 +568,7 @@ namespace Settlement10x
                         break;
                 }
             }
-            else if (bID == (int)DataType.SDXPoints)
+            else if (bID == (int)DataType.DeepDisplacement)
             {
                 checkBoxAllPoint.Visible = false;
                 checkBoxAllErrors.Visible = false;
@@ -584,7 +584,7 @@ namespace Settlement10x
                         break;
                 }
             }
-            else if (bID == (int)DataType.PressureGauge)
+            else if (bID == (int)DataType.WaterLevel)
             {
                 checkBoxAllErrors.Visible = false;
                 switch (iCurrent)
@@ -715,7 +715,7 @@ namespace Settlement10x
 
             if (checkBoxAddBP.Checked)
             {
-                if (m_RpTCB.ThisData.BuildingID == (int)DataType.SDXPoints)
+                if (m_RpTCB.ThisData.BuildingID == (int)DataType.DeepDisplacement)
                     tbName = m_RpCurrentPointNode.Text + "-" + tbName;
 
                 if (m_RpCurrentBuildingLayerNode == null)

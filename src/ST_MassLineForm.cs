@@ -410,7 +410,7 @@ namespace Settlement10x
 				fcof =1;
                 // A year-based date axis counted from day 0 has longer labels, so the rotated date
                 // text is given 1.5 times the space.
-                if (m_MapParameters.LineMapCfg.ThisCfg.m_iMapNoteDateType == (int)ST_MapLineCfg.DateNoteType.Yer && m_MapParameters.LineMapCfg.ThisCfg.m_iMapNoteDateIntever == (int)ST_MapLineCfg.YearIntervel.FromDay0)
+                if (m_MapParameters.LineMapCfg.ThisCfg.m_iMapNoteDateType == (int)ST_MapLineCfg.DateNoteType.Year && m_MapParameters.LineMapCfg.ThisCfg.m_iMapNoteDateIntever == (int)ST_MapLineCfg.YearIntervel.FromDay0)
 					fcof = 1.5;
 				m_pFun.SetFont(m_MapParameters.LineMapCfg.ThisCfg.m_cOtherFontName,m_MapParameters.LineMapCfg.ThisCfg.m_iOtherFontSize);
 				m_pFun.m_fontSize = m_MapParameters.Canvas.MeasureString(".1999.99.99.",m_pFun.m_font);

@@ -473,7 +473,7 @@ namespace Settlement10x
             {
                 m_iTimeUnit = m_pFun.GetDateTimeUnit(m_cTCB.BuildingTimesDate);
                 m_pSysconfig = m_pCommonMessage.CurrentProject.Cfg;
-                m_pLineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, (int)TPointFunctions.TLINEMAP, m_iMapType);
+                m_pLineMapCfg = m_pFun.GetALineMapCfg(m_pSysconfig, (int)DataType.WaterLevel, m_iMapType);
             }
             // Refreshes the current building, layer and line map configuration on every form paint
             // before checking the node.

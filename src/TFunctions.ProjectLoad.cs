@@ -859,7 +859,7 @@ namespace Settlement10x
 
             while (pB != null)
             {
-                if (pB.ThisData.BuildingID != eBuildingLevel.bID_MultiBuilding && pB.ThisData.BuildingID != eBuildingLevel.bID_MultiMuBan)
+                if (pB.ThisData.BuildingID != eBuildingLevel.bID_MultiBuilding && pB.ThisData.BuildingID != eBuildingLevel.bID_MultiPit)
                     ReSetBuildingsWarnings(cPjs, pB);
                 else
                 {
@@ -900,7 +900,7 @@ namespace Settlement10x
                 pB = pStP.BNext;
                 while (pB != null)
                 {
-                    if (pB.ThisData.BuildingID != eBuildingLevel.bID_MultiBuilding && pB.ThisData.BuildingID != eBuildingLevel.bID_MultiMuBan)
+                    if (pB.ThisData.BuildingID != eBuildingLevel.bID_MultiBuilding && pB.ThisData.BuildingID != eBuildingLevel.bID_MultiPit)
                         ReCalculatDays(pB);
                     else
                     {

@@ -755,13 +755,13 @@ namespace Settlement10x
             }
             if (cTpm == null) return sBuildingName;
 
-            if (cTpm.ThisData.BuildingID == (int)SetBuildingType.BT_LayerHorz
-                || cTpm.ThisData.BuildingID == (int)SetBuildingType.BT_LayerVertOnGround)
+            if (cTpm.ThisData.BuildingID == (int)SetBuildingType.BT_LayeredBuilding
+                || cTpm.ThisData.BuildingID == (int)SetBuildingType.BT_LayeredPit)
             {
                 cLB = cTpm.NextLayers;
                 for (; cLB != null; cLB = cLB.BNext)
                 {
-                    if (cLB.ThisData.BuildingID == (int)SetBuildingType.BT_List)
+                    if (cLB.ThisData.BuildingID == (int)SetBuildingType.BT_SettlementLayer)
                     {
                         cSP = cLB.SNext;
                         for (; cSP != null; cSP = cSP.Next)
@@ -838,8 +838,8 @@ namespace Settlement10x
                 // 11 shows only layered buildings.
                 if (iKey == (int)CurveMapType.cmt_None
                         || (iKey == 13 && cBui.ThisData.BuildingID < 4)
-                        || (iKey == 11 && (cBui.ThisData.BuildingID == (int)SetBuildingType.BT_LayerHorz
-                                           || cBui.ThisData.BuildingID == (int)SetBuildingType.BT_LayerVertOnGround)))
+                        || (iKey == 11 && (cBui.ThisData.BuildingID == (int)SetBuildingType.BT_LayeredBuilding
+                                           || cBui.ThisData.BuildingID == (int)SetBuildingType.BT_LayeredPit)))
                 {
 
                     tempNode = new TreeNode(FromBytesToString(cBui.ThisData.BuildingName));
@@ -852,8 +852,8 @@ namespace Settlement10x
                     if (Math.Abs(cBui.ThisData.Checked) < 5 || Math.Abs(cBui.ThisData.Checked) > 7)
                         cBui.ThisData.Checked = 5;
                     tempNode.StateImageIndex = cBui.ThisData.Checked;
-                    if (cBui.ThisData.BuildingID == (int)SetBuildingType.BT_LayerHorz
-                        || cBui.ThisData.BuildingID == (int)SetBuildingType.BT_LayerVertOnGround)
+                    if (cBui.ThisData.BuildingID == (int)SetBuildingType.BT_LayeredBuilding
+                        || cBui.ThisData.BuildingID == (int)SetBuildingType.BT_LayeredPit)
                     {//多层建筑物
                         BuildALayersProject(tempNode, cBui, iKey);
                     }
