@@ -92,7 +92,7 @@ namespace Settlement10x
 
                     reg = RegressY0[FunctionsN] - TempPoint.ThisData.H;
 
-                    #region  cvbncvb
+                    #region  偏导数
                     try
                     {
                         min = Math.Log(Apower);
