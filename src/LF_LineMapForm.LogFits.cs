@@ -761,13 +761,11 @@ namespace Settlement10x
                 arrParamaters[2] = arrParamaters[2] + m_fNormalA[3, 1 + 4];
                 arrParamaters[3] = arrParamaters[3] + m_fNormalA[4, 1 + 4];
 
-                // Convergence here compares each correction with the previous one rather than with
-                // zero. old_arrEquation starts at zero, so the first pass converges only when the
-                // corrections themselves are small.
-                if (Math.Abs(old_arrEquation[1] - m_fNormalA[1, 1 + 4]) < 0.0001 &&
-                    Math.Abs(old_arrEquation[2] - m_fNormalA[2, 1 + 4]) < 0.001 &&
-                    Math.Abs(old_arrEquation[3] - m_fNormalA[3, 1 + 4]) < 0.001 &&
-                    Math.Abs(old_arrEquation[4] - m_fNormalA[4, 1 + 4]) < 0.0001)
+                // The fit has converged when every correction of this pass is small.
+                if (Math.Abs(m_fNormalA[1, 1 + 4]) < 0.0001 &&
+                    Math.Abs(m_fNormalA[2, 1 + 4]) < 0.001 &&
+                    Math.Abs(m_fNormalA[3, 1 + 4]) < 0.001 &&
+                    Math.Abs(m_fNormalA[4, 1 + 4]) < 0.0001)
                     break;
                 // This saves this pass's corrections for the next comparison. Index 0 is copied
                 // too but never compared.
