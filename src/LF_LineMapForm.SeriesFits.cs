@@ -113,8 +113,8 @@ namespace Settlement10x
 				c [1]=c [1]+ m_fNormalA [2,4];
 				c [2]=c [2]+ m_fNormalA [3,4];
             //判断收敛情况
-				if((Math.Abs(xxm [1]-m_fNormalA [1,4])<0.0001)&&(Math.Abs(xxm [2]-m_fNormalA [2,4])<0.001)&&
-					(Math.Abs(xxm [3]-m_fNormalA [3,4])<0.001))
+				if((Math.Abs(m_fNormalA [1,4])<0.0001)&&(Math.Abs(m_fNormalA [2,4])<0.001)&&
+					(Math.Abs(m_fNormalA [3,4])<0.001))
 				{
 					break ;
 				}
