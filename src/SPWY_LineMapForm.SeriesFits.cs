@@ -105,11 +105,10 @@ namespace Settlement10x
                 fAARegress[0] = fAARegress[0] + m_fNormalA[1, 4];
                 fAARegress[1] = fAARegress[1] + m_fNormalA[2, 4];
                 fAARegress[2] = fAARegress[2] + m_fNormalA[3, 4];
-                // Converges when each correction changes by less than its tolerance from the
-                // previous pass; XXBS holds the corrections of the last pass for this comparison.
-                if (Math.Abs(XXBS[1] - m_fNormalA[1, 4]) < 0.0001 &&
-                    Math.Abs(XXBS[2] - m_fNormalA[2, 4]) < 0.001 &&
-                    Math.Abs(XXBS[3] - m_fNormalA[3, 4]) < 0.001)
+                // Converges when each correction of this pass is smaller than its tolerance.
+                if (Math.Abs(m_fNormalA[1, 4]) < 0.0001 &&
+                    Math.Abs(m_fNormalA[2, 4]) < 0.001 &&
+                    Math.Abs(m_fNormalA[3, 4]) < 0.001)
                 {
                     break;
                 }
