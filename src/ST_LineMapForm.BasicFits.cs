@@ -792,8 +792,7 @@ namespace Settlement10x
             B[1] = n;
             B[2] = RegressY0[FunctionsN];
             B[3] = RegressX0[FunctionsN];
-            // YN keeps the previous pass's step. The stop test compares successive steps instead
-            // of requiring each step to be near zero.
+            // YN keeps the previous pass's step.
             for (i = 0; i < 5; i++)
                 YN[i] = 0;
             // Damped Gauss-Newton on H = B2 - B0 exp(B1 / (t + B3)), fitting all four parameters.
@@ -849,9 +848,8 @@ namespace Settlement10x
                 B[1] = B[1] + m_fNormalA[2, 5];
                 B[2] = B[2] + m_fNormalA[3, 5];
                 B[3] = B[3] + m_fNormalA[4, 5];
-                // The fit stops once each step differs from the previous step by less than its
-                // tolerance. A steady nonzero drift therefore also counts as converged.
-                if (Math.Abs(YN[1] - m_fNormalA[1, 5]) < 0.001 && Math.Abs(YN[2] - m_fNormalA[2, 5]) < 0.001 && Math.Abs(YN[3] - m_fNormalA[3, 5]) < 0.01 && Math.Abs(YN[4] - m_fNormalA[4, 5]) < 0.1)
+                // The fit stops once each step is smaller than its tolerance.
+                if (Math.Abs(m_fNormalA[1, 5]) < 0.001 && Math.Abs(m_fNormalA[2, 5]) < 0.001 && Math.Abs(m_fNormalA[3, 5]) < 0.01 && Math.Abs(m_fNormalA[4, 5]) < 0.1)
                 {
                     break;
                 }
