@@ -134,13 +134,12 @@ namespace Settlement10x
 				fFpLast[2]+=this.m_fNormalA[3,5];
 				fFpLast[3]+=this.m_fNormalA[4,5];
 
-				// Convergence here compares this step with the previous step, not the step with
-				// zero. The loop stops once successive corrections differ by less than each
+				// The loop stops once every correction of this step is smaller than its
 				// tolerance.
-				if (Math.Abs(fFpOldA[1]-this.m_fNormalA[1,5])<0.001 &&
-					Math.Abs(fFpOldA[2]-this.m_fNormalA[2,5])<0.01 &&
-					Math.Abs(fFpOldA[3]-this.m_fNormalA[3,5])<0.01 &&
-					Math.Abs(fFpOldA[4]-this.m_fNormalA[4,5])<0.1)
+				if (Math.Abs(this.m_fNormalA[1,5])<0.001 &&
+					Math.Abs(this.m_fNormalA[2,5])<0.01 &&
+					Math.Abs(this.m_fNormalA[3,5])<0.01 &&
+					Math.Abs(this.m_fNormalA[4,5])<0.1)
 				{
 					break;
 				}
