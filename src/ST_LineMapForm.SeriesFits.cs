@@ -195,8 +195,7 @@ namespace Settlement10x
             A[1] = v;
             A[2] = RegressY0[FunctionsN];
             A[3] = RegressX0[FunctionsN];
-            // X keeps the previous pass's corrections. Here convergence means the corrections have
-            // stopped changing, not that they have become small.
+            // X keeps the previous pass's corrections.
             for (j = 0; j < 5; j++) X[j] = 0;
             for (i = 0; i < 1501; i++)
             {
@@ -240,9 +239,9 @@ namespace Settlement10x
                 A[1] = A[1] + m_fNormalA[2, 5];
                 A[2] = A[2] + m_fNormalA[3, 5];
                 A[3] = A[3] + m_fNormalA[4, 5];
-                // The tolerances are looser than in RegressFunctions10 because this test compares
-                // successive corrections rather than their size.
-                if (Math.Abs(X[1] - m_fNormalA[1, 5]) < 0.0001 && Math.Abs(X[2] - m_fNormalA[2, 5]) < 0.001 && Math.Abs(X[3] - m_fNormalA[3, 5]) < 0.001 && Math.Abs(X[4] - m_fNormalA[4, 5]) < 0.0001) break;
+                // Converged once every correction is smaller than its tolerance; the tolerances are
+                // looser than in RegressFunctions10.
+                if (Math.Abs(m_fNormalA[1, 5]) < 0.0001 && Math.Abs(m_fNormalA[2, 5]) < 0.001 && Math.Abs(m_fNormalA[3, 5]) < 0.001 && Math.Abs(m_fNormalA[4, 5]) < 0.0001) break;
                 for (j = 0; j < 5; j++) X[j] = m_fNormalA[j, 5];
             }
             if (i > 1500) return;
@@ -375,7 +374,7 @@ namespace Settlement10x
                 A[0] = A[0] + m_fNormalA[1, 4];
                 A[1] = A[1] + m_fNormalA[2, 4];
                 A[2] = A[2] + m_fNormalA[3, 4];
-                if (Math.Abs(X[1] - m_fNormalA[1, 4]) < 0.0001 && Math.Abs(X[2] - m_fNormalA[2, 4]) < 0.001 && Math.Abs(X[3] - m_fNormalA[3, 4]) < 0.001) break;
+                if (Math.Abs(m_fNormalA[1, 4]) < 0.0001 && Math.Abs(m_fNormalA[2, 4]) < 0.001 && Math.Abs(m_fNormalA[3, 4]) < 0.001) break;
                 for (j = 0; j < 5; j++) X[j] = m_fNormalA[j, 4];
             }
             if (i > 1500) return;
