@@ -545,8 +545,6 @@ namespace Settlement10x
             fPara0[2] = this.RegressY0[FunctionsN];
             fPara0[3] = this.RegressX0[FunctionsN];
 
-            // The previous step starts at zero, so the first pass converges only if its own step
-            // is already tiny.
             for (k = 0; k < 5; k++)
             {
                 fLastPara[k] = 0.0;
@@ -615,12 +613,11 @@ namespace Settlement10x
                 fPara0[2] = fPara0[2] + this.m_fNormalA[3, 5];
                 fPara0[3] = fPara0[3] + this.m_fNormalA[4, 5];
 
-                // Unlike the other models, convergence compares this step with the previous one.
-                // The loop stops when the step sizes settle, even if they are not small.
-                if (System.Math.Abs(fLastPara[1] - this.m_fNormalA[1, 5]) < 0.001
-                    && System.Math.Abs(fLastPara[2] - this.m_fNormalA[2, 5]) < 0.001
-                    && System.Math.Abs(fLastPara[3] - this.m_fNormalA[3, 5]) < 0.01
-                    && System.Math.Abs(fLastPara[4] - this.m_fNormalA[4, 5]) < 0.1)
+                // The loop stops when every step is smaller than its tolerance.
+                if (System.Math.Abs(this.m_fNormalA[1, 5]) < 0.001
+                    && System.Math.Abs(this.m_fNormalA[2, 5]) < 0.001
+                    && System.Math.Abs(this.m_fNormalA[3, 5]) < 0.01
+                    && System.Math.Abs(this.m_fNormalA[4, 5]) < 0.1)
                 {
                     break;
                 }
@@ -848,12 +845,12 @@ namespace Settlement10x
                 fPara0[2] = fPara0[2] + this.m_fNormalA[3, 5];
                 fPara0[3] = fPara0[3] + this.m_fNormalA[4, 5];
 
-                // Convergence compares successive steps, with looser limits on b and a than in
+                // Convergence tests the size of each step, with looser limits on b and a than in
                 // RegressFunctions4.
-                if (System.Math.Abs(fLastPara[1] - this.m_fNormalA[1, 5]) < 0.001
-                    && System.Math.Abs(fLastPara[2] - this.m_fNormalA[2, 5]) < 0.01
-                    && System.Math.Abs(fLastPara[3] - this.m_fNormalA[3, 5]) < 0.01
-                    && System.Math.Abs(fLastPara[4] - this.m_fNormalA[4, 5]) < 0.1)
+                if (System.Math.Abs(this.m_fNormalA[1, 5]) < 0.001
+                    && System.Math.Abs(this.m_fNormalA[2, 5]) < 0.01
+                    && System.Math.Abs(this.m_fNormalA[3, 5]) < 0.01
+                    && System.Math.Abs(this.m_fNormalA[4, 5]) < 0.1)
                 {
                     break;
                 }
