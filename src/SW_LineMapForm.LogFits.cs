@@ -905,8 +905,7 @@ namespace Settlement10x
             fParamaters[3] = RegressX0[FunctionsN];
 
 
-            // O holds the previous pass's corrections for the convergence test. Starting it at
-            // zero makes the first test compare the corrections against zero.
+            // O holds the previous pass's corrections.
             for (Obs = 0; Obs < 5; Obs++)
                 O[Obs] = 0;
 
@@ -974,13 +973,11 @@ namespace Settlement10x
                 fParamaters[3] = fParamaters[3] + m_fNormalA[4, 5];
 
 
-                // Unlike the other models, this one stops when the corrections stop changing
-                // between passes, not when they reach zero. A steady step therefore also counts as
-                // converged.
-                if ((Math.Abs(O[1] - m_fNormalA[1, 5]) < 0.0001) &&
-                    (Math.Abs(O[2] - m_fNormalA[2, 5]) < 0.001) &&
-                    (Math.Abs(O[3] - m_fNormalA[3, 5]) < 0.001) &&
-                    (Math.Abs(O[4] - m_fNormalA[4, 5]) < 0.0001))
+                // The fit stops when every correction of this pass is smaller than its tolerance.
+                if ((Math.Abs(m_fNormalA[1, 5]) < 0.0001) &&
+                    (Math.Abs(m_fNormalA[2, 5]) < 0.001) &&
+                    (Math.Abs(m_fNormalA[3, 5]) < 0.001) &&
+                    (Math.Abs(m_fNormalA[4, 5]) < 0.0001))
                 {
                     break;
                 }
