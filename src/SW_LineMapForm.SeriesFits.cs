@@ -105,9 +105,8 @@ namespace Settlement10x
                 ss[1] = ss[1] + m_fNormalA[2, 4];
                 ss[2] = ss[2] + m_fNormalA[3, 4];
 
-                // a keeps the previous corrections, so convergence means two successive steps
-                // agree, not that a step is small.
-                if (Math.Abs(a[1] - m_fNormalA[1, 4]) < 0.0001 && Math.Abs(a[2] - m_fNormalA[2, 4]) < 0.001 && Math.Abs(a[3] - m_fNormalA[3, 4]) < 0.001)
+                // Convergence means every correction of this step is smaller than its tolerance.
+                if (Math.Abs(m_fNormalA[1, 4]) < 0.0001 && Math.Abs(m_fNormalA[2, 4]) < 0.001 && Math.Abs(m_fNormalA[3, 4]) < 0.001)
                     break;
                 for (i = 0; i < 5; i++) a[i] = m_fNormalA[i, 4];
             }
