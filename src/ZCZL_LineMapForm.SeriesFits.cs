@@ -393,9 +393,9 @@ namespace Settlement10x
                 dX[0] += m_fNormalA[1, 4];
                 dX[1] += m_fNormalA[2, 4];
                 dX[2] += m_fNormalA[3, 4];
-                if (Math.Abs(m1[1] - m_fNormalA[1, 4]) < 0.0001
-                 && Math.Abs(m1[2] - m_fNormalA[2, 4]) < 0.001
-                 && Math.Abs(m1[3] - m_fNormalA[3, 4]) < 0.001)
+                if (Math.Abs(m_fNormalA[1, 4]) < 0.0001
+                 && Math.Abs(m_fNormalA[2, 4]) < 0.001
+                 && Math.Abs(m_fNormalA[3, 4]) < 0.001)
                 {
                     break;
                 }
