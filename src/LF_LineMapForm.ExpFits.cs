@@ -413,7 +413,6 @@ public partial class LF_LineMapForm : Form
     {
         double[] parameters_m = new double[4];
         double[] tempParameters_m = new double[5];
-        double[] tempParameters_m2 = new double[5];
         m_fFunctionsParamaters[FunctionsN, 0] = 0.0;
         if (m_iRegressPointsNo < 4)
         {
@@ -448,10 +447,6 @@ public partial class LF_LineMapForm : Form
         parameters_m[2] = RegressY0[FunctionsN];
         parameters_m[3] = RegressX0[FunctionsN];
         int i;
-        for (i = 0; i < 5; i++)
-        {
-            tempParameters_m2[i] = 0.0;
-        }
         for (i = 0; i < 1501; i++)
         {
             for (int j = 0; j < 7; j++)
@@ -514,10 +509,6 @@ public partial class LF_LineMapForm : Form
             if (Math.Abs(m_fNormalA[1, 5]) < 0.001 && Math.Abs(m_fNormalA[2, 5]) < 0.001 && Math.Abs(m_fNormalA[3, 5]) < 0.01 && Math.Abs(m_fNormalA[4, 5]) < 0.1)
             {
                 break;
-            }
-            for (int j = 0; j < 5; j++)
-            {
-                tempParameters_m2[j] = m_fNormalA[j, 5];
             }
         }        
         if (i > 1500)
@@ -603,7 +594,6 @@ public partial class LF_LineMapForm : Form
     {
         double[] parameters_m = new double[4];
         double[] tempParameters_m = new double[5];
-        double[] tempParameters_m2 = new double[5];
         m_fFunctionsParamaters[FunctionsN, 0] = 0.0;
         if (m_iRegressPointsNo < 4)
         {
@@ -648,10 +638,6 @@ public partial class LF_LineMapForm : Form
         parameters_m[2] = BX;
         parameters_m[3] = RegressY0[FunctionsN];
         int i;
-        for (i = 0; i < 5; i++)
-        {
-            tempParameters_m2[i] = 0.0;
-        }
         // Limit of 501 steps; 501 after the loop means no convergence.
         for (i = 0; i < 501; i++)
         {
@@ -711,10 +697,6 @@ public partial class LF_LineMapForm : Form
             if (Math.Abs(m_fNormalA[1, 5]) < 0.001 && Math.Abs(m_fNormalA[2, 5]) < 0.01 && Math.Abs(m_fNormalA[3, 5]) < 0.01 && Math.Abs(m_fNormalA[4, 5]) < 0.1)
             {
                 break;
-            }
-            for (int j = 0; j < 5; j++)
-            {
-                tempParameters_m2[j] = m_fNormalA[j, 5];
             }
         }        
         if (i > 500)

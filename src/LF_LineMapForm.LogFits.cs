@@ -671,7 +671,6 @@ namespace Settlement10x
             double x, y, a, b;
             double[] arrParamaters = new double[4];
             double[] arrEquation = new double[5];
-            double[] old_arrEquation = new double[5];
             m_fFunctionsParamaters[FunctionsN, 0] = 0;
             if (m_iRegressPointsNo < 4)
                 return;
@@ -707,8 +706,6 @@ namespace Settlement10x
             arrParamaters[1] = y;
             arrParamaters[2] = RegressY0[FunctionsN];
             arrParamaters[3] = RegressX0[FunctionsN];
-            for (j = 0; j < 5; j++)
-                old_arrEquation[j] = 0;
 
             int iSize = 1500;
             for (i = 0; i <= iSize; i++)      // 超过1500次则停止拟合
@@ -767,10 +764,6 @@ namespace Settlement10x
                     Math.Abs(m_fNormalA[3, 1 + 4]) < 0.001 &&
                     Math.Abs(m_fNormalA[4, 1 + 4]) < 0.0001)
                     break;
-                // This saves this pass's corrections for the next comparison. Index 0 is copied
-                // too but never compared.
-                for (j = 0; j < 5; j++)
-                    old_arrEquation[j] = m_fNormalA[j, 1 + 4];
             }
             if (i > iSize)
                 return;

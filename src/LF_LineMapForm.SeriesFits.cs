@@ -16,7 +16,6 @@ namespace Settlement10x
          double x,y;
          double []c=new double[4];
          double []xx=new double[5];
-         double []xxm=new double[5];
 
         
          //依据测点数目,计算(偶数)时间和位移
@@ -60,8 +59,6 @@ namespace Settlement10x
          c[0]=Math.Exp(x);
          c[1]=y;
          c[2]=0.0;
-         for(j=0;j<5;j++)
-             xxm[j]=0.0;
 
          //迭代运算
          for(i=0;i<1500+1;i++)
@@ -118,8 +115,6 @@ namespace Settlement10x
 				{
 					break ;
 				}
-				for(j=0;j<5;j++)
-					xxm [j]=m_fNormalA [j,4];
 			}
          // i reaches 1501 only when the loop ends without convergence.
          if(i>1500)

@@ -391,7 +391,6 @@ namespace Settlement10x
 
             double[] L = new double[4];
             double[] tmpF = new double[5];
-            double[] tmpF1 = new double[5];
             int i, j, k;
             double L1, L2, L3, L4, L5;
             double C1, C2, DF1, DF2, XF1, YF1;
@@ -425,7 +424,6 @@ namespace Settlement10x
             for (j = 0; j <= 4; j++)
             {
                 tmpF[j] = 0;
-                tmpF1[j] = 0;
             }
 
             for (k = 0; k <= 1500; k++)
@@ -482,8 +480,6 @@ namespace Settlement10x
                 if ((System.Math.Abs(this.m_fNormalA[1, 5]) < 0.001) && (System.Math.Abs(this.m_fNormalA[2, 5]) < 0.001)
                  && (System.Math.Abs(this.m_fNormalA[3, 5]) < 0.01) && (System.Math.Abs(this.m_fNormalA[4, 5]) < 0.1))
                     break;
-                for (j = 0; j <= 4; j++)
-                    tmpF1[j] = this.m_fNormalA[j, 5];
             }
 
             // The value 1501 means the corrections never became small. In that case no parameters
@@ -566,7 +562,6 @@ namespace Settlement10x
 
             double[] L = new double[4];
             double[] tmpF = new double[5];
-            double[] tmpF1 = new double[5];
             int i, j, k;
             double L1, L2, L3, L4, L5;
             double C1, C2, DF1, DF2, XF1, YF1;
@@ -602,7 +597,6 @@ namespace Settlement10x
             for (j = 0; j <= 4; j++)
             {
                 tmpF[j] = 0;
-                tmpF1[j] = 0;
             }
 
             for (k = 0; k <= 500; k++)
@@ -657,8 +651,6 @@ namespace Settlement10x
                 if ((System.Math.Abs(this.m_fNormalA[1, 5]) < 0.001) && (System.Math.Abs(this.m_fNormalA[2, 5]) < 0.01)
                  && (System.Math.Abs(this.m_fNormalA[3, 5]) < 0.01) && (System.Math.Abs(this.m_fNormalA[4, 5]) < 0.1))
                     break;
-                for (j = 0; j <= 4; j++)
-                    tmpF1[j] = this.m_fNormalA[j, 5];
             }
             if (k > 500) return;
 

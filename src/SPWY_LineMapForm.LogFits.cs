@@ -577,7 +577,6 @@ namespace Settlement10x
             double wtf, wtH, d;
             double[] x = new double[4];
             double[] dQd = new double[5];
-            double[] px = new double[5];
             m_fFunctionsParamaters[FunctionsN, 0] = 0;
             // This model has 4 parameters (a, b, c, x0), so it needs at least 4 points.
             if (m_iRegressPointsNo < 4) return;
@@ -609,7 +608,6 @@ namespace Settlement10x
 
             x[2] = RegressY0[FunctionsN];
             x[3] = RegressX0[FunctionsN];
-            for (i = 0; i < 5; i++) px[i] = 0;
             // This is Gauss-Newton on H = c - a*t*e^(b*t), over 4 unknowns.
             for (k = 0; k < 1501; k++)
             {
@@ -664,7 +662,6 @@ namespace Settlement10x
                 {
                     break;
                 }
-                for (i = 0; i < 5; i++) px[i] = m_fNormalA[i, 5];
             }
             if (k > 1500) return;
             m_fFunctionsParamaters[FunctionsN, 1] = x[0];

@@ -15,7 +15,7 @@ namespace Settlement10x
             int I, J, K;
             double tempH, tempTime, TempA2, TempA3;
             double[] fAARegress = new double[4];
-            double[] XXB = new double[5], XXBS = new double[5];
+            double[] XXB = new double[5];
 
             m_fFunctionsParamaters[FunctionsN, 0] = 0;
 
@@ -54,7 +54,6 @@ namespace Settlement10x
             fAARegress[1] = tempH;
             fAARegress[2] = 0;
 
-            for (I = 0; I < 5; I++) XXBS[I] = 0;
             // Gauss-Newton refinement of y = a*(1 - e^(b*t')) with t' = t + c, at most 1501
             // passes; the linear fit above only supplies the starting a and b.
             for (J = 0; J < 1501; J++)
@@ -112,7 +111,6 @@ namespace Settlement10x
                 {
                     break;
                 }
-                for (I=0; I<5; I++) XXBS[I] = m_fNormalA[I,4];
             }
             // J reaches 1501 only when the loop ran out without converging, and then the fit is
             // not stored.

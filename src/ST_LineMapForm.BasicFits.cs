@@ -765,7 +765,6 @@ namespace Settlement10x
             double m, n, k1, xySpan, Xi;
             double[] B = new double[4];
             double[] X = new double[5];
-            double[] YN = new double[5];
             m_fFunctionsParamaters[FunctionsN, 0] = 0;
             if (m_iRegressPointsNo < 4)
                 return;
@@ -792,9 +791,6 @@ namespace Settlement10x
             B[1] = n;
             B[2] = RegressY0[FunctionsN];
             B[3] = RegressX0[FunctionsN];
-            // YN keeps the previous pass's step.
-            for (i = 0; i < 5; i++)
-                YN[i] = 0;
             // Damped Gauss-Newton on H = B2 - B0 exp(B1 / (t + B3)), fitting all four parameters.
             for (i = 0; i < 1501; i++)
             {
@@ -853,9 +849,6 @@ namespace Settlement10x
                 {
                     break;
                 }
-                else
-                    for (j = 0; j < 5; j++)
-                        YN[j] = m_fNormalA[j, 5];
             }
             if (i > 1500)
                 return;

@@ -12,7 +12,6 @@ namespace Settlement10x
 
 			double[] fFpLast = new double[4];
 			double[] fFpNewA = new double[5];
-			double[] fFpOldA = new double[5];
 
 			double fX,fY,fS,fF,fE,fRMSE,fX0;
 			TSettlementPointData pDataLocal;
@@ -67,8 +66,6 @@ namespace Settlement10x
 
 			fFpLast[2]=fY;
 			fFpLast[3]=this.RegressY0[FunctionsN];
-
-			for(i=0;i<5;i++) fFpOldA[i]=0.0f;
 
 			// The loop ends with n = 501 only if no step met the convergence test. The check after
 			// the loop relies on that value.
@@ -143,8 +140,6 @@ namespace Settlement10x
 				{
 					break;
 				}
-
-				for(i=0;i<5;i++) fFpOldA[i]=this.m_fNormalA[i,5];
 			}
 
 			// Iteration limit reached without convergence, so the previous results for this curve

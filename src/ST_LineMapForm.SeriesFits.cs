@@ -166,7 +166,6 @@ namespace Settlement10x
             double u, v, w, KK;
             double[] A = new double[4];
             double[] F = new double[5];
-            double[] X = new double[5];
             m_fFunctionsParamaters[FunctionsN, 0] = 0.0;
             if (m_iRegressPointsNo < 4) return; // 观测值点数太少
             // 求各个参数的初值
@@ -195,8 +194,6 @@ namespace Settlement10x
             A[1] = v;
             A[2] = RegressY0[FunctionsN];
             A[3] = RegressX0[FunctionsN];
-            // X keeps the previous pass's corrections.
-            for (j = 0; j < 5; j++) X[j] = 0;
             for (i = 0; i < 1501; i++)
             {
                 for (j = 0; j < 7; j++)
@@ -242,7 +239,6 @@ namespace Settlement10x
                 // Converged once every correction is smaller than its tolerance; the tolerances are
                 // looser than in RegressFunctions10.
                 if (Math.Abs(m_fNormalA[1, 5]) < 0.0001 && Math.Abs(m_fNormalA[2, 5]) < 0.001 && Math.Abs(m_fNormalA[3, 5]) < 0.001 && Math.Abs(m_fNormalA[4, 5]) < 0.0001) break;
-                for (j = 0; j < 5; j++) X[j] = m_fNormalA[j, 5];
             }
             if (i > 1500) return;
 
@@ -303,7 +299,6 @@ namespace Settlement10x
             double u, v, w, KK;
             double[] A = new double[4];
             double[] F = new double[5];
-            double[] X = new double[5];
             m_fFunctionsParamaters[FunctionsN, 0] = 0.0;
             // This curve has only three parameters, so three readings are enough.
             if (m_iRegressPointsNo < 3) return; // 观测值点数太少
@@ -335,7 +330,6 @@ namespace Settlement10x
             A[1] = v;
             // A[2] is the time offset here. The asymptote is A[0], and RegressY0 stays at 0.
             A[2] = 0;
-            for (j = 0; j < 5; j++) X[j] = 0;
             for (i = 0; i < 1501; i++)
             {
                 for (j = 0; j < 7; j++)
@@ -375,7 +369,6 @@ namespace Settlement10x
                 A[1] = A[1] + m_fNormalA[2, 4];
                 A[2] = A[2] + m_fNormalA[3, 4];
                 if (Math.Abs(m_fNormalA[1, 4]) < 0.0001 && Math.Abs(m_fNormalA[2, 4]) < 0.001 && Math.Abs(m_fNormalA[3, 4]) < 0.001) break;
-                for (j = 0; j < 5; j++) X[j] = m_fNormalA[j, 4];
             }
             if (i > 1500) return;
 

@@ -504,7 +504,6 @@ namespace Settlement10x
             double fTemp1, fTemp2, fTempD, fTempS, fKK;
             double[] fPara0 = new double[4];
             double[] fPara = new double[5];
-            double[] fLastPara = new double[5];
 
             this.m_fFunctionsParamaters[FunctionsN, 0] = 0.0;
 
@@ -544,11 +543,6 @@ namespace Settlement10x
             fPara0[1] = fY;
             fPara0[2] = this.RegressY0[FunctionsN];
             fPara0[3] = this.RegressX0[FunctionsN];
-
-            for (k = 0; k < 5; k++)
-            {
-                fLastPara[k] = 0.0;
-            }
 
             for (i = 0; i < 1501; i++)
             {
@@ -620,12 +614,6 @@ namespace Settlement10x
                     && System.Math.Abs(this.m_fNormalA[4, 5]) < 0.1)
                 {
                     break;
-                }
-
-                // Saves the whole column 5, including unused slot 0, for the next comparison.
-                for (k = 0; k < 5; k++)
-                {
-                    fLastPara[k] = this.m_fNormalA[k, 5];
                 }
             }
 
@@ -725,7 +713,6 @@ namespace Settlement10x
             double fTemp1, fTemp2, fTempD, fTempS, fKK;
             double[] fPara0 = new double[4];
             double[] fPara = new double[5];
-            double[] fLastPara = new double[5];
 
             this.m_fFunctionsParamaters[FunctionsN, 0] = 0.0;
 
@@ -776,11 +763,6 @@ namespace Settlement10x
             }
             fPara0[2] = fY;
             fPara0[3] = this.RegressY0[FunctionsN];
-
-            for (k = 0; k < 5; k++)
-            {
-                fLastPara[k] = 0.0;
-            }
 
             // At most 501 passes. If it never converges, the loop leaves i = 501.
             for (i = 0; i < 501; i++)
@@ -853,11 +835,6 @@ namespace Settlement10x
                     && System.Math.Abs(this.m_fNormalA[4, 5]) < 0.1)
                 {
                     break;
-                }
-
-                for (k = 0; k < 5; k++)
-                {
-                    fLastPara[k] = this.m_fNormalA[k, 5];
                 }
             }
 

@@ -857,7 +857,6 @@ namespace Settlement10x
             double Apower, min, reg, regsx;
             double[] fParamaters = new double[4];
             double[] L = new double[5];
-            double[] O = new double[5];
 
 
             m_fFunctionsParamaters[FunctionsN, 0] = 0;
@@ -903,11 +902,6 @@ namespace Settlement10x
 
             fParamaters[2] = RegressY0[FunctionsN];
             fParamaters[3] = RegressX0[FunctionsN];
-
-
-            // O holds the previous pass's corrections.
-            for (Obs = 0; Obs < 5; Obs++)
-                O[Obs] = 0;
 
 
             for (Col = 0; Col <= 1500; Col++)
@@ -981,11 +975,6 @@ namespace Settlement10x
                 {
                     break;
                 }
-
-                // Row 0 is copied as well. It is not part of the equations, and O[0] is never
-                // tested.
-                for (Unknown = 0; Unknown < 5; Unknown++)
-                    O[Unknown] = m_fNormalA[Unknown, 5];
             }
 
             if (Col > 1500)

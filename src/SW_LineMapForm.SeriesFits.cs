@@ -21,7 +21,6 @@ namespace Settlement10x
             double dx, dy, A, B, C, x1, x2, y1, y2;
             double[] ss = new double[4];
             double[] b = new double[5];
-            double[] a = new double[5];
 
             m_fFunctionsParamaters[FunctionsN, 0] = 0;
             if (m_iRegressPointsNo < 3) return;
@@ -60,7 +59,6 @@ namespace Settlement10x
             ss[0] = Math.Exp(dx);
             ss[1] = dy;
             ss[2] = 0;
-            for (j = 0; j < 5; j++) a[j] = 0;
             for (k = 0; k <= 1500; k++)
             {
                 for (i = 0; i < 7; i++) for (j = 0; j < 7; j++) m_fNormalA[i, j] = 0;
@@ -108,7 +106,6 @@ namespace Settlement10x
                 // Convergence means every correction of this step is smaller than its tolerance.
                 if (Math.Abs(m_fNormalA[1, 4]) < 0.0001 && Math.Abs(m_fNormalA[2, 4]) < 0.001 && Math.Abs(m_fNormalA[3, 4]) < 0.001)
                     break;
-                for (i = 0; i < 5; i++) a[i] = m_fNormalA[i, 4];
             }
             // k passes 1500 only when the loop ran out without converging.
             if (k > 1500) return;

@@ -802,7 +802,6 @@ namespace Settlement10x
             double X, Y, Z, dblDetA, PS, PU, a;
             double[] Para = new double[4];
             double[] V = new double[5];
-            double[] AA = new double[5];
 
             m_fFunctionsParamaters[FunctionsN, 0] = 0;
             if (m_iRegressPointsNo < 4) return;  // 数据点太少,不进行回归分析
@@ -832,7 +831,6 @@ namespace Settlement10x
             Para[3] = RegressX0[FunctionsN];
 
             //调用Guass整钱消去法几次,整体消去法原理 
-            for (j = 0; j < 5; j++) AA[j] = 0;
             #region 循环计算
             for (i = 0; i < 1500 + 1; i++) //迭代次数，也可通过指标的偏差判定
             {
@@ -897,7 +895,6 @@ namespace Settlement10x
                 {
                     break; // 结束循环
                 }
-                for (j = 0; j < 5; j++) AA[j] = m_fNormalA[j, 5];
             }
             #endregion
             // If the loop ran out, the refined Y0 and X0 are not stored and the previous origins

@@ -18,7 +18,6 @@ namespace Settlement10x
             int i, j, k;
             double[] Param = new double[4];
             double[] AA = new double[5];
-            double[] OldParam = new double[5];
             double t, s, h, HC, hC;
 
             // The score is cleared first, so every early return leaves this function marked as
@@ -74,11 +73,6 @@ namespace Settlement10x
             Param[2] = s;
             Param[3] = RegressY0[FunctionsN];
 
-
-            //初始化OldParam用來記錄前一次修正量
-
-            for (i = 0; i < 5; i++)
-                OldParam[i] = 0.0;
 
             //最多跑 500次,適合 n=5且起始值利用線性變換法所求出
             for (k = 0; k < 501; k++)
@@ -163,12 +157,6 @@ namespace Settlement10x
                    Math.Abs(m_fNormalA[4, 5]) < 0.1)
                 {
                     break; //小於，修正成功跳出迴圈
-                }
-                else
-                {
-                    for (i = 1; i < 5; i++)
-                        OldParam[i] = m_fNormalA[i, 5]; //前一次修正量等於此次修正後的值
-
                 }
 
             }//end of for 迴圈

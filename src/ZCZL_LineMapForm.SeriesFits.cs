@@ -171,7 +171,6 @@ namespace Settlement10x
             double  t, x, y, z, dA, dB;
             double  []dX = new double[4];
             double  []m = new double[5];
-            double  []m1 = new double[5];
 
             this.m_fFunctionsParamaters[FunctionsN, 0] = 0;
 
@@ -202,7 +201,6 @@ namespace Settlement10x
             dX[2] = this.RegressY0[FunctionsN];
 
             dX[3] = this.RegressX0[FunctionsN];
-            for(k=1;k<5;k++)m1[k]=0;
 
             for (i=0;i<1501;i++)
             {
@@ -256,7 +254,6 @@ namespace Settlement10x
                 {
                     break;    
                 }
-                for (k = 1; k < 5; k++) m1[k] = m_fNormalA[k, 5];
             }
             if (i > 1500) return;
             this.m_fFunctionsParamaters[FunctionsN, 1] = dX[0];
@@ -316,7 +313,6 @@ namespace Settlement10x
             double  t, x, y, z, dA, dB;
             double[] dX = new double[4];
             double[] m = new double[5];
-            double[] m1 = new double[5];
 
             m_fFunctionsParamaters[FunctionsN, 0] = 0;
 
@@ -351,8 +347,6 @@ namespace Settlement10x
             dX[0] = Math.Exp(x);
             dX[1] = y;
             dX[2] = 0;
-
-            for(k=1;k<5;k++)m1[k]=0;
 
             for (i=0;i<1501;i++)
             {
@@ -399,9 +393,6 @@ namespace Settlement10x
                 {
                     break;
                 }
-                // Copies k = 1..4 so that the unused slot 4 follows along. Only slots 1..3 take
-                // part in the convergence test.
-                for (k = 1; k < 5; k++) m1[k] = m_fNormalA[k, 4];
             }
             if (i > 1500) return;
             this.m_fFunctionsParamaters[FunctionsN, 1] = dX[0];
