@@ -348,10 +348,11 @@ namespace Settlement10x
             CopyBytesToBytes(br.ReadBytes(128), cBuilding.ThisData.UseFor);
 
 
-            br.ReadBytes(2);
             cBuilding.ThisData.HaveRotationAngleAndX0Y0 = br.ReadBoolean();
-            // This 1-byte skip together with the 2 bytes above it pads around the rotation flag,
-            // so the 8-byte rotation doubles start 4 bytes after the UseFor field ends.
+            br.ReadBytes(2);
+            // This 1-byte skip together with the 2 bytes above it pads after the rotation flag,
+            // as in the 4.2 header, so the 8-byte rotation doubles start 4 bytes after the UseFor
+            // field ends.
             br.ReadByte();
             cBuilding.ThisData.RotationAngle = br.ReadDouble();
             cBuilding.ThisData.RotationX0 = br.ReadDouble();

@@ -246,4 +246,24 @@ public class ProjectTests
         Assert.Equal("pjs5x", TestData.Fun.FromBytesToString(main.m_PJSForm.m_cSTPjsData.ThisData.VersionMark));
         Directory.Delete(dir, true);
     }
+
+    // A 5.0 file (Ver50) of one project and one building whose header has the rotation on: its flag
+    // is the first of the four bytes after UseFor (as in the 4.2 header), the angle follows them.
+    [Fact]
+    public void A50ProjectKeepsItsBuildingsRotation()
+    {
+        string file = TempFile(".pjs5");
+        byte[] pj = new byte[193240], b = new byte[1032];
+        System.BitConverter.GetBytes(1).CopyTo(pj, 1356);
+        b[772] = 1;
+        System.BitConverter.GetBytes(30.0).CopyTo(b, 776);
+        using (BinaryWriter w = new BinaryWriter(File.Create(file)))
+        {
+            w.Write(Encoding.ASCII.GetBytes("Ver50\0\0\0"));
+            w.Write(1); w.Write(0); w.Write(pj); w.Write(b);
+        }
+        Building back = TestData.Fun.LoadProjectData(file, 10).PNext.BNext;
+        Assert.Equal((true, 30.0), (back.ThisData.HaveRotationAngleAndX0Y0, back.ThisData.RotationAngle));
+        File.Delete(file);
+    }
 }
