@@ -140,6 +140,9 @@ namespace Settlement10x
         private double m_fMaxMapX;
         private double m_fMinMapY;
         private double m_fMaxMapY;
+        // The extent the displaced tips need. It becomes the map's extent once a paint is done, so
+        // that the paint keeps one origin and the next one makes room for the tips.
+        private double m_fNextMinMapX, m_fNextMaxMapX, m_fNextMinMapY, m_fNextMaxMapY;
         private double m_fY0;
         private double m_fX0;
         private int m_iCanvasType = 0;
@@ -883,6 +886,10 @@ namespace Settlement10x
 
             //绘制附注
             DrawingAutoNote(bl);
+            m_MapOfBuilding.fMinMapX = m_fNextMinMapX;
+            m_MapOfBuilding.fMaxMapX = m_fNextMaxMapX;
+            m_MapOfBuilding.fMinMapY = m_fNextMinMapY;
+            m_MapOfBuilding.fMaxMapY = m_fNextMaxMapY;
             // Later paints, for example from panning, reuse the displacements cached during this
             // pass.
             m_bReset = false;
@@ -1464,14 +1471,14 @@ namespace Settlement10x
         }
 
         /// <summary>
-        /// Only ever widens the map extent; it never shrinks it back.
+        /// Only ever widens the extent the next paint lays out; it never shrinks it back.
         /// </summary>
         private void SetMaxMinXY(double x, double y)
         {
-            if (m_MapOfBuilding.fMinMapX > x) m_MapOfBuilding.fMinMapX = x;
-            if (m_MapOfBuilding.fMaxMapX < x) m_MapOfBuilding.fMaxMapX = x;
-            if (m_MapOfBuilding.fMinMapY > y) m_MapOfBuilding.fMinMapY = y;
-            if (m_MapOfBuilding.fMaxMapY < y) m_MapOfBuilding.fMaxMapY = y;
+            if (m_fNextMinMapX > x) m_fNextMinMapX = x;
+            if (m_fNextMaxMapX < x) m_fNextMaxMapX = x;
+            if (m_fNextMinMapY > y) m_fNextMinMapY = y;
+            if (m_fNextMaxMapY < y) m_fNextMaxMapY = y;
         }
 
         /// <summary>
@@ -2046,10 +2053,10 @@ namespace Settlement10x
         /// </summary>
         private void GetMaxMinXY()
         {
-            m_fMinMapX = m_MapOfBuilding.fMinMapX;
-            m_fMaxMapX = m_MapOfBuilding.fMaxMapX;
-            m_fMinMapY = m_MapOfBuilding.fMinMapY;
-            m_fMaxMapY = m_MapOfBuilding.fMaxMapY;
+            m_fMinMapX = m_fNextMinMapX = m_MapOfBuilding.fMinMapX;
+            m_fMaxMapX = m_fNextMaxMapX = m_MapOfBuilding.fMaxMapX;
+            m_fMinMapY = m_fNextMinMapY = m_MapOfBuilding.fMinMapY;
+            m_fMaxMapY = m_fNextMaxMapY = m_MapOfBuilding.fMaxMapY;
             m_fY0 = m_MapOfBuilding.fY0;
             m_fX0 = m_MapOfBuilding.fX0;
         }

@@ -76,6 +76,9 @@ namespace Settlement10x
         double m_fMaxMapX;
         double m_fMinMapY;
         double m_fMaxMapY;
+        // The extent the displaced tips need. It becomes the map's extent once a paint is done, so
+        // that the paint keeps one origin and the next one makes room for the tips.
+        double m_fNextMinMapX, m_fNextMaxMapX, m_fNextMinMapY, m_fNextMaxMapY;
         double m_fY0;
         double m_fX0;
 
@@ -349,6 +352,10 @@ namespace Settlement10x
             m_bReset = true;
             DrawingGradientLine(bBitmap);
             DrawingAutoNote(bBitmap);
+            m_MapOfBuilding.fMinMapX = m_fNextMinMapX;
+            m_MapOfBuilding.fMaxMapX = m_fNextMaxMapX;
+            m_MapOfBuilding.fMinMapY = m_fNextMinMapY;
+            m_MapOfBuilding.fMaxMapY = m_fNextMaxMapY;
             m_bReset = false;
         }
 
@@ -1195,15 +1202,15 @@ namespace Settlement10x
         }
 
         /// <summary>
-        /// This only grows the extent. Callers that want a fresh extent must reset fMin and fMax
-        /// first.
+        /// This only grows the extent the next paint lays out; GetMaxMinXY starts it from the map's
+        /// extent at each paint.
         /// </summary>
         private void SetMaxMinXY(double x, double y)
         {
-            if (m_MapOfBuilding.fMinMapX > x) m_MapOfBuilding.fMinMapX = x;
-            if (m_MapOfBuilding.fMaxMapX < x) m_MapOfBuilding.fMaxMapX = x;
-            if (m_MapOfBuilding.fMinMapY > y) m_MapOfBuilding.fMinMapY = y;
-            if (m_MapOfBuilding.fMaxMapY < y) m_MapOfBuilding.fMaxMapY = y;
+            if (m_fNextMinMapX > x) m_fNextMinMapX = x;
+            if (m_fNextMaxMapX < x) m_fNextMaxMapX = x;
+            if (m_fNextMinMapY > y) m_fNextMinMapY = y;
+            if (m_fNextMaxMapY < y) m_fNextMaxMapY = y;
         }
         /// <summary>
         /// Updates the running extremes of gradient, difference and rate with one segment. The rate
@@ -1784,14 +1791,14 @@ namespace Settlement10x
         
         /// <summary>
         /// Snapshots the map extent into local fields, which then drive the layout and the scale
-        /// labels.
+        /// labels, and into the extent the tips of this paint widen.
         /// </summary>
         private void GetMaxMinXY()
         {
-            m_fMinMapX = m_MapOfBuilding.fMinMapX;
-            m_fMaxMapX = m_MapOfBuilding.fMaxMapX;
-            m_fMinMapY = m_MapOfBuilding.fMinMapY;
-            m_fMaxMapY = m_MapOfBuilding.fMaxMapY;
+            m_fMinMapX = m_fNextMinMapX = m_MapOfBuilding.fMinMapX;
+            m_fMaxMapX = m_fNextMaxMapX = m_MapOfBuilding.fMaxMapX;
+            m_fMinMapY = m_fNextMinMapY = m_MapOfBuilding.fMinMapY;
+            m_fMaxMapY = m_fNextMaxMapY = m_MapOfBuilding.fMaxMapY;
             m_fY0 = m_MapOfBuilding.fY0;
             m_fX0 = m_MapOfBuilding.fX0;
         }

@@ -233,4 +233,37 @@ public class ZktTests
         }
         finally { main.Dispose(); }
     }
+
+    // 刷新 lays the picture out on the building again; P2's tip, far below it, widens the map for the
+    // next paint only: the tips of P1, P3 and P4, moved alike, are drawn at one height.
+    [Fact]
+    public void CoordinateGraphsDrawATipBelowTheMapInTheFrameOfTheOthers()
+    {
+        foreach (string handler in new[] { "SPWY_ZKT2_Click", "SPWY_ZKT3_Click" })
+        {
+            TSettlementData data = Points(11, 0, 0, 0, 0);
+            int k = 0;
+            for (SettlementPoints p = data.PNext.BNext.NextLayers.SNext; p != null; p = p.Next, k++)
+            {
+                p.ThisData.PointsType = 1;
+                p.PNext.ThisData.x = p.PNext.ThisData.y = 0;
+                p.PNext.Next.ThisData.y = k == 1 ? -0.2 : -0.002;
+            }
+            MainForm main;
+            Form f = Jobs.Open(data, handler, out main);
+            try
+            {
+                Jobs.Field<ToolStripMenuItem>(f, "MapRefresh").PerformClick();
+                var heights = new System.Collections.Generic.List<int>();
+                for (object seg = Jobs.Field<object>(f, "m_pGandLine"); (seg = Jobs.Field<object>(seg, "Next")) != null; )
+                {
+                    if (Jobs.Field<string>(seg, "sp1") != "P2") heights.Add(Jobs.Field<int>(seg, "j1"));
+                    if (Jobs.Field<string>(seg, "sp2") != "P2") heights.Add(Jobs.Field<int>(seg, "j2"));
+                }
+                Assert.Equal(6, heights.Count);
+                Assert.Single(heights.Distinct());
+            }
+            finally { main.Dispose(); }
+        }
+    }
 }
