@@ -761,6 +761,10 @@ namespace Settlement10x
         private void pictureBox1_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
         {
             int iMapWidth, iMapHeight;
+            // With no sequence chosen there is nothing to draw: none yet when, under Mono,
+            // TestCurrentNode in Shown paints the disabled picture at once, before Shown has loaded
+            // the configuration and the sequences, and none when no point was checked.
+            if (comboBox3.SelectedIndex < 0) return;
             System.Drawing.Graphics g = e.Graphics;
             // For image export and printing, the drawing is sent to the off-screen bitmap instead
             // of the screen.

@@ -254,6 +254,10 @@ namespace Settlement10x
             int iWidth;
             int iHeight;
             bool  bBitmap = true;
+            // With no sequence chosen there is nothing to draw: none yet when, under Mono,
+            // TestCurrentNode in Shown paints the disabled picture at once, before Shown has created
+            // the configuration and the sequences, and none when no point was checked.
+            if (comboBox3.SelectedIndex < 0) return;
             Graphics g = e.Graphics;
             if (m_iCanvasType == 1) g = Graphics.FromImage(m_Bitmap);
 

@@ -266,4 +266,30 @@ public class ZktTests
             finally { main.Dispose(); }
         }
     }
+
+    // With no point checked the coordinate graphs open on an empty sequence, and no handler throws:
+    // under Mono, Shown disabling the picture paints it at once.
+    [Fact]
+    public void CoordinateGraphsWithNoPointCheckedOpenWithAnEmptySequence()
+    {
+        foreach (string handler in new[] { "SPWY_ZKT2_Click", "SPWY_ZKT3_Click" })
+        {
+            TSettlementData data = Points(11, 0, 0, 0, 0);
+            for (SettlementPoints p = data.PNext.BNext.NextLayers.SNext; p != null; p = p.Next) p.ThisData.PointsType = 1;
+            MainForm main;
+            Jobs.Open(data, handler, out main).Close();
+            var thrown = new System.Collections.Generic.List<Exception>();
+            System.Threading.ThreadExceptionEventHandler caught = (s, e) => thrown.Add(e.Exception);
+            Application.ThreadException += caught;
+            try
+            {
+                for (SettlementPoints p = data.PNext.BNext.NextLayers.SNext; p != null; p = p.Next) p.ThisData.Checked = 5;
+                typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, new object[] { null, EventArgs.Empty });
+                Application.DoEvents();
+                Assert.Empty(thrown);
+                Assert.Null(Jobs.Field<SettlementPoints>(main.MdiChildren.Single(f => !(f is ST_PJSForm)), "OrderedSP").Next);
+            }
+            finally { Application.ThreadException -= caught; main.Dispose(); }
+        }
+    }
 }
