@@ -17,12 +17,16 @@ export MONO_IOMAP=all
 # GdipDeleteFont), and Mono aborts; its crash report can hang, so it is cut short (no-gdb-backtrace)
 # and each run is killed after 300 s. Each class runs in its own process, and a run that dies by a
 # signal rather than failing a test goes again.
+# Mono keeps the file dialogs' last folder in ~/.mono/mwf_config, and a dialog whose last folder has
+# since been deleted hangs: each run has a home of its own.
 export MONO_DEBUG=no-gdb-backtrace
 run() {
-  local rc
+  local rc home
   for try in 1 2 3; do
     rc=0
-    timeout -s KILL 300 mono $out/xunit.console.exe $out/Settlement10x.Tests.dll -parallel none "$@" || rc=$?
+    home=$(mktemp -d)
+    HOME=$home timeout -s KILL 300 mono $out/xunit.console.exe $out/Settlement10x.Tests.dll -parallel none "$@" || rc=$?
+    rm -rf "$home"
     [ $rc -lt 124 ] && return $rc
     echo "Mono died (exit $rc), not a test: running again" >&2
   done
